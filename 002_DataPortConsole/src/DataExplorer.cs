@@ -28,13 +28,6 @@ using Dallerex.API;
 namespace DataPortConsole
 {
     /// <summary>
-    /// Signatures used to marshal pipe and table events onto the UI thread with Invoke.
-    /// </summary>
-    public delegate void PipeTimeoutInvoke(PipeTimeoutEventArgs e);
-    public delegate void PipeAbortInvoke(PipeAbortEventArgs e);
-    public delegate void TableEditedInvoke(TableEditEventArgs e);
-
-    /// <summary>
     /// Docked explorer tree. Its nodes carry property objects in Tag, and every menu handler
     /// dispatches on the Tag type of the selected node.
     /// </summary>

@@ -4,11 +4,17 @@ namespace DataPortConsole.Database.Properties
 	using System.Collections.Generic;
 	using System.Windows.Forms;
 	using System.ComponentModel;
+	using System.Security.Cryptography;
 
 	using Dallerex.Remote;
 	using Dallerex.Data;
 	using Dallerex.Data.SqlCe;
 	using Dallerex.Data.SqlCe.Core;
+
+	/// <summary>
+	/// Raised with the database whose properties changed.
+	/// </summary>
+	public delegate void DatabasePropertiesChangedEventHandler(DatabaseProperties dbProps);
 
 	/// <summary>
 	/// Property-grid view of an open database. It also caches one TableProperties per table and

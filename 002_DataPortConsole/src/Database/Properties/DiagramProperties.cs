@@ -1,12 +1,27 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Drawing.Printing;
+using System.Windows.Forms;
+
+using Dallerex.Data;
+using Dallerex.Data.SqlCe.Core;
+
 using DataPortConsole.Diagram;
 
 namespace DataPortConsole.Database.Properties
 {
-    public delegate void DiagramPropertiesChangedHandler(object sender);
-    public delegate void DiagramPropertiesDeletingHandler(object sender);
+    public delegate void DiagramPropertiesChangedHandler(DiagramProperties diagProps);
+    public delegate void DiagramPropertiesDeletingHandler(DiagramProperties diagProps);
+
+    /// <summary>
+    /// Saved in the config set as the boolean diagLandscape.
+    /// </summary>
+    public enum PrintOrientation
+    {
+        Portrait,
+        Landscape
+    };
 
     /// <summary>
     /// Holds the settings for one relationship diagram and the canvas that draws it. Zoom and Font
