@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Dallerex.API;
+using Dallerex.Data.Gui;
+using Dallerex.RemoteCE;
+using Xunit;
+
+/// <summary>
+/// The ActiveSync device is a folder (RAPI_DEVICE_DIR, read by the RAPI stand-in): one
+/// collection, since the environment is the process's.
+/// </summary>
+[Collection("Device")]
+public class DeviceTests : IDisposable
+{
+    private readonly string m_strDevice = Path.Combine(Path.GetTempPath(), "dev" + Guid.NewGuid().ToString("N"));
+    private readonly string m_strDesktop = Path.Combine(Path.GetTempPath(), "dsk" + Guid.NewGuid().ToString("N"));
+
+    public DeviceTests()
+    {
+        Directory.CreateDirectory(m_strDevice);
+        Directory.CreateDirectory(m_strDesktop);
+        Environment.SetEnvironmentVariable("RAPI_DEVICE_DIR", m_strDevice);
+    }
+
+    public void Dispose()
+    {
+        if (Directory.Exists(m_strDevice)) Directory.Delete(m_strDevice, true);
+        Directory.Delete(m_strDesktop, true);
+    }
+
+    [Fact]
+    public void CeFileSystemUploadsListsDownloadsAndDeletes()
+    {
+        string local = Path.Combine(m_strDesktop, "a.bin");
+        byte[] data = new byte[70000];
+        new Random(1).NextBytes(data);
+        File.WriteAllBytes(local, data);
+        Directory.CreateDirectory(Path.Combine(m_strDevice, "My Documents", "Sub"));
+
+        using (CeFileSystem fs = new CeFileSystem())
+        {
+            Assert.True(fs.Connect());
+            fs.UploadFile(local, "\\My Documents\\a.bin");
+
+            List<CeFileInfo> all = fs.FindAllFiles("\\My Documents\\*.*", FindAllOption.None);
+            all.Sort((x, y) => string.Compare(x.Name, y.Name, StringComparison.Ordinal));
+            Assert.Equal(new[] { "Sub", "a.bin" }, all.ConvertAll(f => f.Name).ToArray());
+            Assert.Equal(70000L, all[1].Size);
+            Assert.Equal(FileAttributes.Normal, all[1].Attributes);
+            Assert.Equal(File.GetLastWriteTime(Path.Combine(m_strDevice, "My Documents", "a.bin")),
+                all[1].LastWriteTime);
+            Assert.Equal(FileAttributes.Directory, all[0].Attributes);
+
+            List<CeFileInfo> dirs = fs.FindAllFiles("\\My Documents\\*", FindAllOption.FoldersOnly);
+            Assert.Equal("Sub", Assert.Single(dirs).Name);
+
+            string back = Path.Combine(m_strDesktop, "back.bin");
+            fs.DownloadFile("\\My Documents\\a.bin", back);
+            Assert.Equal(data, File.ReadAllBytes(back));
+
+            Assert.True(fs.DeleteFile("\\My Documents\\a.bin"));
+            Assert.False(fs.DeleteFile("\\My Documents\\a.bin"));
+            Assert.Equal("Failed to open device file.", Assert.Throws<InvalidOperationException>(
+                () => fs.DownloadFile("\\My Documents\\a.bin", back)).Message);
+            Assert.Equal("Failed to open the desktop file.", Assert.Throws<InvalidOperationException>(
+                () => fs.UploadFile(Path.Combine(m_strDesktop, "none.bin"), "\\b.bin")).Message);
+        }
+    }
+
+    private class MonitoredForm : Form
+    {
+        public List<DeviceMonitorMsg> Messages = new List<DeviceMonitorMsg>();
+
+        protected override void WndProc(ref Message m)
+        {
+            if (m.Msg == 0x0631)
+                Messages.Add((DeviceMonitorMsg)(int)m.WParam);
+            else
+                base.WndProc(ref m);
+        }
+    }
+
+    private static void PumpUntil(Func<bool> done)
+    {
+        for (int i = 0; i < 400 && !done(); i++)
+        {
+            Application.DoEvents();
+            Thread.Sleep(25);
+        }
+    }
+
+    [Fact]
+    public void DeviceMonitorReportsTheDeviceComingAndGoing()
+    {
+        Directory.Delete(m_strDevice);
+        using (MonitoredForm form = new MonitoredForm())
+        {
+            new DeviceMonitor(form.Handle);
+            Directory.CreateDirectory(m_strDevice);
+            PumpUntil(() => form.Messages.Count == 1);
+            Assert.Equal(new[] { DeviceMonitorMsg.DBT_DEVICEARRIVAL }, form.Messages.ToArray());
+
+            // Without the device a connect gives up after its 5 s wait.
+            Directory.Delete(m_strDevice);
+            using (CeFileSystem fs = new CeFileSystem())
+            {
+                Assert.False(fs.Connect());
+                Assert.False(fs.IsConnected);
+            }
+            PumpUntil(() => form.Messages.Count == 2);
+            Assert.Equal(new[] { DeviceMonitorMsg.DBT_DEVICEARRIVAL,
+                DeviceMonitorMsg.DBT_DEVICEREMOVECOMPLETE }, form.Messages.ToArray());
+        }
+    }
+
+    [Fact]
+    public void DeviceInstallUploadsThePackageAndRunsItsInstaller()
+    {
+        // The device's installer records its command line beside it.
+        string wceload = Path.Combine(m_strDevice, "Windows", "wceload.exe");
+        Directory.CreateDirectory(Path.GetDirectoryName(wceload));
+        File.WriteAllText(wceload, "#!/bin/sh\necho \"$@\" > Windows/wceload.log\n");
+        System.Diagnostics.Process.Start("chmod", "+x " + wceload).WaitForExit();
+        File.WriteAllText(Path.Combine(m_strDesktop, "RemSqlCe.1.57.wce50.armv4i.cab"), "cab");
+
+        using (DeviceInstallDialog dlg = new DeviceInstallDialog())
+        {
+            dlg.InstallPath = m_strDesktop + "/";
+            TreeView tree = (TreeView)typeof(DeviceInstallDialog).GetField("treeDevice",
+                BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dlg);
+            CheckBox rapi = (CheckBox)typeof(DeviceInstallDialog).GetField("chkUseRAPI",
+                BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dlg);
+            rapi.Checked = true;
+            tree.SelectedNode = tree.Nodes[4].Nodes[0];
+            typeof(DeviceInstallDialog).GetMethod("Install", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(dlg, null);
+        }
+
+        Assert.Equal("cab", File.ReadAllText(Path.Combine(m_strDevice, "RemSqlCe.1.57.wce50.armv4i.cab")));
+        Assert.Equal("/delete 1 /noui \\RemSqlCe.1.57.wce50.armv4i.cab",
+            File.ReadAllText(Path.Combine(m_strDevice, "Windows", "wceload.log")).Trim());
+    }
+}
