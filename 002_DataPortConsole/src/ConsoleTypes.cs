@@ -54,16 +54,26 @@ namespace DataPortConsole
         Download
     }
 
+    /// <summary>
+    /// New is Create and FromDB is Open under the names the SQL Compact dialog and the device
+    /// connection use.
+    /// </summary>
     public enum FileSelectMode
     {
         Create,
-        Open
+        Open,
+        New = Create,
+        FromDB = Open
     }
 
+    /// <summary>
+    /// Alter is Auto under the name the table designer tests for.
+    /// </summary>
     public enum TableDesignMode
     {
         Auto,
-        Transform
+        Transform,
+        Alter = Auto
     }
 
     public enum TableEditType

@@ -76,6 +76,20 @@ namespace DataPortConsole
         private int m_nPrepareCnt;
         private int m_nPrepareMax;
 
+        /// <summary>
+        /// Indexes of the images in imlTree. An "Open" image is the selected image of the one
+        /// before it; Column and Key are followed by their selected image.
+        /// </summary>
+        enum Image
+        {
+            Computer = 0, ActiveSync = 1, Servers = 2, Index = 3, IndexOpen = 4,
+            OpenDatabase = 5, Table = 6, Folder = 7, FolderOpen = 8, Column = 9, Key = 11,
+            PrimaryKey = 13, PrimaryKeyOpen = 14, Database = 15, Unique = 16, UniqueOpen = 17,
+            ForeignKey = 19, ForeignKeyOpen = 20, Diagram = 23, OpenDiagram = 24, Databases = 25,
+            DesktopSync = 26, DatabaseSync = 27, DatabaseUnsel = 28, PocketPC = 29,
+            TableUnsel = 30, ColumnUnsel = 33
+        }
+
         #region Constructor
 
         public DataExplorer(ConsoleForm mainForm, PropertyEditor propEditor, String[] args)

@@ -19,7 +19,7 @@ namespace DataPortConsole.Diagram
   /// </summary>
   public enum ColumnDisplay
   {
-    NoType,
+    None,
     TypeName,
     FullTypeName
   }

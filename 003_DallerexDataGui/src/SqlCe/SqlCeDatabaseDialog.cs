@@ -8,6 +8,7 @@ using System.Text;
 using System.Windows.Forms;
 using Dallerex.Remote;
 using Dallerex.Data.SqlCe.Core;
+using DataPortConsole;
 
 namespace Dallerex.Data.Gui.SqlCe
 {
