@@ -7,7 +7,6 @@ using Xunit;
 
 // The column filters of the query and table grids: ConsoleFilterManager over the DgvFilterPopup
 // stand-in, driven as QueryForm's filter menu does (set the column's filter, ShowPopup, Apply).
-[Collection("WinForms")]
 public class StandInFilterTests
 {
     private static DataGridView ShowGrid(Form form, DataTable table)

@@ -14,7 +14,6 @@ using Xunit;
 
 // UpdateWizard over the Gui.Wizard and Ionic.Utils.Zip stand-ins. Its fixed update site is
 // played by a local HTTP listener that WebClient reaches as its proxy.
-[Collection("WinForms")]
 public class StandInWizardTests
 {
     private static object Field(object owner, string strName)
