@@ -303,7 +303,7 @@ namespace Dallerex.Remote
         }
 
         /// <summary>Greets the server over the transport; the pipe is open when it answers.</summary>
-        private PipeStatus Open(IPipeTransport transport, PipeConnectionType type)
+        internal PipeStatus Open(IPipeTransport transport, PipeConnectionType type)
         {
             Close();
             m_transport = transport;
