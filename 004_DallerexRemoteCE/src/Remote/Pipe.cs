@@ -160,18 +160,38 @@ namespace Dallerex.Remote
             set { m_nMaxOutputBuffer = value; }
         }
 
-        /// <summary>0: none, 1 to 9: fastest to smallest, -1: default.</summary>
+        /// <summary>0: none, 1 to 9: fastest to smallest, -1: default. Messages over a
+        /// connection (not the in-process desktop server) from CompressionThreshold bytes on
+        /// are compressed both ways.</summary>
         public int CompressionLevel
         {
             get { return m_nCompressionLevel; }
-            set { m_nCompressionLevel = value; }
+            set
+            {
+                m_nCompressionLevel = value;
+                SendCompression();
+            }
         }
 
         /// <summary>Size in bytes from which a message is compressed.</summary>
         public uint CompressionThreshold
         {
             get { return m_nCompressionThreshold; }
-            set { m_nCompressionThreshold = value; }
+            set
+            {
+                m_nCompressionThreshold = value;
+                SendCompression();
+            }
+        }
+
+        /// <summary>Tells a server across a connection how to compress its replies.</summary>
+        private void SendCompression()
+        {
+            if (m_transport != null && !(m_transport is LocalTransport))
+            {
+                PipeMessage error;
+                Call("SetCompression", out error, m_nCompressionLevel, (int)Math.Min(m_nCompressionThreshold, int.MaxValue));
+            }
         }
 
         public Version ClientVersion
@@ -321,6 +341,7 @@ namespace Dallerex.Remote
             {
                 m_installed[i] = (bool)hello[2 + i];
             }
+            SendCompression();
             return PipeStatus.Ok;
         }
 
@@ -402,6 +423,10 @@ namespace Dallerex.Remote
                 {
                     error = Failure(E_FAIL, e.Message);
                     return null;
+                }
+                if (!(transport is LocalTransport) && m_nCompressionLevel != 0 && request.Length >= m_nCompressionThreshold)
+                {
+                    request = PipeCodec.Compress(request, m_nCompressionLevel);
                 }
                 Task<byte[]> task = Task.Run(() => transport.Send(request));
                 while (!Wait(task))

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.IO.Compression;
 using System.Text;
 
 namespace Dallerex.Remote
@@ -19,6 +20,25 @@ namespace Dallerex.Remote
                 writer.Flush();
                 return stream.ToArray();
             }
+        }
+
+        /// <summary>
+        /// An encoded value deflated: tag 15, the encoded length, the deflated length and the
+        /// deflated bytes. Level 1 to 5 favours speed, other levels size (-1: default).
+        /// </summary>
+        public static byte[] Compress(byte[] encoded, int level)
+        {
+            MemoryStream deflated = new MemoryStream();
+            using (DeflateStream deflate = new DeflateStream(deflated, level >= 1 && level <= 5 ? CompressionLevel.Fastest : CompressionLevel.Optimal, true))
+            {
+                deflate.Write(encoded, 0, encoded.Length);
+            }
+            byte[] result = new byte[9 + deflated.Length];
+            result[0] = 15;
+            BitConverter.GetBytes(encoded.Length).CopyTo(result, 1);
+            BitConverter.GetBytes((int)deflated.Length).CopyTo(result, 5);
+            Array.Copy(deflated.GetBuffer(), 0, result, 9, (int)deflated.Length);
+            return result;
         }
 
         public static object Decode(byte[] data)
@@ -148,6 +168,16 @@ namespace Dallerex.Remote
                         values[i] = Read(r);
                     }
                     return values;
+                case 15:
+                    byte[] encoded = new byte[r.ReadInt32()];
+                    using (DeflateStream inflate = new DeflateStream(new MemoryStream(r.ReadBytes(r.ReadInt32())), CompressionMode.Decompress))
+                    {
+                        for (int done = 0, read = 1; read > 0; done += read)
+                        {
+                            read = inflate.Read(encoded, done, encoded.Length - done);
+                        }
+                    }
+                    return Read(new BinaryReader(new MemoryStream(encoded)));
                 default:
                     throw new InvalidDataException("Unknown value tag " + tag);
             }

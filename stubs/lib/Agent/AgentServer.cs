@@ -43,6 +43,8 @@ namespace StandIn.Agent
         private Dictionary<int, Cursor> m_cursors = new Dictionary<int, Cursor>();
         private Dictionary<int, KeyValuePair<int, int>> m_txs = new Dictionary<int, KeyValuePair<int, int>>();
         private Dictionary<int, FileStream> m_files = new Dictionary<int, FileStream>();
+        private int m_nCompressionLevel;
+        private int m_nCompressionThreshold;
 
         public AgentServer(string rootFolder)
             : this(rootFolder, "")
@@ -86,7 +88,8 @@ namespace StandIn.Agent
                     reply = nCode != 0 ? Failure(unchecked((int)0x80070000) | nCode, nCode, e.Message) : Failure(E_FAIL, 0, e.Message);
                 }
             }
-            return AgentCodec.Encode(reply);
+            byte[] encoded = AgentCodec.Encode(reply);
+            return m_nCompressionLevel != 0 && encoded.Length >= m_nCompressionThreshold ? AgentCodec.Compress(encoded, m_nCompressionLevel) : encoded;
         }
 
         /// <summary>Closes what the client left open, as when its connection ends.</summary>
@@ -192,6 +195,13 @@ namespace StandIn.Agent
                     return new object[] { Db((int)a[0]).Execute((string)a[2], Parameters(a[3])) };
                 case "Query":
                     return OpenCursor((int)a[0], Db((int)a[0]).Query((string)a[2], Parameters(a[3])), new Cursor());
+                case "Prepare":
+                    List<CeColumn> markers = Db((int)a[0]).Prepare((string)a[1]);
+                    return new object[] { markers.ConvertAll(m => (object)new object[] { m.Name, m.TypeName, m.Size }).ToArray() };
+                case "SetCompression":
+                    m_nCompressionLevel = (int)a[0];
+                    m_nCompressionThreshold = (int)a[1];
+                    return None;
                 case "OpenTable":
                     Cursor table = new Cursor();
                     return OpenCursor((int)a[0], Db((int)a[0]).OpenTable((string)a[2], (string)a[3], table.Key, table.Desc), table);

@@ -372,6 +372,150 @@ namespace StandIn.SqlCe
             return Run(sql, parameters);
         }
 
+        /// <summary>
+        /// Compiles statements without running them (DDL runs and is rolled back) and
+        /// describes each parameter marker: Name "?" or "@x", and the type of the column it is
+        /// compared with, assigned to or inserted into ("nvarchar" when none).
+        /// </summary>
+        public List<CeColumn> Prepare(string sql)
+        {
+            List<CeColumn> markers = new List<CeColumn>();
+            Guard(() =>
+            {
+                List<Tok> toks = CeSql.Tokenize(sql);
+                foreach (List<Tok> stmt in Split(toks))
+                {
+                    TokReader r = new TokReader(stmt);
+                    if (r.Peek().Is("SELECT") || r.Peek().Is("INSERT") || r.Peek().Is("UPDATE") || r.Peek().Is("DELETE"))
+                    {
+                        using (SqliteCommand cmd = m_conn.CreateCommand())
+                        {
+                            cmd.CommandText = "EXPLAIN " + Translate(new List<Tok>(stmt));
+                            HashSet<string> names = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+                            foreach (Tok tok in stmt)
+                            {
+                                if (tok.Kind == TokKind.Param && !tok.Text.StartsWith("@@", StringComparison.Ordinal) && (tok.Text == "?" || names.Add(tok.Text)))
+                                {
+                                    cmd.Parameters.Add(tok.Text == "?" ? new SqliteParameter() : new SqliteParameter(tok.Text, DBNull.Value));
+                                }
+                            }
+                            cmd.ExecuteReader().Dispose();
+                        }
+                    }
+                    else
+                    {
+                        Exec("SAVEPOINT ce_prepare");
+                        try
+                        {
+                            RunStatement(stmt, new KeyValuePair<string, object>[0]);
+                        }
+                        finally
+                        {
+                            Exec("ROLLBACK TO ce_prepare; RELEASE ce_prepare");
+                        }
+                    }
+                    for (int i = 0; i < stmt.Count; i++)
+                    {
+                        if (stmt[i].Kind == TokKind.Param && !stmt[i].Text.StartsWith("@@", StringComparison.Ordinal))
+                        {
+                            CeColumn marker = new CeColumn();
+                            CeCol col = MarkerColumn(stmt, i);
+                            CeTypes.Describe(marker, col == null ? "nvarchar" : col.Type, col == null ? "(4000)" : col.Args);
+                            marker.Name = stmt[i].Text.StartsWith("@", StringComparison.Ordinal) ? stmt[i].Text : "?";
+                            markers.Add(marker);
+                        }
+                    }
+                }
+            });
+            return markers;
+        }
+
+        private static List<List<Tok>> Split(List<Tok> toks)
+        {
+            List<List<Tok>> stmts = new List<List<Tok>>();
+            int nStart = 0;
+            for (int i = 0; i <= toks.Count; i++)
+            {
+                if (i == toks.Count || toks[i].IsSym(";"))
+                {
+                    if (i > nStart)
+                    {
+                        stmts.Add(toks.GetRange(nStart, i - nStart));
+                    }
+                    nStart = i + 1;
+                }
+            }
+            return stmts;
+        }
+
+        /// <summary>The column a marker stands for: "col op ?", "? op col", "col BETWEEN ? AND ?",
+        /// "col IN (?, ...)", "SET col = ?" or its place in INSERT ... (cols) VALUES (...).</summary>
+        private CeCol MarkerColumn(List<Tok> toks, int i)
+        {
+            Func<int, string> name = j => j >= 0 && j < toks.Count && toks[j].IsIdent ? toks[j].Text : null;
+            Func<int, bool> op = j => j >= 0 && j < toks.Count && (toks[j].Kind == TokKind.Sym && "=<><=>=!=".Contains(toks[j].Text) || toks[j].Is("LIKE"));
+            string strCol = null;
+            if (op(i - 1))
+            {
+                strCol = name(i - 2);
+            }
+            else if (op(i + 1))
+            {
+                strCol = name(i + 2) != null && i + 3 < toks.Count && toks[i + 3].IsSym(".") ? name(i + 4) : name(i + 2);
+            }
+            else if (i >= 2 && toks[i - 1].Is("BETWEEN"))
+            {
+                strCol = name(i - 2);
+            }
+            else if (i >= 4 && toks[i - 1].Is("AND") && toks[i - 3].Is("BETWEEN"))
+            {
+                strCol = name(i - 4);
+            }
+            else
+            {
+                int depth = 0;
+                int nComma = 0;
+                int j = i - 1;
+                for (; j >= 0 && depth >= 0; j--)
+                {
+                    depth += toks[j].IsSym(")") ? 1 : toks[j].IsSym("(") ? -1 : 0;
+                    nComma += depth == 0 && toks[j].IsSym(",") ? 1 : 0;
+                }
+                // j + 1 is the opening parenthesis of the list that holds the marker.
+                if (j >= 0 && toks[j].Is("IN"))
+                {
+                    strCol = name(j - 1);
+                }
+                else if (j >= 0 && toks[j].Is("VALUES") && toks[j - 1].IsSym(")"))
+                {
+                    int k = j - 1;
+                    List<string> cols = new List<string>();
+                    while (--k >= 0 && !toks[k].IsSym("("))
+                    {
+                        if (toks[k].IsIdent)
+                        {
+                            cols.Insert(0, toks[k].Text);
+                        }
+                    }
+                    strCol = nComma < cols.Count ? cols[nComma] : null;
+                }
+            }
+            if (strCol == null)
+            {
+                return null;
+            }
+            foreach (Tok tok in toks)
+            {
+                CeTable table = tok.IsIdent ? FindTable(tok.Text) : null;
+                CeCol col = table == null ? null : table.Col(strCol);
+                if (col != null)
+                {
+                    return col;
+                }
+            }
+            return null;
+        }
+
         private void Guard(Action action)
         {
             try
@@ -391,19 +535,9 @@ namespace StandIn.SqlCe
                 throw new CeException(CeException.E_FAIL, 25000, "The database is closed.");
             }
             CeResult result = new CeResult();
-            List<Tok> toks = CeSql.Tokenize(sql);
-            int nStart = 0;
-            for (int i = 0; i <= toks.Count; i++)
+            foreach (List<Tok> stmt in Split(CeSql.Tokenize(sql)))
             {
-                if (i == toks.Count || toks[i].IsSym(";"))
-                {
-                    if (i > nStart)
-                    {
-                        List<Tok> stmt = toks.GetRange(nStart, i - nStart);
-                        Guard(() => result = RunStatement(stmt, parameters ?? new KeyValuePair<string, object>[0]));
-                    }
-                    nStart = i + 1;
-                }
+                Guard(() => result = RunStatement(stmt, parameters ?? new KeyValuePair<string, object>[0]));
             }
             return result;
         }
@@ -474,33 +608,10 @@ namespace StandIn.SqlCe
         /// </summary>
         private CeResult Generic(List<Tok> toks, IList<KeyValuePair<string, object>> parameters)
         {
-            toks = new List<Tok>(toks);
-            HashSet<string> views = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-            for (int i = 0; i < toks.Count; i++)
-            {
-                Tok tok = toks[i];
-                if (tok.Is("INFORMATION_SCHEMA") && i + 2 < toks.Count && toks[i + 1].IsSym(".") && toks[i + 2].IsIdent)
-                {
-                    string strView = toks[i + 2].Text.ToUpperInvariant();
-                    views.Add(strView);
-                    toks.RemoveRange(i, 3);
-                    toks.Insert(i, new Tok(TokKind.Word, "temp." + CeSql.Quote("INFORMATION_SCHEMA." + strView)));
-                }
-                else if (tok.Kind == TokKind.Param && tok.Text.Equals("@@IDENTITY", StringComparison.OrdinalIgnoreCase))
-                {
-                    toks[i] = new Tok(TokKind.Word, m_lastIdentity == DBNull.Value ? "NULL" : Convert.ToString(m_lastIdentity, CultureInfo.InvariantCulture));
-                }
-                else if (tok.Is("SELECT"))
-                {
-                    MoveTop(toks, i);
-                }
-            }
-            RefreshViews(views);
-
             CeResult result = new CeResult();
             using (SqliteCommand cmd = m_conn.CreateCommand())
             {
-                cmd.CommandText = CeSql.Join(toks, 0, toks.Count);
+                cmd.CommandText = Translate(toks);
                 foreach (KeyValuePair<string, object> param in parameters)
                 {
                     SqliteParameter sp = new SqliteParameter();
@@ -526,6 +637,35 @@ namespace StandIn.SqlCe
                 }
             }
             return result;
+        }
+
+        /// <summary>The statement as SQLite reads it; the INFORMATION_SCHEMA views it names are
+        /// filled first.</summary>
+        private string Translate(List<Tok> toks)
+        {
+            toks = new List<Tok>(toks);
+            HashSet<string> views = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            for (int i = 0; i < toks.Count; i++)
+            {
+                Tok tok = toks[i];
+                if (tok.Is("INFORMATION_SCHEMA") && i + 2 < toks.Count && toks[i + 1].IsSym(".") && toks[i + 2].IsIdent)
+                {
+                    string strView = toks[i + 2].Text.ToUpperInvariant();
+                    views.Add(strView);
+                    toks.RemoveRange(i, 3);
+                    toks.Insert(i, new Tok(TokKind.Word, "temp." + CeSql.Quote("INFORMATION_SCHEMA." + strView)));
+                }
+                else if (tok.Kind == TokKind.Param && tok.Text.Equals("@@IDENTITY", StringComparison.OrdinalIgnoreCase))
+                {
+                    toks[i] = new Tok(TokKind.Word, m_lastIdentity == DBNull.Value ? "NULL" : Convert.ToString(m_lastIdentity, CultureInfo.InvariantCulture));
+                }
+                else if (tok.Is("SELECT"))
+                {
+                    MoveTop(toks, i);
+                }
+            }
+            RefreshViews(views);
+            return CeSql.Join(toks, 0, toks.Count);
         }
 
         /// <summary>SELECT [DISTINCT] TOP (n) ... becomes SELECT ... LIMIT n.</summary>
