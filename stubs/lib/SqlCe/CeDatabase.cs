@@ -89,6 +89,10 @@ namespace StandIn.SqlCe
         private bool m_bCaseSensitive;
         private object m_lastIdentity = DBNull.Value;
         private int m_nSavepoint;
+        private int m_nChanges;
+        private string m_strStamp;
+        private Dictionary<string, CeTable> m_tables = new Dictionary<string, CeTable>(StringComparer.OrdinalIgnoreCase);
+        private Dictionary<string, string> m_viewStamps = new Dictionary<string, string>();
 
         static CeDatabase()
         {
@@ -296,10 +300,20 @@ namespace StandIn.SqlCe
             return cmd;
         }
 
-        /// <summary>Runs engine-side SQL with positional '?' arguments.</summary>
+        /// <summary>Runs engine-side SQL that changes the file, with positional '?' arguments.</summary>
         private void Exec(string sql, params object[] args)
         {
+            m_nChanges++;
             Exec(m_conn, sql, args);
+        }
+
+        /// <summary>
+        /// Changes when the schema or data may have changed: this connection's statements,
+        /// or another connection's commits. Parsed tables and filled views are kept until then.
+        /// </summary>
+        private string Stamp()
+        {
+            return Scalar("PRAGMA schema_version") + "/" + Scalar("PRAGMA data_version") + "/" + m_nChanges;
         }
 
         private object Scalar(string sql, params object[] args)
@@ -626,6 +640,10 @@ namespace StandIn.SqlCe
                 {
                     ReadResult(reader, result);
                 }
+            }
+            if (!toks[0].Is("SELECT"))
+            {
+                m_nChanges++;
             }
             if (toks[0].Is("INSERT") && result.RowsAffected > 0)
             {

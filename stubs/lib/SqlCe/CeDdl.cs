@@ -44,6 +44,17 @@ namespace StandIn.SqlCe
             {
                 return null;
             }
+            string strStamp = Stamp();
+            if (strStamp != m_strStamp)
+            {
+                m_tables.Clear();
+                m_strStamp = strStamp;
+            }
+            CeTable cached;
+            if (m_tables.TryGetValue(strName, out cached))
+            {
+                return cached;
+            }
             List<object[]> rows = Rows("SELECT name, sql FROM main.sqlite_master WHERE type = 'table' AND name = ? COLLATE NOCASE", strName);
             if (rows.Count == 0)
             {
@@ -71,6 +82,7 @@ namespace StandIn.SqlCe
                 IndexColumns(con.Name, con.Cols, con.Desc);
                 table.Cons.Add(con);
             }
+            m_tables[strName] = table;
             return table;
         }
 

@@ -267,17 +267,24 @@ namespace StandIn.SqlCe
                 {
                     throw NoTable("INFORMATION_SCHEMA." + strView);
                 }
+                string strStamp = Stamp();
+                string strFilled;
+                if (m_viewStamps.TryGetValue(strView, out strFilled) && strFilled == strStamp)
+                {
+                    continue;
+                }
                 string strTable = "temp." + CeSql.Quote("INFORMATION_SCHEMA." + strView);
                 int nCols = s_views[strView].Length;
                 string strInsert = "INSERT INTO " + strTable + " VALUES (?" + new StringBuilder().Insert(0, ", ?", nCols - 1) + ")";
-                Atomic(() =>
+                List<object[]> rows = ViewRows(strView);
+                // The view's own table is not the database's content: these writes leave the stamp.
+                Exec(m_conn, "SAVEPOINT ce_view; DELETE FROM " + strTable);
+                foreach (object[] row in rows)
                 {
-                    Exec("DELETE FROM " + strTable);
-                    foreach (object[] row in ViewRows(strView))
-                    {
-                        Exec(strInsert, row);
-                    }
-                });
+                    Exec(m_conn, strInsert, row);
+                }
+                Exec(m_conn, "RELEASE ce_view");
+                m_viewStamps[strView] = strStamp;
             }
         }
 
