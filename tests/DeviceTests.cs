@@ -4,8 +4,11 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using System.Diagnostics;
 using Dallerex.API;
 using Dallerex.Data.Gui;
+using Dallerex.Data.SqlCe.Core;
+using Dallerex.Remote;
 using Dallerex.RemoteCE;
 using Xunit;
 
@@ -26,8 +29,27 @@ public class DeviceTests : IDisposable
         Environment.SetEnvironmentVariable("RAPI_DEVICE_DIR", m_strDevice);
     }
 
+    private Process m_agent;
+
+    /// <summary>The device's server: the agent program on the device folder, as README starts it.</summary>
+    private void StartAgent()
+    {
+        ProcessStartInfo psi = new ProcessStartInfo("mono", "agent.exe 0 \"" + m_strDevice + "\" \"Test Device\"");
+        psi.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
+        psi.UseShellExecute = false;
+        psi.RedirectStandardOutput = true;
+        m_agent = Process.Start(psi);
+        string line = m_agent.StandardOutput.ReadLine();
+        Environment.SetEnvironmentVariable("RAPI_DEVICE_AGENT", line.Substring(line.LastIndexOf(' ') + 1));
+    }
+
     public void Dispose()
     {
+        if (m_agent != null)
+        {
+            m_agent.Kill();
+            m_agent.WaitForExit();
+        }
         if (Directory.Exists(m_strDevice)) Directory.Delete(m_strDevice, true);
         Directory.Delete(m_strDesktop, true);
     }
@@ -71,6 +93,43 @@ public class DeviceTests : IDisposable
         }
     }
 
+    [Fact]
+    public void PipeOverActiveSyncOpensADatabaseOnTheDevice()
+    {
+        using (Pipe pipe = new Pipe())
+        {
+            StartAgent();
+            Assert.Equal(PipeStatus.Ok, pipe.TryOpenRAPI());
+            Assert.Equal(PipeConnectionType.Rapi, pipe.ConnectionType);
+            Assert.Equal("Test Device", pipe.GetDeviceName());
+
+            Directory.CreateDirectory(Path.Combine(m_strDevice, "My Documents"));
+            using (SqlCeDatabase db = new SqlCeDatabase(pipe, "\\My Documents\\Orders.sdf"))
+            {
+                Assert.True(db.Create(false));
+                Assert.True(db.Open());
+                Assert.True(db.Close());
+            }
+            using (CeFileSystem fs = new CeFileSystem())
+            {
+                Assert.True(fs.Connect());
+                Assert.Equal("Orders.sdf", Assert.Single(fs.FindAllFiles("\\My Documents\\*.sdf", FindAllOption.None)).Name);
+            }
+
+            // The server going away aborts the pipe.
+            m_agent.Kill();
+            m_agent.WaitForExit();
+            m_agent = null;
+            int nAborts = 0;
+            pipe.PipeAbort += (s, e) => nAborts++;
+            Assert.Null(pipe.Request("DbOpen", "\\My Documents\\Orders.sdf", "", new object[0]));
+            Assert.Equal(1, nAborts);
+            Assert.False(pipe.IsOpen);
+            // With no server on the device the connection is refused.
+            Assert.Equal(PipeStatus.ConnectionRefused, pipe.TryOpenRAPI());
+        }
+    }
+
     private class MonitoredForm : Form
     {
         public List<DeviceMonitorMsg> Messages = new List<DeviceMonitorMsg>();
@@ -106,10 +165,10 @@ public class DeviceTests : IDisposable
 
             // Without the device a connect gives up after its 5 s wait.
             Directory.Delete(m_strDevice);
-            using (CeFileSystem fs = new CeFileSystem())
+            using (Pipe pipe = new Pipe())
             {
-                Assert.False(fs.Connect());
-                Assert.False(fs.IsConnected);
+                Assert.Equal(PipeStatus.NoStore, pipe.TryOpenRAPI());
+                Assert.False(pipe.IsOpen);
             }
             PumpUntil(() => form.Messages.Count == 2);
             Assert.Equal(new[] { DeviceMonitorMsg.DBT_DEVICEARRIVAL,

@@ -64,6 +64,7 @@ static struct { int kind; int value; } s_handles[MAX_HANDLES];
 static pthread_mutex_t s_lock = PTHREAD_MUTEX_INITIALIZER;
 static int s_nInit = 0;
 static intptr_t s_hInitEvent = 0;
+static pthread_mutex_t s_ioLock = PTHREAD_MUTEX_INITIALIZER;
 static int s_sock = -1;
 
 static intptr_t new_handle(int kind, int value)
@@ -268,10 +269,17 @@ HRESULT CeRapiUninit(void)
         pthread_mutex_unlock(&s_lock);
         return E_FAIL;
     }
+    /* The last uninit ends the link to the server; a call still waiting on it fails. */
     if (--s_nInit == 0 && s_sock >= 0)
     {
-        close(s_sock);
-        s_sock = -1;
+        if (pthread_mutex_trylock(&s_ioLock) == 0)
+        {
+            close(s_sock);
+            s_sock = -1;
+            pthread_mutex_unlock(&s_ioLock);
+        }
+        else
+            shutdown(s_sock, SHUT_RDWR);
     }
     pthread_mutex_unlock(&s_lock);
     return S_OK;
@@ -461,7 +469,7 @@ HRESULT CeRapiInvoke(const WCHAR *dll, const WCHAR *function, DWORD cbInput, voi
     HRESULT hr = S_OK;
     *pcbOutput = 0;
     *ppOutput = NULL;
-    pthread_mutex_lock(&s_lock);
+    pthread_mutex_lock(&s_ioLock);
     if (s_nInit == 0)
         hr = E_UNEXPECTED;
     else if (!device_connected())
@@ -491,7 +499,7 @@ HRESULT CeRapiInvoke(const WCHAR *dll, const WCHAR *function, DWORD cbInput, voi
             s_sock = -1;
         }
     }
-    pthread_mutex_unlock(&s_lock);
+    pthread_mutex_unlock(&s_ioLock);
     free(pInput);
     return hr;
 }

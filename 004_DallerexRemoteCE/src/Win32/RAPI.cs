@@ -84,5 +84,10 @@ namespace Dallerex.Win32
             IntPtr lpProcessAttributes, IntPtr lpThreadAttributes, int fInheritHandles,
             int dwCreationFlags, IntPtr lpEnvironment, IntPtr lpCurrentDirectory,
             IntPtr lpStartupInfo, ref PROCESS_INFORMATION lpProcessInformation);
+
+        [DllImport("rapi.dll", CharSet = CharSet.Unicode)]
+        public static extern int CeRapiInvoke(string pDllPath, string pFunctionName, uint cbInput,
+            IntPtr pInput, out uint pcbOutput, out IntPtr ppOutput, IntPtr ppIRAPIStream,
+            uint dwReserved);
     }
 }
