@@ -27,9 +27,11 @@ namespace Dallerex.Remote
             return m_server.Handle(request);
         }
 
+        /// <summary>The server lets go of its databases once a request still running ends;
+        /// closing does not wait for it.</summary>
         public void Dispose()
         {
-            m_server.Dispose();
+            Task.Run(() => m_server.Dispose());
         }
     }
 
