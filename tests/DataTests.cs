@@ -195,6 +195,33 @@ public class DataTests : IDisposable
     }
 
     [Fact]
+    public void ParametersOfAStatementAreAskedAndBound()
+    {
+        SqlCeDatabase db = Create("param.sdf", "", Schema);
+        Run(db, "INSERT INTO Customers (Name, Code) VALUES ('Ann', 'A1')");
+        Run(db, "INSERT INTO Customers (Name, Code) VALUES ('Bob', 'B1')");
+
+        SqlCeCmd2 cmd = new SqlCeCmd2(db, "SELECT Name FROM Customers WHERE Code = ?");
+        cmd.Prepare();
+        cmd.GetParameterInfo();
+        ParameterDialog dlg = new ParameterDialog(cmd.Parameters);
+        Assert.Equal(1, cmd.Parameters.Count);
+        Assert.Equal(SqlDbType.NChar, cmd.Parameters[0].SqlDbType);
+        Assert.Equal(5, cmd.Parameters[0].Size);
+        cmd.Parameters[0].Value = "B1";
+
+        using (SqlCeRowset rowset = cmd.ExecuteQuery())
+        {
+            DataTable table = rowset.BuildDataTable("Query");
+            rowset.LoadDataTable(table);
+            Assert.Equal("Bob", table.Rows[0]["Name"]);
+            Assert.Equal(1, table.Rows.Count);
+        }
+        dlg.Dispose();
+
+    }
+
+    [Fact]
     public void AFailingStatementReportsTheEnginesErrors()
     {
         SqlCeDatabase db = Create("errors.sdf", "pw", Schema);

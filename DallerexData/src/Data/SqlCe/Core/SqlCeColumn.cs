@@ -31,7 +31,7 @@ namespace Dallerex.Data.SqlCe.Core
             m_nScale = SqlCeTable.GetInt(row, "NUMERIC_SCALE", 0);
             m_bIsNullable = SqlCeTable.GetBool(row, "IS_NULLABLE");
             m_bIsLong = m_type.IsLong;
-            m_bRowGuid = SqlCeTable.GetBool(row, "ROWGUIDCOL");
+            m_bRowGuid = (SqlCeTable.GetInt(row, "COLUMN_FLAGS", 0) & 0x100) != 0;
             m_strDefault = SqlCeTable.GetString(row, "COLUMN_DEFAULT");
             m_bIsIdentity = SqlCeTable.GetInt(row, "AUTOINC_INCREMENT", 0) != 0;
             m_nSeed = SqlCeTable.GetInt(row, "AUTOINC_SEED", 0);
