@@ -696,7 +696,8 @@ namespace StandIn.SqlCe
                 {
                     sb.Append(" DEFAULT (").Append(col.Default).Append(')');
                 }
-                if (!bCaseSensitive && CeTypes.IsChar(col.Type))
+                // GUIDs are text in the file, compared without case as SQL Compact compares them.
+                if ((!bCaseSensitive && CeTypes.IsChar(col.Type)) || col.Type == "uniqueidentifier")
                 {
                     sb.Append(" COLLATE NOCASE");
                 }
