@@ -68,16 +68,40 @@ public class DialogDesignTests : IDisposable
         return (SqlCeTable)m_db.Tables[strName];
     }
 
-    static T Control<T>(Form form, string strName)
+    internal static T Control<T>(Form form, string strName)
     {
         return (T)form.GetType().GetField(strName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
     }
 
-    static DialogResult ClickOK(Form form)
+    internal static DialogResult ClickOK(Form form)
     {
         form.GetType().GetMethod("btnOK_Click", BindingFlags.NonPublic | BindingFlags.Instance)
             .Invoke(form, new object[] { null, EventArgs.Empty });
         return form.DialogResult;
+    }
+
+    /// <summary>
+    /// Runs action on the first form of type T that opens while the returned timer lives: this
+    /// answers the modal dialogs that the code under test shows.
+    /// </summary>
+    internal static Timer Answer<T>(Action<T> action) where T : Form
+    {
+        Timer timer = new Timer();
+        timer.Interval = 100;
+        timer.Tick += delegate
+        {
+            foreach (Form form in Application.OpenForms)
+            {
+                if (form is T)
+                {
+                    timer.Stop();
+                    action((T)form);
+                    return;
+                }
+            }
+        };
+        timer.Start();
+        return timer;
     }
 
     static void SetColumns(Form form, params object[][] rows)
@@ -126,32 +150,16 @@ public class DialogDesignTests : IDisposable
         IndexDesignDialog edit = new IndexDesignDialog(orders, (SqlCeIndex)orders.Indexes["IX_Total"]);
         SetColumns(edit, new object[] { "NoSuchColumn", "ASC" });
 
-        // The error dialog is modal: a timer closes it once it is up.
-        List<string> shown = new List<string>();
-        Timer timer = new Timer();
-        timer.Interval = 100;
-        timer.Tick += delegate
+        // The error dialog is modal: it is answered once it is up.
+        int nShown = 0;
+        DialogResult result;
+        using (Answer<DbExceptionDialog>(delegate(DbExceptionDialog dlg) { nShown++; dlg.Close(); }))
         {
-            List<Form> open = new List<Form>();
-            foreach (Form form in Application.OpenForms)
-            {
-                open.Add(form);
-            }
-            foreach (Form form in open)
-            {
-                if (form is DbExceptionDialog)
-                {
-                    shown.Add(form.Text);
-                    form.Close();
-                }
-            }
-        };
-        timer.Start();
-        DialogResult result = ClickOK(edit);
-        timer.Stop();
+            result = ClickOK(edit);
+        }
 
         Assert.NotEqual(DialogResult.OK, result);
-        Assert.Single(shown);
+        Assert.Equal(1, nShown);
         orders.LoadSchema();
         Assert.Equal("Total", ((SqlCeIndex)orders.Indexes["IX_Total"]).Columns[0].Name);
     }
