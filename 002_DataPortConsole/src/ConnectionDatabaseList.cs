@@ -398,8 +398,8 @@ namespace DataPortConsole
         }
 
         /// <summary>
-        /// Writes the device row and any databases not yet in the config set; existing database
-        /// rows and their diagrams are not rewritten.
+        /// Writes the device row and the databases of the list with their diagrams; once the list
+        /// was loaded, the device's rows are written anew, so removed databases and diagrams go.
         /// </summary>
         public void Save()
         {
@@ -447,6 +447,16 @@ namespace DataPortConsole
 
             int i;
 
+            if (m_bLoaded)
+            {
+                foreach (string strTable in new string[] { "Database", "Diagram", "DiagTable" })
+                {
+                    foreach (DataRow row in m_dsConfig.Tables[strTable].Select("devID='" + m_guid.ToString() + "'"))
+                    {
+                        m_dsConfig.Tables[strTable].Rows.Remove(row);
+                    }
+                }
+            }
             for (i = 0; i < m_list.Count; i++)
             {
                 object[] keys = { m_guid, m_list[i].FileName };

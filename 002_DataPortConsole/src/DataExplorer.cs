@@ -143,8 +143,8 @@ namespace DataPortConsole
             foreach (String arg1 in args)
             {
                 // Arguments starting with "/" or "-" are switches, and everything else is opened
-                // as a database file.
-                if (arg1.StartsWith("/") == false &&
+                // as a database file; so is an existing file, whose path starts with "/" on Unix.
+                if ((arg1.StartsWith("/") == false || System.IO.File.Exists(arg1)) &&
                     arg1.StartsWith("-") == false)
                 {
                    // Nodes[0] under the root is the Desktop node only when the local connection

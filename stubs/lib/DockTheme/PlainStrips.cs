@@ -287,12 +287,24 @@ namespace StandIn.Docking
 
         /// <summary>
         /// The panel gives the strip its whole area and shapes it to the edges with a region, which
-        /// Mono does not cut out of the window; kept behind the dock windows, the strip shows only
-        /// along the edges, which the dock windows leave free for it.
+        /// Mono does not cut out of the window; kept behind the dock windows (also those the panel
+        /// adds later), the strip shows only along the edges, which the dock windows leave free.
         /// </summary>
+        protected override void OnParentChanged(System.EventArgs e)
+        {
+            base.OnParentChanged(e);
+            if (Parent != null)
+                Parent.Layout += delegate { KeepBehind(); };
+        }
+
         protected override void OnLayout(LayoutEventArgs levent)
         {
             base.OnLayout(levent);
+            KeepBehind();
+        }
+
+        private void KeepBehind()
+        {
             if (Parent != null && Parent.Controls.GetChildIndex(this) != Parent.Controls.Count - 1)
                 SendToBack();
         }

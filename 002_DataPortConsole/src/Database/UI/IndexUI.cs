@@ -8,7 +8,6 @@ using WeifenLuo.WinFormsUI.Docking;
 using Dallerex.Data;
 using Dallerex.Data.SqlCe.Core;
 using Dallerex.Data.Gui;
-using Dallerex.Data.Gui.Table;
 
 using DataPortConsole.Database.Properties;
 

@@ -1,0 +1,360 @@
+using System;
+using System.ComponentModel;
+using System.Data;
+using System.IO;
+using System.Windows.Forms;
+using WeifenLuo.WinFormsUI.Docking;
+
+namespace DataPortConsole
+{
+    /// <summary>
+    /// The main window: an MDI container whose DockPanel holds the Data Explorer, the property
+    /// pane, the message list and the documents the explorer opens. It keeps the configuration
+    /// (the databases of each connection and their diagrams) in a file of the user's
+    /// application-data folder.
+    /// </summary>
+    public partial class ConsoleForm : Form
+    {
+        private ConsoleLicense m_license = new ConsoleLicense();
+        private DataSet m_dsConfig;
+        private DataExplorer m_dataExplorer;
+        private PropertyEditor m_propEditor;
+        private MessageList m_messageList;
+        private object m_dragData;
+        private bool m_bBusy;
+        private bool m_bAnimateFiller;
+        private bool m_bAnimateRapi;
+
+        public ConsoleForm(string[] args)
+        {
+            InitializeComponent();
+            dockPanel.Theme = new StandIn.Docking.PlainTheme();
+            m_dsConfig = LoadConfigFile();
+
+            m_propEditor = new PropertyEditor();
+            m_messageList = new MessageList();
+            m_dataExplorer = new DataExplorer(this, m_propEditor, args);
+            m_dataExplorer.Show(dockPanel, DockState.DockLeft);
+            m_propEditor.Show(m_dataExplorer.Pane, DockAlignment.Bottom, 0.4);
+            m_messageList.Show(dockPanel, DockState.DockBottomAutoHide);
+            DeleteInstallerFiles();
+        }
+
+        #region Configuration
+
+        /// <summary>
+        /// The configuration file: Config.xml in the DataPortConsole folder of the user's
+        /// application data.
+        /// </summary>
+        public static string ConfigFileName
+        {
+            get
+            {
+                string strFolder = Path.Combine(Environment.GetFolderPath(
+                    Environment.SpecialFolder.ApplicationData), "DataPortConsole");
+                return Path.Combine(strFolder, "Config.xml");
+            }
+        }
+
+        /// <summary>
+        /// The schema (Config.xsd, embedded) gives the tables Device, Database, Diagram and
+        /// DiagTable; the file, when there is one, gives their rows.
+        /// </summary>
+        private static DataSet LoadConfigFile()
+        {
+            DataSet ds = new DataSet();
+
+            using (Stream stream = typeof(ConsoleForm).Assembly.GetManifestResourceStream("DataPortConsole.Config.xsd"))
+            {
+                ds.ReadXmlSchema(stream);
+            }
+            if (File.Exists(ConfigFileName))
+            {
+                try
+                {
+                    ds.ReadXml(ConfigFileName, XmlReadMode.IgnoreSchema);
+                }
+                catch (Exception ex)
+                {
+                    ds.Clear();
+                    MessageBox.Show("The configuration file " + ConfigFileName + " could not be read: " +
+                        ex.Message, "Configuration", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                }
+            }
+            return ds;
+        }
+
+        public DataSet ConfigData
+        {
+            get { return m_dsConfig; }
+        }
+
+        public void SaveConfigFile()
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(ConfigFileName));
+            m_dsConfig.WriteXml(ConfigFileName);
+        }
+
+        #endregion
+
+        #region Parts of the window
+
+        public ConsoleLicense License
+        {
+            get { return m_license; }
+        }
+
+        public DockPanel DockPanel
+        {
+            get { return dockPanel; }
+        }
+
+        public DataExplorer DataExplorer
+        {
+            get { return m_dataExplorer; }
+        }
+
+        public PropertyEditor PropertyEditor
+        {
+            get { return m_propEditor; }
+        }
+
+        public MessageList MessageList
+        {
+            get { return m_messageList; }
+        }
+
+        public ToolStrip MainToolStrip
+        {
+            get { return toolStripMain; }
+        }
+
+        /// <summary>
+        /// The object last dragged from the explorer tree.
+        /// </summary>
+        public object DragData
+        {
+            get { return m_dragData; }
+            set { m_dragData = value; }
+        }
+
+        /// <summary>
+        /// Set while a window runs a long operation; a query window starts none while it is set.
+        /// </summary>
+        public bool IsBusy
+        {
+            get { return m_bBusy; }
+            set { m_bBusy = value; }
+        }
+
+        #endregion
+
+        #region Status strip
+
+        /// <summary>
+        /// The status text; it may be set from a worker thread.
+        /// </summary>
+        public string StatusLabel
+        {
+            set
+            {
+                if (InvokeRequired)
+                {
+                    Invoke(new SetStatusLabelDelegate(SetStatusLabel), value);
+                }
+                else
+                {
+                    SetStatusLabel(value);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The progress bar's percentage; -1 hides the bar. It may be set from a worker thread.
+        /// </summary>
+        public int StatusProgressBar1
+        {
+            set
+            {
+                if (InvokeRequired)
+                {
+                    Invoke(new SetStatusProgressDelegate(SetStatusProgress), 1, value);
+                }
+                else
+                {
+                    SetStatusProgress(1, value);
+                }
+            }
+        }
+
+        private void SetStatusLabel(string strText)
+        {
+            statusLabel.Text = strText;
+        }
+
+        private void SetStatusProgress(int nBar, int nPercent)
+        {
+            statusProgressBar1.Visible = nPercent >= 0;
+            statusProgressBar1.Value = Math.Max(0, Math.Min(100, nPercent));
+        }
+
+        /// <summary>
+        /// Animates the filler of the status strip while a window works.
+        /// </summary>
+        public void AnimateFiller(bool bAnimate)
+        {
+            m_bAnimateFiller = bAnimate;
+            statusFiller.Image = Properties.Resources.Fill_0;
+            timerAnimate.Enabled = m_bAnimateFiller || m_bAnimateRapi;
+        }
+
+        /// <summary>
+        /// Animates the ActiveSync icon of the status strip while the explorer connects.
+        /// </summary>
+        public void AnimateRapi(bool bAnimate)
+        {
+            m_bAnimateRapi = bAnimate;
+            statusRapi.Visible = bAnimate;
+            timerAnimate.Enabled = m_bAnimateFiller || m_bAnimateRapi;
+        }
+
+        private void timerAnimate_Tick(object sender, EventArgs e)
+        {
+            timerAnimate.Tag = timerAnimate.Tag == null ? (object)true : null;
+            if (m_bAnimateFiller)
+            {
+                statusFiller.Image = timerAnimate.Tag == null ? Properties.Resources.Fill_0 : Properties.Resources.Fill_01;
+            }
+            if (m_bAnimateRapi)
+            {
+                statusRapi.Image = timerAnimate.Tag == null ? Properties.Resources.ActiveSync : Properties.Resources.ActiveSyncOff;
+            }
+        }
+
+        #endregion
+
+        #region Start and close
+
+        private void ConsoleForm_Shown(object sender, EventArgs e)
+        {
+            if (Properties.Settings.Default.CheckUpdateOnLoad)
+            {
+                menuToolsUpdate_Click(this, EventArgs.Empty);
+            }
+        }
+
+        /// <summary>
+        /// Once the update wizard's installer has run, the files it unpacked to the temporary
+        /// folder are deleted.
+        /// </summary>
+        private void DeleteInstallerFiles()
+        {
+            string strFiles = Properties.Settings.Default.InstallerFilesToDelete;
+
+            if (Properties.Settings.Default.InstallPending || string.IsNullOrEmpty(strFiles))
+            {
+                return;
+            }
+            foreach (string strFile in strFiles.Split(','))
+            {
+                File.Delete(Path.Combine(Path.GetTempPath(), strFile));
+            }
+            Properties.Settings.Default.InstallerFilesToDelete = "";
+        }
+
+        private void ConsoleForm_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            m_dataExplorer.Save();
+            SaveConfigFile();
+            m_dataExplorer.ClosePipes();
+            Properties.Settings.Default.Save();
+        }
+
+        #endregion
+
+        #region Menus
+
+        private void menuFileOpen_Click(object sender, EventArgs e)
+        {
+            m_dataExplorer.MenuOpen();
+        }
+
+        private void menuFileExit_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        private void menuViewExplorer_Click(object sender, EventArgs e)
+        {
+            m_dataExplorer.Show(dockPanel);
+        }
+
+        private void menuViewProperties_Click(object sender, EventArgs e)
+        {
+            m_propEditor.Show(dockPanel);
+        }
+
+        private void menuViewMessages_Click(object sender, EventArgs e)
+        {
+            m_messageList.Show(dockPanel);
+        }
+
+        private void menuToolsOptions_Click(object sender, EventArgs e)
+        {
+            using (OptionsDialog dlg = new OptionsDialog())
+            {
+                dlg.ShowDialog(this);
+            }
+        }
+
+        private void menuToolsUpdate_Click(object sender, EventArgs e)
+        {
+            using (UpdateWizard dlg = new UpdateWizard())
+            {
+                dlg.ShowDialog(this);
+            }
+        }
+
+        private void menuHelpAbout_Click(object sender, EventArgs e)
+        {
+            using (CopyrightDialog dlg = new CopyrightDialog())
+            {
+                dlg.ShowDialog(this);
+            }
+        }
+
+        /// <summary>
+        /// The Window menu lists the open documents; a click activates one.
+        /// </summary>
+        private void menuWindow_DropDownOpening(object sender, EventArgs e)
+        {
+            while (menuWindow.DropDownItems.Count > 2)
+            {
+                menuWindow.DropDownItems.RemoveAt(2);
+            }
+            foreach (IDockContent content in dockPanel.DocumentsToArray())
+            {
+                ToolStripMenuItem item = new ToolStripMenuItem(content.DockHandler.TabText);
+                item.Checked = content == dockPanel.ActiveDocument;
+                item.Tag = content;
+                item.Click += new EventHandler(menuWindowDocument_Click);
+                menuWindow.DropDownItems.Add(item);
+            }
+        }
+
+        private void menuWindowDocument_Click(object sender, EventArgs e)
+        {
+            ((IDockContent)((ToolStripMenuItem)sender).Tag).DockHandler.Activate();
+        }
+
+        private void menuWindowCloseAll_Click(object sender, EventArgs e)
+        {
+            foreach (IDockContent content in dockPanel.DocumentsToArray())
+            {
+                content.DockHandler.Close();
+            }
+        }
+
+        #endregion
+    }
+}
