@@ -143,7 +143,7 @@ public class DataTests : IDisposable
     }
 
     [Fact]
-    public void RenamingATableRenamesItsTreeNode()
+    public void RenamingAndDroppingATableFollowInItsTreeNode()
     {
         SqlCeDatabase db = Create("rename.sdf", "", Schema);
         SqlCeTable orders = (SqlCeTable)db.Tables["Orders"];
@@ -155,10 +155,36 @@ public class DataTests : IDisposable
         Assert.Equal("Sales", node.Text);
         Assert.Contains("Sales", db.GetTableNames());
 
-        Run(db, orders.DropCommand);
-        orders.OnDropped();
+        new OpenDatabaseProperties(db).DropTable(orders);
         Assert.Empty(folder.Nodes);
-        Assert.DoesNotContain("Sales", db.GetTableNames());
+        Assert.Equal(1, db.Tables.Count);
+        Assert.Equal(new string[] { "Customers" }, db.GetTableNames());
+    }
+
+    [Fact]
+    public void ColumnPropertiesRenameAColumnAndSetItsDefault()
+    {
+        SqlCeDatabase db = Create("column.sdf", "", Schema);
+        SqlCeTable customers = (SqlCeTable)db.Tables["Customers"];
+        customers.LoadSchema();
+        TreeNode node = new TreeNode("Code (nchar(5))");
+        Type type = typeof(OpenDatabaseProperties).Assembly.GetType("DataPortConsole.Database.Properties.ColumnProperties");
+        object props = Activator.CreateInstance(type, customers.Columns["Code"], node);
+
+        type.GetProperty("Name").SetValue(props, "Zip");
+        type.GetProperty("Default").SetValue(props, "'00000'");
+        Assert.Equal("Zip", node.Text);
+
+        customers.LoadSchema();
+        Assert.Equal("'00000'", customers.Columns["Zip"].Default);
+        Assert.Null(customers.Columns["Code"]);
+        Run(db, "INSERT INTO Customers (Name) VALUES ('Ann')");
+        using (SqlCeRowset rowset = new SqlCeCmd2(db, "SELECT Zip FROM Customers").ExecuteQuery())
+        {
+            rowset.GetRows(1);
+            Assert.True(rowset.GetNextRow());
+            Assert.Equal("00000", rowset.GetObject(0));
+        }
     }
 
     [Fact]
