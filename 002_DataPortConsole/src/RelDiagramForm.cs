@@ -9,7 +9,6 @@ using Dallerex.Data;
 using Dallerex.Data.SqlCe.Core;
 using DataPortConsole.Diagram;
 using DataPortConsole.Database.Properties;
-using Dallerex.Ide.Windows.Forms.PropertyEditing;
 using Dallerex.Data.Gui;
 
 namespace DataPortConsole
