@@ -1,34 +1,34 @@
 using System.Drawing;
 using System.Windows.Forms;
+using Dallerex.Data.SqlCe.Core;
 using DataPortConsole;
 using Microsoft.Win32;
 using Xunit;
 
 public class SmallTypesTests
 {
-    const string WindowKey = @"Software\DataPortConsoleTests\PersistWindowState";
+    /// <summary>
+    /// The key under which ParameterDialog keeps its window.
+    /// </summary>
+    const string WindowKey = @"Software\ExampleSoft\DataPortConsole\ParameterDialog";
 
-    static Form ShowPersisted()
+    static Form ShowParameterDialog()
     {
-        Form form = new Form();
-        PersistWindowState state = new PersistWindowState();
-        state.Parent = form;
-        state.RegistryPath = WindowKey;
+        Form form = new ParameterDialog(new SqlCeCmd2(null).Parameters);
         form.Show();
         return form;
     }
 
     [Fact]
-    public void PersistWindowStateRestoresTheBoundsAFormClosedWith()
+    public void ADialogComesBackWithTheBoundsItClosedWith()
     {
         Registry.CurrentUser.DeleteSubKeyTree(WindowKey, false);
-        Form first = ShowPersisted();
+        Form first = ShowParameterDialog();
         first.Bounds = new Rectangle(123, 87, 420, 310);
         first.Close();
 
-        Form second = ShowPersisted();
+        Form second = ShowParameterDialog();
         Assert.Equal(new Rectangle(123, 87, 420, 310), second.Bounds);
-
         second.Close();
         Registry.CurrentUser.DeleteSubKeyTree(WindowKey, false);
     }
