@@ -8,7 +8,6 @@ using Dallerex.Data.Gui;
 using Dallerex.Data.SqlCe;
 using Dallerex.Data.SqlCe.Core;
 using Dallerex.Remote;
-using Dallerex.Utilities;
 using DataPortConsole.Database.Properties;
 
 

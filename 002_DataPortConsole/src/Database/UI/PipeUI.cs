@@ -8,7 +8,6 @@ using Dallerex.Data.Gui.SqlCe;
 using Dallerex.Data.SqlCe;
 using Dallerex.Data.SqlCe.Core;
 using DataPortConsole.Database.Properties;
-using Util;
 
 namespace DataPortConsole.Database.UI
 {
