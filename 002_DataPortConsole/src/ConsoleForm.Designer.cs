@@ -22,6 +22,7 @@ namespace DataPortConsole
             this.menuFileOpen = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFileSeparator = new System.Windows.Forms.ToolStripSeparator();
             this.menuFileExit = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuEdit = new System.Windows.Forms.ToolStripMenuItem();
             this.menuView = new System.Windows.Forms.ToolStripMenuItem();
             this.menuViewExplorer = new System.Windows.Forms.ToolStripMenuItem();
             this.menuViewProperties = new System.Windows.Forms.ToolStripMenuItem();
@@ -52,16 +53,18 @@ namespace DataPortConsole
             // dockPanel
             // 
             this.dockPanel.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.dockPanel.DocumentStyle = WeifenLuo.WinFormsUI.Docking.DocumentStyle.DockingMdi;
+            this.dockPanel.DocumentStyle = WeifenLuo.WinFormsUI.Docking.DocumentStyle.DockingWindow;
             this.dockPanel.Location = new System.Drawing.Point(0, 49);
             this.dockPanel.Name = "dockPanel";
             this.dockPanel.Size = new System.Drawing.Size(984, 590);
             this.dockPanel.TabIndex = 0;
+            this.dockPanel.ActiveDocumentChanged += new System.EventHandler(this.dockPanel_ActiveDocumentChanged);
             // 
             // menuStripMain
             // 
             this.menuStripMain.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.menuFile,
+            this.menuEdit,
             this.menuView,
             this.menuTools,
             this.menuWindow,
@@ -93,6 +96,11 @@ namespace DataPortConsole
             this.menuFileExit.Name = "menuFileExit";
             this.menuFileExit.Text = "E&xit";
             this.menuFileExit.Click += new System.EventHandler(this.menuFileExit_Click);
+            // 
+            // menuEdit
+            // 
+            this.menuEdit.Name = "menuEdit";
+            this.menuEdit.Text = "&Edit";
             // 
             // menuView
             // 
@@ -281,6 +289,7 @@ namespace DataPortConsole
         private System.Windows.Forms.ToolStripMenuItem menuFileOpen;
         private System.Windows.Forms.ToolStripSeparator menuFileSeparator;
         private System.Windows.Forms.ToolStripMenuItem menuFileExit;
+        private System.Windows.Forms.ToolStripMenuItem menuEdit;
         private System.Windows.Forms.ToolStripMenuItem menuView;
         private System.Windows.Forms.ToolStripMenuItem menuViewExplorer;
         private System.Windows.Forms.ToolStripMenuItem menuViewProperties;

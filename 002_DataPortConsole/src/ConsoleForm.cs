@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Data;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using WeifenLuo.WinFormsUI.Docking;
 
@@ -24,6 +25,7 @@ namespace DataPortConsole
         private bool m_bBusy;
         private bool m_bAnimateFiller;
         private bool m_bAnimateRapi;
+        private Form m_activeDocument;
 
         public ConsoleForm(string[] args)
         {
@@ -268,6 +270,51 @@ namespace DataPortConsole
             SaveConfigFile();
             m_dataExplorer.ClosePipes();
             Properties.Settings.Default.Save();
+        }
+
+        /// <summary>
+        /// The documents are docked windows, not MDI children (Mono's MDI fails when a docked MDI
+        /// child closes), so the main window does what MDI does for them: it merges the active
+        /// document's menu into its own and tells documents when they become active and inactive,
+        /// as their Activated and Deactivate handlers (tool strip merging) expect.
+        /// </summary>
+        private void dockPanel_ActiveDocumentChanged(object sender, EventArgs e)
+        {
+            DeactivateDocument();
+            m_activeDocument = dockPanel.ActiveDocument as Form;
+            if (m_activeDocument != null)
+            {
+                if (m_activeDocument.MainMenuStrip != null)
+                {
+                    ToolStripManager.Merge(m_activeDocument.MainMenuStrip, menuStripMain);
+                }
+                RaiseFormEvent(m_activeDocument, "OnActivated");
+                m_activeDocument.FormClosed += new FormClosedEventHandler(activeDocument_FormClosed);
+            }
+        }
+
+        private void activeDocument_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            DeactivateDocument();
+        }
+
+        private void DeactivateDocument()
+        {
+            if (m_activeDocument != null)
+            {
+                m_activeDocument.FormClosed -= new FormClosedEventHandler(activeDocument_FormClosed);
+                if (m_activeDocument.MainMenuStrip != null)
+                {
+                    ToolStripManager.RevertMerge(menuStripMain, m_activeDocument.MainMenuStrip);
+                }
+                RaiseFormEvent(m_activeDocument, "OnDeactivate");
+                m_activeDocument = null;
+            }
+        }
+
+        private static void RaiseFormEvent(Form form, string strMethod)
+        {
+            typeof(Form).GetMethod(strMethod, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { EventArgs.Empty });
         }
 
         #endregion

@@ -1070,6 +1070,7 @@ namespace DataPortConsole
 
         private void treeExplorer_AfterSelect(object sender, TreeViewEventArgs e)
         {
+            OnObjectSelected(e.Node.Tag);
         }
 
         private void treeExplorer_BeforeExpand(object sender, TreeViewCancelEventArgs e)
@@ -1084,6 +1085,16 @@ namespace DataPortConsole
                 {
                     ExpandSyncSource(e.Node);
                 }
+            }
+        }
+
+        private void treeExplorer_MouseDown(object sender, MouseEventArgs e)
+        {
+            // Mono opens a node's context menu on the press, before NodeMouseClick, so the node
+            // under the mouse is selected here already.
+            if (e.Button == MouseButtons.Right && treeExplorer.GetNodeAt(e.X, e.Y) != null)
+            {
+                treeExplorer.SelectedNode = treeExplorer.GetNodeAt(e.X, e.Y);
             }
         }
 
@@ -2916,6 +2927,7 @@ namespace DataPortConsole
             this.treeExplorer.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.treeExplorer_AfterSelect);
             this.treeExplorer.DragEnter += new System.Windows.Forms.DragEventHandler(this.treeExplorer_DragEnter);
             this.treeExplorer.NodeMouseClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(this.treeExplorer_NodeMouseClick);
+            this.treeExplorer.MouseDown += new System.Windows.Forms.MouseEventHandler(this.treeExplorer_MouseDown);
             this.treeExplorer.BeforeLabelEdit += new System.Windows.Forms.NodeLabelEditEventHandler(this.treeExplorer_BeforeLabelEdit);
             // 
             // imlTree

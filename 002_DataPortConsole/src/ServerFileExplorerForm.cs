@@ -117,7 +117,7 @@ namespace DataPortConsole
             this.treeFolder.SelectedImageIndex = 0;
             this.treeFolder.Size = new System.Drawing.Size(203, 364);
             this.treeFolder.TabIndex = 0;
-            this.treeFolder.MouseClick += new System.Windows.Forms.MouseEventHandler(this.treeFolder_MouseClick);
+            this.treeFolder.MouseDown += new System.Windows.Forms.MouseEventHandler(this.treeFolder_MouseClick);
             this.treeFolder.AfterLabelEdit += new System.Windows.Forms.NodeLabelEditEventHandler(this.treeFolder_AfterLabelEdit);
             this.treeFolder.BeforeExpand += new System.Windows.Forms.TreeViewCancelEventHandler(this.treeFolder_BeforeExpand);
             this.treeFolder.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.treeFolder_AfterSelect);

@@ -403,6 +403,11 @@ namespace DataPortConsole
 					}
 			} 
 			
+			if(defValue.Length > 0)
+			{
+				sb.Append(" DEFAULT ").Append(defValue);
+			}
+			
 			// NOT NULL is left out for identity columns even when Nullable is unchecked.
 			if(!allowNull && !identity)
 			{

@@ -127,6 +127,20 @@ namespace ScintillaNet
             get { return m_bInitializing; }
         }
 
+        /// <summary>
+        /// Mono's text box draws past the end of a shorter new text while the old selection
+        /// still covers more; the selection is emptied before the text is replaced.
+        /// </summary>
+        public override string Text
+        {
+            get { return base.Text; }
+            set
+            {
+                Select(0, 0);
+                base.Text = value;
+            }
+        }
+
         protected override void OnTextChanged(EventArgs e)
         {
             if (!m_lexing.Colouring)
