@@ -1381,7 +1381,7 @@ namespace DataPortConsole
         // Only the sort mode whose radio button is checked is stored. The other one is saved as an
         // empty string.
         m_ttoSel.OrderByClause = ( radioOrderBy.Checked ? txtOrderBy.Text : "");
-        m_ttoSel.IndexName = ( radioUseIndex.Checked ? cbxIndex.SelectedText : "" );
+        m_ttoSel.IndexName = ( radioUseIndex.Checked ? cbxIndex.Text : "" );
         m_ttoSel.AppendMode = chkAppendTable.Checked;
       }
     }
@@ -1430,7 +1430,7 @@ namespace DataPortConsole
 
           if ( table.Indexes.Contains(m_ttoSel.IndexName) )
           {
-            cbxIndex.SelectedText = m_ttoSel.IndexName;
+            cbxIndex.Text = m_ttoSel.IndexName;
           }
         }
         else if (m_ttoSel.OrderByClause.Length > 0)
@@ -1559,7 +1559,7 @@ namespace DataPortConsole
       m_engine.SchemaOnly = chkSchemaOnly.Checked;
       m_engine.CountSourceRows = chkCountRows.Checked;
             
-      m_engine.CountSourceRows = chkCountRows.Checked;
+      m_engine.StopOnError = chkStopOnError.Checked;
       // Handlers are added every time this page is shown and are never removed. Showing the page
       // twice on the same engine would run each handler twice.
       m_engine.TransferProgress += new DataTransferEventHandler(engine_TransferProgress);

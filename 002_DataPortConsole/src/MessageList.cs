@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using WeifenLuo.WinFormsUI.Docking;
 using Dallerex.Data;
+using Dallerex.Data.Gui;
 
 namespace DataPortConsole
 {

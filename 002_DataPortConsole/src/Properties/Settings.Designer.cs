@@ -405,6 +405,25 @@ namespace DataPortConsole.Properties
             }
         }
 
+        /// <summary>
+        /// Where the SQL Server stand-in keeps its databases; empty for a folder in the user's
+        /// application data.
+        /// </summary>
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string SqlSrvDataFolder
+        {
+            get
+            {
+                return ((string)(this["SqlSrvDataFolder"]));
+            }
+            set
+            {
+                this["SqlSrvDataFolder"] = value;
+            }
+        }
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("True")]

@@ -151,6 +151,7 @@ namespace DataPortConsole.Database.Transfer
             // still apply.
             m_import.AppendMode = m_bAppendMode;
             m_import.SchemaOnly = m_bSchemaOnly;
+            m_import.StopOnError = m_bStopOnError;
             m_import.CountSourceRows = m_countRows;
 
             m_import.ImportDatabase(m_dbSqlCe);

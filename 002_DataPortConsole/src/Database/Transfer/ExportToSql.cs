@@ -42,6 +42,7 @@ namespace DataPortConsole.Database.Transfer
         {
             m_dbSqlCe = dbSqlCe;
             m_license = license;
+            StandIn.OleDb.OleDbDataSource.SqlServerFolder = DataPortConsole.Properties.Settings.Default.SqlSrvDataFolder;
         }
 
         /// <summary>
@@ -180,6 +181,7 @@ namespace DataPortConsole.Database.Transfer
         {
             m_import.SchemaOnly = m_bSchemaOnly;
             m_import.AppendMode = m_bAppendMode;
+            m_import.StopOnError = m_bStopOnError;
             m_import.CountSourceRows = m_countRows;
             m_import.ImportDatabase(m_dbSqlCe);
         }

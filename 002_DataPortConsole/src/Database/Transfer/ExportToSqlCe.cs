@@ -87,13 +87,10 @@ namespace DataPortConsole.Database.Transfer
             return this.Name;
         }
 
-        /// <summary>
-        /// StopOnError is stored but never passed to the export, so it has no effect on this
-        /// transfer.
-        /// </summary>
         public void TransferData()
         {
             this.m_export.SchemaOnly = this.m_bSchemaOnly;
+            this.m_export.StopOnError = this.m_bStopOnError;
             this.m_export.AppendMode = this.m_bAppendMode;
             this.m_export.CountSourceRows = this.m_countRows;
             this.m_export.ExportTo(this.m_dbSqlCeTgt);

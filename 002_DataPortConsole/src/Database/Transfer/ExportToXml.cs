@@ -101,9 +101,10 @@ namespace DataPortConsole.Database.Transfer
         /// </summary>
         public void TransferData()
             {
-            // SchemaOnly and CountSourceRows are copied at every transfer. No append setting is
-            // passed to the XML exporter.
+            // SchemaOnly, StopOnError and CountSourceRows are copied at every transfer. No append
+            // setting is passed to the XML exporter.
             m_xmlExport.SchemaOnly = this.SchemaOnly;
+            m_xmlExport.StopOnError = m_bStopOnError;
 			m_xmlExport.CountSourceRows = m_countRows;
             m_xmlExport.ExportTo(m_strXmlFileName);
             }

@@ -41,6 +41,7 @@ namespace DataPortConsole.Database.Transfer
     {
       m_dbSqlCe = dbSqlCe;
       m_license = license;
+      StandIn.OleDb.OleDbDataSource.SqlServerFolder = DataPortConsole.Properties.Settings.Default.SqlSrvDataFolder;
     }
 
     /// <summary>
