@@ -338,7 +338,8 @@ namespace StandIn.Agent
                 CeColumn c = result.Columns[i];
                 columns[i] = new object[] { c.Name, c.TypeName, c.Size, c.Precision, c.Scale, c.AllowNull, c.BaseTable, c.BaseColumn, c.IsKey, c.IsIdentity, c.IsLong };
             }
-            return new object[] { m_nHandle, columns };
+            // A statement without rows answers the count of rows it changed as a third result.
+            return columns.Length == 0 ? new object[] { m_nHandle, columns, result.RowsAffected } : new object[] { m_nHandle, columns };
         }
 
         private static object[] Fetch(Cursor cursor, int nMax)

@@ -88,6 +88,7 @@ namespace StandIn.SqlCe
         private int m_nVersion;
         private bool m_bCaseSensitive;
         private object m_lastIdentity = DBNull.Value;
+        private string m_strIdentityInsert;
         private int m_nSavepoint;
         private int m_nChanges;
         private string m_strStamp;
@@ -605,6 +606,12 @@ namespace StandIn.SqlCe
                 DropIndex(r);
                 return done;
             }
+            else if (r.Peek().Is("SET") && r.Peek(1).Is("IDENTITY_INSERT"))
+            {
+                r.Pos = 2;
+                SetIdentityInsert(r);
+                return done;
+            }
             return Generic(toks, parameters);
         }
 
@@ -622,6 +629,19 @@ namespace StandIn.SqlCe
         /// </summary>
         private CeResult Generic(List<Tok> toks, IList<KeyValuePair<string, object>> parameters)
         {
+            int nInto = toks.Count > 1 && toks[1].Is("INTO") ? 2 : 1;
+            string strTable = toks[0].Is("INSERT") && nInto < toks.Count ? toks[nInto].Text : null;
+            string strIdentity = strTable == null ? null : IdentityColumn(strTable);
+            if (strIdentity != null && !Same(strTable, m_strIdentityInsert) && nInto + 1 < toks.Count && toks[nInto + 1].IsSym("("))
+            {
+                for (int i = nInto + 2; i < toks.Count && !toks[i].IsSym(")"); i++)
+                {
+                    if (toks[i].IsIdent && Same(toks[i].Text, strIdentity))
+                    {
+                        throw Fail(25553, "The column cannot be modified. [ Column name = " + strIdentity + " ]");
+                    }
+                }
+            }
             CeResult result = new CeResult();
             using (SqliteCommand cmd = m_conn.CreateCommand())
             {
@@ -645,16 +665,38 @@ namespace StandIn.SqlCe
             {
                 m_nChanges++;
             }
-            if (toks[0].Is("INSERT") && result.RowsAffected > 0)
+            if (strIdentity != null && result.RowsAffected > 0)
             {
-                int nInto = toks[1].Is("INTO") ? 2 : 1;
-                string strIdentity = IdentityColumn(toks[nInto].Text);
-                if (strIdentity != null)
-                {
-                    m_lastIdentity = Scalar("SELECT " + CeSql.Quote(strIdentity) + " FROM " + CeSql.Quote(toks[nInto].Text) + " WHERE rowid = last_insert_rowid()");
-                }
+                m_lastIdentity = Scalar("SELECT " + CeSql.Quote(strIdentity) + " FROM " + CeSql.Quote(strTable) + " WHERE rowid = last_insert_rowid()");
             }
             return result;
+        }
+
+        /// <summary>
+        /// SET IDENTITY_INSERT t ON|OFF: while ON, an INSERT into t may give its IDENTITY
+        /// column's values. One table of the session at a time.
+        /// </summary>
+        private void SetIdentityInsert(TokReader r)
+        {
+            CeTable table = Table(r.Ident());
+            bool bOn = r.Accept("ON");
+            if (!bOn)
+            {
+                r.Expect("OFF");
+            }
+            End(r);
+            if (!table.Cols.Exists(c => c.IsIdentity))
+            {
+                throw Fail(25554, "The table does not have an IDENTITY column. [ Table name = " + table.Name + " ]");
+            }
+            if (bOn && m_strIdentityInsert != null && !Same(m_strIdentityInsert, table.Name))
+            {
+                throw Fail(25555, "SET IDENTITY_INSERT is already ON for another table. [ Table name = " + m_strIdentityInsert + " ]");
+            }
+            if (bOn || Same(m_strIdentityInsert, table.Name))
+            {
+                m_strIdentityInsert = bOn ? table.Name : null;
+            }
         }
 
         /// <summary>The statement as SQLite reads it; the INFORMATION_SCHEMA views it names are

@@ -201,7 +201,8 @@ namespace StandIn.SqlCe
 
         /// <summary>
         /// The identity column is filled in after each insert that leaves it NULL, from the next
-        /// value kept in __ce_col.
+        /// value kept in __ce_col. An explicit value (IDENTITY_INSERT ON) at or past the next one
+        /// moves it on when the increment is positive; a negative increment keeps its range.
         /// </summary>
         private void SyncTrigger(string strTable)
         {
@@ -212,10 +213,12 @@ namespace StandIn.SqlCe
                 return;
             }
             string strWhere = " WHERE tbl = " + CeSql.Literal(strTable) + " AND col = " + CeSql.Literal(strCol);
+            string strNew = "NEW." + CeSql.Quote(strCol);
             Exec("CREATE TRIGGER " + CeSql.Quote("__ce_id_" + strTable) + " AFTER INSERT ON " + CeSql.Quote(strTable)
-                + " FOR EACH ROW WHEN NEW." + CeSql.Quote(strCol) + " IS NULL BEGIN UPDATE " + CeSql.Quote(strTable)
-                + " SET " + CeSql.Quote(strCol) + " = (SELECT next FROM __ce_col" + strWhere + ") WHERE rowid = NEW.rowid;"
-                + " UPDATE __ce_col SET next = next + inc" + strWhere + "; END");
+                + " FOR EACH ROW BEGIN UPDATE " + CeSql.Quote(strTable) + " SET " + CeSql.Quote(strCol)
+                + " = (SELECT next FROM __ce_col" + strWhere + ") WHERE rowid = NEW.rowid AND " + strNew + " IS NULL;"
+                + " UPDATE __ce_col SET next = COALESCE(" + strNew + ", next) + inc" + strWhere
+                + " AND (" + strNew + " IS NULL OR (inc > 0 AND " + strNew + " >= next)); END");
         }
 
         private void SetColumnInfo(string strTable, CeCol col, long? next)
