@@ -92,7 +92,10 @@ namespace ScintillaNet
             {
                 m_font = value;
                 if (m_bUseFont)
+                {
                     base.Font = value;
+                    m_lexing.Colourize(true);
+                }
             }
         }
 
@@ -103,6 +106,7 @@ namespace ScintillaNet
             {
                 m_bUseFont = value;
                 base.Font = (value && m_font != null) ? m_font : DefaultEditorFont;
+                m_lexing.Colourize(true);
             }
         }
 
@@ -119,7 +123,15 @@ namespace ScintillaNet
         {
             m_bInitializing = false;
             m_configurationManager.Load();
-            m_lexing.Colourize();
+            m_lexing.Colourize(true);
+        }
+
+        /// <summary>
+        /// The font the text shows in.
+        /// </summary>
+        internal Font DisplayFont
+        {
+            get { return base.Font; }
         }
 
         internal bool Initializing
@@ -132,7 +144,7 @@ namespace ScintillaNet
             if (!m_lexing.Colouring)
             {
                 m_undoRedo.Record();
-                m_lexing.Colourize();
+                m_lexing.ScheduleColourize();
             }
             base.OnTextChanged(e);
         }
