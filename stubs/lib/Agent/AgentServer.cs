@@ -186,6 +186,7 @@ namespace StandIn.Agent
                     return None;
                 case "DbOpen":
                     CeDatabase db = CeDatabase.Open(MapPath((string)a[0]), (string)a[1]);
+                    db.StrictIdentity = true;
                     m_dbs[++m_nHandle] = db;
                     return new object[] { m_nHandle, db.Version };
                 case "DbClose":

@@ -118,6 +118,13 @@ namespace StandIn.SqlCe
             get { return m_nVersion; }
         }
 
+        /// <summary>
+        /// SQL Compact's rule, which the agent sets: an INSERT gives an IDENTITY column's value
+        /// only while SET IDENTITY_INSERT is ON for its table. Left off, any INSERT may give it,
+        /// as Jet takes COUNTER values (the Access stand-in).
+        /// </summary>
+        public bool StrictIdentity { get; set; }
+
         private static SqliteConnection Connect(string strFile)
         {
             SqliteConnectionStringBuilder builder = new SqliteConnectionStringBuilder();
@@ -632,7 +639,7 @@ namespace StandIn.SqlCe
             int nInto = toks.Count > 1 && toks[1].Is("INTO") ? 2 : 1;
             string strTable = toks[0].Is("INSERT") && nInto < toks.Count ? toks[nInto].Text : null;
             string strIdentity = strTable == null ? null : IdentityColumn(strTable);
-            if (strIdentity != null && !Same(strTable, m_strIdentityInsert) && nInto + 1 < toks.Count && toks[nInto + 1].IsSym("("))
+            if (strIdentity != null && StrictIdentity && !Same(strTable, m_strIdentityInsert) && nInto + 1 < toks.Count && toks[nInto + 1].IsSym("("))
             {
                 for (int i = nInto + 2; i < toks.Count && !toks[i].IsSym(")"); i++)
                 {
