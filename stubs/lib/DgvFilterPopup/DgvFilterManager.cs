@@ -64,7 +64,7 @@ namespace DgvFilterPopup
             Rectangle rect = m_dataGridView.GetCellDisplayRectangle(nColumnIndex, -1, false);
             FilterPopup popup = new FilterPopup(filter, m_dataGridView.Columns[nColumnIndex].HeaderText);
             popup.Location = m_dataGridView.PointToScreen(new Point(rect.Left, rect.Bottom));
-            popup.Show(m_dataGridView.FindForm());
+            popup.Show(m_dataGridView.TopLevelControl);
         }
 
         public void ActivateFilter(bool bActive, int nColumnIndex)

@@ -18,7 +18,7 @@ namespace ScintillaNet
         }
 
         /// <summary>
-        /// The find/replace window of the editor, owned by the editor's form.
+        /// The find/replace window of the editor, owned by the window the editor is in.
         /// </summary>
         public FindReplaceDialog Window
         {
@@ -26,7 +26,7 @@ namespace ScintillaNet
             {
                 if (m_window == null || m_window.IsDisposed)
                     m_window = new FindReplaceDialog(this);
-                m_window.Owner = m_scintilla.FindForm();
+                m_window.Owner = m_scintilla.TopLevelControl as Form;
                 return m_window;
             }
         }

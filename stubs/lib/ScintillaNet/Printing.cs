@@ -26,7 +26,7 @@ namespace ScintillaNet
             using (PageSetupDialog dialog = new PageSetupDialog())
             {
                 dialog.Document = m_document;
-                dialog.ShowDialog(m_scintilla.FindForm());
+                dialog.ShowDialog(m_scintilla.TopLevelControl);
             }
         }
 
@@ -40,7 +40,7 @@ namespace ScintillaNet
                 using (PrintDialog dialog = new PrintDialog())
                 {
                     dialog.Document = m_document;
-                    if (dialog.ShowDialog(m_scintilla.FindForm()) != DialogResult.OK)
+                    if (dialog.ShowDialog(m_scintilla.TopLevelControl) != DialogResult.OK)
                         return;
                 }
             }
