@@ -174,6 +174,8 @@ public class DataTests : IDisposable
         type.GetProperty("Name").SetValue(props, "Zip");
         type.GetProperty("Default").SetValue(props, "'00000'");
         Assert.Equal("Zip", node.Text);
+        // The unique constraint on the column names it anew without a reload.
+        Assert.Equal("Zip", ((SqlCeIndex)customers.UniqueConstraints[0]).Columns[0].Name);
 
         customers.LoadSchema();
         Assert.Equal("'00000'", customers.Columns["Zip"].Default);

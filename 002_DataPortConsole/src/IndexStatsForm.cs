@@ -216,7 +216,10 @@ namespace DataPortConsole
         private void bindMain_PositionChanged( object sender, EventArgs e )
         {
             // Runs on every move in the summary grid, so each row change issues two more queries
-            // against the database.
+            // against the database. Mono raises it also before any row is bound (EndInit), when
+            // there is no current row for the detail loaders.
+            if ( bindMain.Current == null )
+                return;
             LoadColumnStatistics();
             LoadStepStatistics();
         }

@@ -158,7 +158,8 @@ namespace Dallerex.Data.SqlCe.Core
         }
 
         /// <summary>
-        /// Renames the column in its table.
+        /// Renames the column in its table; the table's indexes and keys name it anew, as the
+        /// engine's do.
         /// </summary>
         public void Rename(string strNewName)
         {
@@ -169,6 +170,10 @@ namespace Dallerex.Data.SqlCe.Core
                 cmd.Parameters.Add(new SqlCe.SqlCeParameter("COLUMN"));
                 cmd.Execute();
             }
+            foreach (SqlCeIndex index in m_table.Indexes)
+                index.RenameColumn(m_strName, strNewName);
+            foreach (SqlCeIndex index in m_table.UniqueConstraints)
+                index.RenameColumn(m_strName, strNewName);
             m_strName = strNewName;
         }
     }

@@ -241,6 +241,11 @@ namespace Dallerex.Data.SqlCe.Core
         {
             get { return m_collation; }
         }
+
+        internal void Rename(string strNewName)
+        {
+            m_strName = strNewName;
+        }
     }
 
     /// <summary>
@@ -331,6 +336,15 @@ namespace Dallerex.Data.SqlCe.Core
                 if (m_bIsPrimaryKey || m_bIsUniqueConstraint)
                     return "ALTER TABLE " + SqlCeTable.Quote(m_table.Name, ColumnDelimiter.DoubleQuote) + " DROP CONSTRAINT " + SqlCeTable.Quote(m_strName, ColumnDelimiter.DoubleQuote);
                 return "DROP INDEX " + SqlCeTable.Quote(m_table.Name, ColumnDelimiter.DoubleQuote) + "." + SqlCeTable.Quote(m_strName, ColumnDelimiter.DoubleQuote);
+            }
+        }
+
+        internal void RenameColumn(string strOldName, string strNewName)
+        {
+            foreach (SqlCeIndexColumn column in m_columns)
+            {
+                if (string.Equals(column.Name, strOldName, StringComparison.OrdinalIgnoreCase))
+                    column.Rename(strNewName);
             }
         }
 
