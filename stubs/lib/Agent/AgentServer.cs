@@ -186,6 +186,7 @@ namespace StandIn.Agent
                     return None;
                 case "DbOpen":
                     CeDatabase db = CeDatabase.Open(MapPath((string)a[0]), (string)a[1]);
+                    db.StrictIdentity = true;
                     m_dbs[++m_nHandle] = db;
                     return new object[] { m_nHandle, db.Version };
                 case "DbClose":
@@ -338,7 +339,8 @@ namespace StandIn.Agent
                 CeColumn c = result.Columns[i];
                 columns[i] = new object[] { c.Name, c.TypeName, c.Size, c.Precision, c.Scale, c.AllowNull, c.BaseTable, c.BaseColumn, c.IsKey, c.IsIdentity, c.IsLong };
             }
-            return new object[] { m_nHandle, columns };
+            // A statement without rows answers the count of rows it changed as a third result.
+            return columns.Length == 0 ? new object[] { m_nHandle, columns, result.RowsAffected } : new object[] { m_nHandle, columns };
         }
 
         private static object[] Fetch(Cursor cursor, int nMax)
