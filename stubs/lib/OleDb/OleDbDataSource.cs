@@ -7,7 +7,8 @@
 // types such as COUNTER, TEXT(n), MEMO, LONGBINARY and Now(); SQL Server's dbo. qualifier
 // and (max) types), and the schema is given as OLE DB schema rowsets: TABLES, COLUMNS (OLE DB
 // type codes and column flags, plus AUTOINC_SEED/AUTOINC_INCREMENT as SQL Compact's provider
-// has them), INDEXES and FOREIGN_KEYS. SQL Server logins are not checked.
+// has them), INDEXES and FOREIGN_KEYS. SQL Server takes identity values only under SET
+// IDENTITY_INSERT, Access at any time. SQL Server logins are not checked.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -94,7 +95,9 @@ namespace StandIn.OleDb
             {
                 throw new OleDbError(unchecked((int)0x80004005), 4060, "Cannot open database \"" + Get(cs, "Initial Catalog") + "\" requested by the login. The login failed.", SqlSource);
             }
-            return new OleDbDataSource(Guard(SqlSource, () => CeDatabase.Open(strFile, null)), false, Get(cs, "Initial Catalog"));
+            CeDatabase db = Guard(SqlSource, () => CeDatabase.Open(strFile, null));
+            db.StrictIdentity = true;
+            return new OleDbDataSource(db, false, Get(cs, "Initial Catalog"));
         }
 
         public void Dispose()

@@ -593,12 +593,6 @@ namespace StandIn.SqlCe
                 }
                 r.Pos = 0;
             }
-            else if (r.Peek().Is("SET") && r.Peek(1).Is("IDENTITY_INSERT"))
-            {
-                r.Pos = 2;
-                IdentityInsert(r);
-                return done;
-            }
             else if (r.Peek().Is("ALTER") && r.Peek(1).Is("TABLE"))
             {
                 r.Pos = 2;

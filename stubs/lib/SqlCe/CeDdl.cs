@@ -125,34 +125,6 @@ namespace StandIn.SqlCe
             return col as string;
         }
 
-        /// <summary>
-        /// SET IDENTITY_INSERT t ON|OFF. Explicit identity values are taken either way; OFF moves
-        /// the next identity past the values given in the increment's direction.
-        /// </summary>
-        private void IdentityInsert(TokReader r)
-        {
-            CeTable table = Table(r.Ident());
-            bool bOn = r.Accept("ON");
-            if (!bOn && !r.Accept("OFF"))
-            {
-                throw CeSql.ParseError(r.Peek().Text);
-            }
-            End(r);
-            string strCol = IdentityColumn(table.Name);
-            if (strCol == null)
-            {
-                throw Fail(25553, "The table does not have the identity property. Cannot perform SET operation. [ Table name = " + table.Name + " ]");
-            }
-            if (!bOn)
-            {
-                string strQuoted = CeSql.Quote(strCol);
-                string strFrom = " FROM " + CeSql.Quote(table.Name) + ")";
-                Exec("UPDATE __ce_col SET next = CASE WHEN inc > 0 AND (SELECT MAX(" + strQuoted + ")" + strFrom + " >= next THEN (SELECT MAX(" + strQuoted + ")" + strFrom + " + inc"
-                    + " WHEN inc < 0 AND (SELECT MIN(" + strQuoted + ")" + strFrom + " <= next THEN (SELECT MIN(" + strQuoted + ")" + strFrom + " + inc ELSE next END"
-                    + " WHERE tbl = ? AND col = ?", table.Name, strCol);
-            }
-        }
-
         private bool NameTaken(string strName)
         {
             if (Convert.ToInt64(Scalar("SELECT COUNT(*) FROM main.sqlite_master WHERE name = ? COLLATE NOCASE", strName)) > 0)
