@@ -246,6 +246,16 @@ public class DataTests : IDisposable
             Assert.Equal(1, table.Rows.Count);
         }
         dlg.Dispose();
+        // A statement without rows run as a query reports the rows it affected.
+        cmd.CommandText = "UPDATE Customers SET Name = ? WHERE Code = ?";
+        cmd.GetParameterInfo();
+        cmd.Parameters[0].Value = "Bea";
+        cmd.Parameters[1].Value = "B1";
+        using (SqlCeRowset rowset = cmd.ExecuteQuery())
+        {
+            Assert.Empty(rowset.Columns);
+            Assert.Equal(1, rowset.RowCount);
+        }
 
     }
 
