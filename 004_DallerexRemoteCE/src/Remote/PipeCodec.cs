@@ -6,8 +6,11 @@ using System.Text;
 namespace Dallerex.Remote
 {
     /// <summary>
-    /// The pipe's payload codec: a value is a tag byte and its data (null, DBNull, bool, byte,
-    /// short, int, long, float, double, decimal, string, DateTime, Guid, byte[], object[]).
+    /// The pipe's payload codec: a value is a tag byte and its data: 0 null, 1 DBNull, 2 bool,
+    /// 3 byte, 4 short, 5 int, 6 long, 7 float, 8 double, 9 decimal, 10 string (UTF-8), 11
+    /// DateTime (ticks), 12 Guid, 13 byte[], 14 object[], 15 a deflated value. A request is
+    /// object[] { command, args... }; a reply object[] { 0, results... } or { 1, errors }. The
+    /// agent stand-in (stubs/lib/Agent) is built with this same file.
     /// </summary>
     internal static class PipeCodec
     {

@@ -1,11 +1,13 @@
 // Stand-in for the maker's desktop/device agent, the server end of Dallerex.Remote.Pipe
-// (not available here). It answers the pipe's requests (protocol in /work/plan/CONTRACT.md)
+// (not available here). It answers the pipe's requests (the payload codec is the pipe's own,
+// 004_DallerexRemoteCE/src/Remote/PipeCodec.cs, compiled into this library too)
 // with the SQL Compact engine stand-in (StandIn.SqlCe) and a root folder for the files:
 // no root = the local file system as the paths are given; otherwise a client path such as
 // "\My Documents\a.sdf" lies under the root, which plays the device's file system.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Dallerex.Remote;
 using StandIn.SqlCe;
 
 namespace StandIn.Agent
@@ -66,7 +68,7 @@ namespace StandIn.Agent
             {
                 try
                 {
-                    object[] values = (object[])AgentCodec.Decode(request);
+                    object[] values = (object[])PipeCodec.Decode(request);
                     object[] args = new object[values.Length - 1];
                     Array.Copy(values, 1, args, 0, args.Length);
                     object[] results = Dispatch((string)values[0], args);
@@ -88,8 +90,8 @@ namespace StandIn.Agent
                     reply = nCode != 0 ? Failure(unchecked((int)0x80070000) | nCode, nCode, e.Message) : Failure(E_FAIL, 0, e.Message);
                 }
             }
-            byte[] encoded = AgentCodec.Encode(reply);
-            return m_nCompressionLevel != 0 && encoded.Length >= m_nCompressionThreshold ? AgentCodec.Compress(encoded, m_nCompressionLevel) : encoded;
+            byte[] encoded = PipeCodec.Encode(reply);
+            return m_nCompressionLevel != 0 && encoded.Length >= m_nCompressionThreshold ? PipeCodec.Compress(encoded, m_nCompressionLevel) : encoded;
         }
 
         /// <summary>Closes what the client left open, as when its connection ends.</summary>
