@@ -339,4 +339,105 @@ public class TransferTests : IDisposable
         orders.LoadSchema();
         Assert.Equal(-10, ((SqlCeColumn)orders.Columns["OrderId"]).Increment);
     }
+
+    /// <summary>
+    /// A table's options as the wizard's pages set them: its WHERE clause picks the rows, a
+    /// default changed on the default values page is the target's; a table left unchecked is
+    /// not created.
+    /// </summary>
+    [Fact]
+    public void TableOptionsPickRowsAndDefaults()
+    {
+        SqlCeDatabase source = CreateSqlCe("source.sdf", Schema);
+        ExportToAccess export = new ExportToAccess(source, m_license);
+        JetDatabase access = OpenJet("shop.mdb", true);
+        Set(export, "m_dbAccess", access);
+        Set(export, "m_import", new JetImport(access));
+        SelectAll(export.DbDatabase);
+        DbTable customers = export.DbDatabase.Tables["Customers"];
+        ((TableTransferOptions)customers.UserData).WhereClause = "WHERE [Name] <> 'Ann'";
+        customers.Columns["Name"].Default = "'nobody'";
+        export.DbDatabase.Tables["Orders"].UserInt = 0;
+        export.TransferData();
+        Assert.Empty(export.Errors);
+
+        access.LoadSchema();
+        Assert.Equal(new[] { "Customers" }, access.Tables.Select(t => t.Name));
+        access.Tables[0].LoadSchema();
+        Assert.Equal("'nobody'", access.Tables[0].Columns["Name"].Default);
+        Assert.Equal(new object[] { 2 }, Rows(access, "SELECT [Id] FROM [Customers]").Rows.Cast<DataRow>().Select(r => r[0]));
+        export.Close();
+    }
+
+    /// <summary>
+    /// The check of an OLE DB source before its transfer: a foreign key to a table that is not
+    /// selected is reported, and the transfer leaves that key out.
+    /// </summary>
+    [Fact]
+    public void ValidateReportsForeignKeysToTablesLeftOut()
+    {
+        SqlCeDatabase source = CreateSqlCe("source.sdf", Schema);
+        JetDatabase access = OpenJet("shop.mdb", true);
+        SelectAll(source);
+        new JetImport(access).ImportDatabase(source);
+
+        SqlCeDatabase back = CreateSqlCe("back.sdf", "");
+        ImportFromAccess import = new ImportFromAccess(back, m_license);
+        Set(import, "m_dbAccess", access);
+        Set(import, "m_export", new JetExport(access));
+        SelectAll(import.DbDatabase);
+        import.DbDatabase.Tables["Customers"].UserInt = 0;
+        IList<OleDbExportError> errors = new OleDbExport((OleDbDatabase)import.DbDatabase).Validate();
+        Assert.Equal("Orders", errors.Single().Table.Name);
+        Assert.Null(errors[0].Column);
+        import.TransferData();
+        Assert.Empty(import.Errors);
+        Assert.Contains("Foreign key FK_Orders_Customers skipped", import.DbTransfer.EventLog);
+        back.LoadSchema();
+        Assert.Equal(new[] { "Orders" }, back.GetTableNames());
+        import.Close();
+    }
+
+    /// <summary>
+    /// A progress handler that cancels stops the transfer at once; the end step says so.
+    /// </summary>
+    [Fact]
+    public void CancelStopsTheTransfer()
+    {
+        SqlCeDatabase source = CreateSqlCe("source.sdf", Schema);
+        string strFile = Path.Combine(m_strFolder, "shop.xml");
+        ExportToXml export = new ExportToXml(source);
+        Set(export, "m_strXmlFileName", strFile);
+        string strEnd = null;
+        export.RowProgress += delegate(object sender, RowTransferCancelEventArgs e) { e.Cancel = true; };
+        export.TransferProgress += delegate(object sender, DataTransferCancelEventArgs e) { if (e.Action == DataTransferAction.Stop) strEnd = e.Description; };
+        SelectAll(export.DbDatabase);
+        export.TransferData();
+
+        Assert.Equal("Transfer cancelled.", strEnd);
+        DataSet ds = new DataSet();
+        ds.ReadXml(strFile);
+        Assert.Single(ds.Tables["Customers"].Rows);
+        Assert.Null(ds.Tables["Orders"]);
+    }
+
+    /// <summary>
+    /// Access checks the database password, and a user other than Admin needs a workgroup file.
+    /// </summary>
+    [Fact]
+    public void AccessChecksPasswordAndWorkgroupLogin()
+    {
+        OpenJet("shop.mdb", true).Close();
+        JetDatabase db = new JetDatabase(Path.Combine(m_strFolder, "shop.mdb"));
+        db.FilePassword = "wrong";
+        DbException e = Assert.Throws<DbException>(() => db.Open());
+        Assert.Equal(unchecked((int)0x80040E4D), e.Errors[0].HResult);
+        Assert.False(db.IsOpen);
+
+        db.FilePassword = "pw";
+        db.UserName = "Mary";
+        Assert.Equal(unchecked((int)0x80040E4D), Assert.Throws<DbException>(() => db.Open()).Errors[0].HResult);
+        db.SystemDatabase = Path.Combine(m_strFolder, "none.mdw");
+        Assert.Contains("workgroup information file", Assert.Throws<DbException>(() => db.Open()).Message);
+    }
 }

@@ -1,3 +1,4 @@
+using Dallerex.Data.Editing;
 using Dallerex.Data.OleDb;
 using Dallerex.Data.SqlCe.Core;
 
@@ -43,7 +44,7 @@ namespace Dallerex.Data.Jet
 
         public override void ExportDatabase(SqlCeDatabase target)
         {
-            Dallerex.Data.Editing.SqlPort port = new Dallerex.Data.Editing.SqlPort(target);
+            SqlPort port = new SqlPort(target);
             if (m_nIncrement != 0)
                 port.OverrideIdentity(m_nSeed, m_nIncrement);
             Transfer(Database, port);

@@ -146,6 +146,9 @@ namespace Dallerex.Data.OleDb
             get { return (OleDbDatabase)m_database; }
         }
 
+        /// <summary>
+        /// The table as SQL Compact would create it, of the types its columns map to.
+        /// </summary>
         public override string CreateCommand
         {
             get
@@ -186,7 +189,7 @@ namespace Dallerex.Data.OleDb
 
             foreach (DataRow row in db.GetSchema("COLUMNS", m_strName).Rows)
             {
-                m_columns.Add(new OleDbColumn(this, row));
+                m_columns.Add(new OleDbColumn(row));
             }
 
             OleDbIndex index = null;
@@ -237,16 +240,14 @@ namespace Dallerex.Data.OleDb
     /// </summary>
     public class OleDbColumn : DbColumn
     {
-        private OleDbTable m_table;
         private bool m_bIsNullable;
         private bool m_bMapped;
         private int m_nDataType;
         private int m_nSeed;
         private int m_nIncrement;
 
-        internal OleDbColumn(OleDbTable table, DataRow row)
+        internal OleDbColumn(DataRow row)
         {
-            m_table = table;
             m_strName = (string)row["COLUMN_NAME"];
             m_nOrdinal = (int)row["ORDINAL_POSITION"];
             m_nDataType = (int)row["DATA_TYPE"];
@@ -263,11 +264,6 @@ namespace Dallerex.Data.OleDb
             m_bMapped = strType != null;
             m_type = SqlCeColumnType.FromName(strType ?? "ntext");
             m_nSize = m_type.NumArgs == 1 ? nLength : m_type.FixedSize;
-        }
-
-        internal OleDbTable Table
-        {
-            get { return m_table; }
         }
 
         internal bool IsNullable

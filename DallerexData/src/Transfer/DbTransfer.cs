@@ -361,9 +361,10 @@ namespace Dallerex.Data
             {
                 foreach (DbForeignKey fk in table.ForeignKeys)
                 {
-                    if (created.Find(delegate(DbTable t) { return t.Name == fk.RefTable.Name; }) == null)
+                    DbTable refTable = created.Find(delegate(DbTable t) { return t.Name == fk.RefTable.Name; });
+                    if (refTable == null || !Selected(table, DataPort.GetColumns(fk)) || !Selected(refTable, DataPort.GetRefColumns(fk)))
                     {
-                        Log("Foreign key " + fk.Name + " skipped: table " + fk.RefTable.Name + " is not created by this transfer");
+                        Log("Foreign key " + fk.Name + " skipped: table " + fk.RefTable.Name + " or a column of the key is not created by this transfer");
                         continue;
                     }
                     if (!Progress(DataTransferAction.CreateForeignKey, fk.Name))
@@ -385,6 +386,18 @@ namespace Dallerex.Data
         }
 
         /// <summary>
+        /// True when the columns of a key are selected columns of the table.
+        /// </summary>
+        private static bool Selected(DbTable table, List<DbColumn> keys)
+        {
+            return keys.TrueForAll(delegate(DbColumn key)
+            {
+                DbColumn column = table.Columns[key.Name];
+                return column != null && column.UserInt != 0;
+            });
+        }
+
+        /// <summary>
         /// A table this transfer leaves out whatever the selection; none for most transfers.
         /// </summary>
         protected virtual bool IsSkipped(DbTable table)
@@ -398,11 +411,20 @@ namespace Dallerex.Data
             if (options.WhereClause.Trim().Length > 0)
                 sbFrom.Append(" ").Append(options.WhereClause.Trim());
 
+            string strCount = "SELECT COUNT(*)" + sbFrom;
             int nRowCount = 0;
-            if (m_bCountSourceRows)
+            try
             {
-                DataTable count = Select(source, "SELECT COUNT(*)" + sbFrom);
-                nRowCount = Convert.ToInt32(count.Rows[0][0]);
+                target.Command = strCount;
+                if (m_bCountSourceRows)
+                    nRowCount = Convert.ToInt32(Select(source, strCount).Rows[0][0]);
+                target.BeginRows(table, columns);
+            }
+            catch (Exception e)
+            {
+                if (Fail("Table " + table.Name + ": " + e.Message, table.Name, target.Command, e))
+                    throw;
+                return true;
             }
 
             StringBuilder sb = new StringBuilder("SELECT ");
@@ -412,7 +434,6 @@ namespace Dallerex.Data
             }
             sb.Append(sbFrom).Append(OrderBy(table, options));
 
-            target.BeginRows(table, columns);
             try
             {
                 int nRow = 0;
