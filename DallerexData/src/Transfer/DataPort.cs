@@ -136,12 +136,14 @@ namespace Dallerex.Data.Transfer
         /// <summary>
         /// True when every key column is one of the columns.
         /// </summary>
-        internal static bool Covers(List<DbColumn> columns, List<SqlCeIndexColumn> keys)
+        internal static bool Covers(List<DbColumn> columns, IEnumerable<DbSchemaItem> keys)
         {
-            return keys.TrueForAll(delegate(SqlCeIndexColumn key)
+            foreach (DbSchemaItem key in keys)
             {
-                return columns.Exists(delegate(DbColumn c) { return string.Equals(c.Name, key.Name, StringComparison.OrdinalIgnoreCase); });
-            });
+                if (!columns.Exists(delegate(DbColumn c) { return string.Equals(c.Name, key.Name, StringComparison.OrdinalIgnoreCase); }))
+                    return false;
+            }
+            return true;
         }
 
         #endregion

@@ -300,7 +300,7 @@ namespace Dallerex.Data
 
             foreach (DbTable table in tables)
             {
-                List<DbColumn> columns = table.Columns.FindAll(delegate(DbColumn c) { return c.UserInt != 0; });
+                List<DbColumn> columns = SelectedColumns(table);
                 TableTransferOptions options = table.UserData as TableTransferOptions ?? new TableTransferOptions();
 
                 if (!Progress(DataTransferAction.CreateTable, table.Name))
@@ -340,7 +340,7 @@ namespace Dallerex.Data
             {
                 if (!Progress(DataTransferAction.CreateIndex, table.Name))
                     return Cancelled();
-                List<DbColumn> columns = table.Columns.FindAll(delegate(DbColumn c) { return c.UserInt != 0; });
+                List<DbColumn> columns = SelectedColumns(table);
                 foreach (DbIndex index in DataPort.GetIndexes(table))
                 {
                     if (DataPort.IsPrimaryKey(index) || !DataPort.Covers(columns, DataPort.GetIndexColumns(index)))
@@ -362,7 +362,8 @@ namespace Dallerex.Data
                 foreach (DbForeignKey fk in table.ForeignKeys)
                 {
                     DbTable refTable = created.Find(delegate(DbTable t) { return t.Name == fk.RefTable.Name; });
-                    if (refTable == null || !Selected(table, DataPort.GetColumns(fk)) || !Selected(refTable, DataPort.GetRefColumns(fk)))
+                    if (refTable == null || !DataPort.Covers(SelectedColumns(table), DataPort.GetColumns(fk)) ||
+                        !DataPort.Covers(SelectedColumns(refTable), DataPort.GetRefColumns(fk)))
                     {
                         Log("Foreign key " + fk.Name + " skipped: table " + fk.RefTable.Name + " or a column of the key is not created by this transfer");
                         continue;
@@ -385,16 +386,9 @@ namespace Dallerex.Data
             return true;
         }
 
-        /// <summary>
-        /// True when the columns of a key are selected columns of the table.
-        /// </summary>
-        private static bool Selected(DbTable table, List<DbColumn> keys)
+        private static List<DbColumn> SelectedColumns(DbTable table)
         {
-            return keys.TrueForAll(delegate(DbColumn key)
-            {
-                DbColumn column = table.Columns[key.Name];
-                return column != null && column.UserInt != 0;
-            });
+            return table.Columns.FindAll(delegate(DbColumn c) { return c.UserInt != 0; });
         }
 
         /// <summary>
