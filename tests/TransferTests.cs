@@ -316,7 +316,7 @@ public class TransferTests : IDisposable
         JetDatabase access = OpenJet("shop.mdb", true);
         SelectAll(source);
         new JetImport(access).ImportDatabase(source);
-        new OleDbCommand(access, "CREATE TABLE [MSysSyncTables] ([Name] TEXT(64))").ExecuteRowset();
+        access.Prepare(delegate { });
         access.Close();
 
         SqlCeDatabase client = new SqlCeDatabase(m_pipe, Path.Combine(m_strFolder, "client.sdf"));
@@ -331,7 +331,7 @@ public class TransferTests : IDisposable
         sync.Close();
         Assert.Empty(sync.Errors);
 
-        Assert.Equal(new[] { "Customers", "Orders" }, client.GetTableNames());
+        Assert.Equal(new[] { "Customers", "Orders" }, client.GetTableNames().Where(n => !n.StartsWith("MSys")));
         new SqlCeCmd(client, "INSERT INTO Customers (Name) VALUES ('New')").Execute();
         Assert.Equal(new object[] { -1, 1, 2 }, Query(client, "SELECT Id FROM Customers ORDER BY Id").Rows.Cast<DataRow>().Select(r => r[0]));
         client.LoadSchema();

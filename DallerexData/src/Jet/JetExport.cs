@@ -24,7 +24,8 @@ namespace Dallerex.Data.Jet
     /// <summary>
     /// The copy of an Access database that a desktop sync client starts with: the identity
     /// columns of the tables it creates count from the client's own seed, so rows added on the
-    /// device don't take keys that Access gives.
+    /// device don't take keys that Access gives. The copy then gets its own tracking tables
+    /// (SqlCeDatabaseTracker.PrepareClient), at the source's generation.
     /// </summary>
     public class JetSyncExport : JetExport
     {
@@ -47,7 +48,8 @@ namespace Dallerex.Data.Jet
             SqlPort port = new SqlPort(target);
             if (m_nIncrement != 0)
                 port.OverrideIdentity(m_nSeed, m_nIncrement);
-            Transfer(Database, port);
+            if (Transfer(Database, port))
+                SqlCeDatabaseTracker.PrepareClient(new JetDatabaseTracker((JetDatabase)Database), target);
         }
     }
 }

@@ -95,6 +95,14 @@ namespace Dallerex.Data.Sync.Core
             return Execute(strSql, values);
         }
 
+        /// <summary>
+        /// True for an engine that takes IDENTITY values only while SET IDENTITY_INSERT is ON.
+        /// </summary>
+        internal virtual bool UsesIdentityInsert
+        {
+            get { return false; }
+        }
+
         internal static string Quote(string strName)
         {
             return "[" + strName + "]";
@@ -328,6 +336,7 @@ namespace Dallerex.Data.Sync.Core
             List<object> values = new List<object>();
             List<string> sets = new List<string>();
             List<object> setValues = new List<object>();
+            bool bIdentity = false;
             foreach (DbColumn column in GetTable(row.TableName).Columns)
             {
                 if (IsSyncColumn(column.Name) || !row.Values.Table.Columns.Contains(column.Name))
@@ -335,7 +344,11 @@ namespace Dallerex.Data.Sync.Core
                 object value = row.Values[column.Name];
                 columns.Add(Quote(column.Name));
                 values.Add(value);
-                if (!column.IsIdentity)
+                if (column.IsIdentity)
+                {
+                    bIdentity = true;
+                }
+                else
                 {
                     sets.Add(Quote(column.Name) + " = ?");
                     setValues.Add(value);
@@ -350,9 +363,20 @@ namespace Dallerex.Data.Sync.Core
             {
                 columns.Add("[s_guid]");
                 values.Add(row.RowGuid);
-                Execute("INSERT INTO " + strName + " (" + string.Join(", ", columns.ToArray()) + ") VALUES ("
-                    + string.Join(", ", columns.ConvertAll(s => "?").ToArray()) + ")",
-                    values.ToArray());
+                bIdentity = bIdentity && UsesIdentityInsert;
+                if (bIdentity)
+                    Execute("SET IDENTITY_INSERT " + strName + " ON");
+                try
+                {
+                    Execute("INSERT INTO " + strName + " (" + string.Join(", ", columns.ToArray()) + ") VALUES ("
+                        + string.Join(", ", columns.ConvertAll(s => "?").ToArray()) + ")",
+                        values.ToArray());
+                }
+                finally
+                {
+                    if (bIdentity)
+                        Execute("SET IDENTITY_INSERT " + strName + " OFF");
+                }
             }
         }
 

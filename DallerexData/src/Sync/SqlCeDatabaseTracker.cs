@@ -36,6 +36,11 @@ namespace Dallerex.Data.SqlCe.Core
             get { return m_db; }
         }
 
+        internal override bool UsesIdentityInsert
+        {
+            get { return true; }
+        }
+
         internal override bool Open()
         {
             bool bOpened = false;

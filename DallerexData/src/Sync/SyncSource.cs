@@ -180,6 +180,7 @@ namespace Dallerex.Data.Sync
                 tracker.LoadTrackedTables();
                 foreach (DbTable table in m_database.Tables)
                 {
+                    table.LoadSchema();
                     table.UserInt = tracker.Tables.Contains(table.Name) ? 2 : 0;
                     foreach (DbColumn column in table.Columns)
                     {
