@@ -147,7 +147,7 @@ public class SyncTests : IDisposable
     /// Explorer: the source's Add Client (menuSyncSourceAddClient_Click): the device is
     /// registered with the source, and the transfer wizard runs SyncFromAccess into its database.
     /// </summary>
-    SyncClient AddClient(SyncSource syncSrc, string strFile)
+    SyncClient AddClient(SyncSource syncSrc, string strFile, string strWithoutGuid = null)
     {
         SqlCeDatabase db = new SqlCeDatabase(m_pipe, Path.Combine(m_strFolder, strFile));
         Assert.True(db.Create(false));
@@ -164,12 +164,12 @@ public class SyncTests : IDisposable
         engine.DbDatabase.LoadSchema();
         foreach (DbTable table in engine.DbDatabase.Tables)
         {
-            // The wizard's tree: every table and column checked.
+            // The wizard's tree: every table and column checked, but s_guid of one table.
             table.LoadSchema();
             table.UserData = new TableTransferOptions();
             table.UserInt = 1;
             foreach (DbColumn column in table.Columns)
-                column.UserInt = 1;
+                column.UserInt = table.Name == strWithoutGuid && column.Name == "s_guid" ? 0 : 1;
         }
         engine.TransferData();
         Assert.Empty(engine.Errors);
@@ -285,7 +285,7 @@ public class SyncTests : IDisposable
 
         SyncSource syncSrc = AddSource(sources);
         SyncClient clientA = AddClient(syncSrc, "a.sdf");
-        SyncClient clientB = AddClient(syncSrc, "b.sdf");
+        SyncClient clientB = AddClient(syncSrc, "b.sdf", "Orders");
         SqlCeDatabase dbA = new SqlCeDatabase(m_pipe, clientA.FileName);
         SqlCeDatabase dbB = new SqlCeDatabase(m_pipe, clientB.FileName);
         JetDatabaseTracker trackerAccess;
@@ -298,13 +298,19 @@ public class SyncTests : IDisposable
         Assert.Equal("1|AnnX\n3|Eve\n1|1|10.5\n", Rows(dbA));
         Assert.Equal(Rows(dbA), Rows(syncSrc));
 
-        // B, a generation behind, hears of A's deletion and the rename; with "Marked rows" only
-        // the row B marked (s_gen 0) goes to Access.
-        Run(dbB, "UPDATE Customers SET Name = 'Eve2' WHERE Id = 3;UPDATE Orders SET Total = 99, s_gen = 0 WHERE OrderId = 1");
+        // B, a generation behind, has Orders without its row GUIDs, so they are not tracked
+        // there. B hears of A's deletion and of the rename; with "Marked rows" only B's new row
+        // (s_gen NULL) goes to Access, not the change it did not mark.
+        Access("UPDATE Orders SET Total = 30 WHERE OrderId = 1");
+        Run(dbB, "UPDATE Customers SET Name = 'Eve2' WHERE Id = 3;INSERT INTO Customers (Name) VALUES ('Fay')");
         Synchronize(syncSrc, clientB, m_pipe, DatabaseTrackOption.MarkedOnly, out trackerAccess, out trackerSqlCe);
-        Assert.Equal(new int[] { 1, 1 }, new int[] { trackerAccess.Rows.UpdateCount, trackerAccess.Rows.DeleteCount });
-        Assert.Equal(1, trackerSqlCe.Rows.UpdateCount);
-        Assert.Equal("1|AnnX\n3|Eve2\n1|1|99\n", Rows(dbB));
-        Assert.Equal("1|AnnX\n3|Eve\n1|1|99\n", Rows(syncSrc));
+        Assert.Equal(new int[] { 2, 1 }, new int[] { trackerAccess.Rows.UpdateCount, trackerAccess.Rows.DeleteCount });
+        Assert.Equal(1, trackerSqlCe.Rows.InsertCount);
+        Assert.Equal("-2|Fay\n1|AnnX\n3|Eve2\n1|1|10.5\n", Rows(dbB));
+        Assert.Equal("-2|Fay\n1|AnnX\n3|Eve\n1|1|30\n", Rows(syncSrc));
+
+        // The order change that B could not take reaches A.
+        Synchronize(syncSrc, clientA, m_pipe, DatabaseTrackOption.AllRows, out trackerAccess, out trackerSqlCe);
+        Assert.Equal(Rows(syncSrc), Rows(dbA));
     }
 }

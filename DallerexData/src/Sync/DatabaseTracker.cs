@@ -109,14 +109,14 @@ namespace Dallerex.Data.Sync.Core
         }
 
         /// <summary>
-        /// A table of the tracked database with its columns and foreign keys loaded.
+        /// A table of the tracked database with its columns and foreign keys loaded, or null.
         /// </summary>
         internal DbTable GetTable(string strName)
         {
             if (Db.Tables[strName] == null)
                 Db.LoadSchema();
             DbTable table = Db.Tables[strName];
-            if (table.Columns.Count == 0)
+            if (table != null && table.Columns.Count == 0)
                 table.LoadSchema();
             return table;
         }

@@ -17,13 +17,14 @@ namespace Dallerex.Data.Jet
         private int m_nGeneration;
 
         /// <summary>
-        /// Raised before a row changed in Access is written into the client.
+        /// Raised once for each row changed in Access, before it is written into the client (or
+        /// left, when the client does not track its table).
         /// </summary>
         public event SyncEventHandler SynchronizingJetRow;
 
         /// <summary>
-        /// Raised before a row changed in the client is written into Access (or left, when the
-        /// Access row changed too).
+        /// Raised once for each row changed in the client, before it is written into Access (or
+        /// left, when the Access row changed too or Access does not track its table).
         /// </summary>
         public event SyncEventHandler SynchronizingSqlCeRow;
 
@@ -50,8 +51,10 @@ namespace Dallerex.Data.Jet
                 ChangedRowCollection rowsSqlCe = m_trackerSqlCe.Rows;
                 int nNew = Math.Max(m_nGeneration, Math.Max(m_trackerJet.LastGeneration(), m_trackerSqlCe.LastGeneration())) + 1;
 
+                // The tables both sides track; changes in the others wait for a client that has them.
                 m_trackerJet.LoadTrackedTables();
-                List<string> order = m_trackerSqlCe.OrderByReferences(m_trackerJet.Tables);
+                m_trackerSqlCe.LoadTrackedTables();
+                List<string> order = m_trackerSqlCe.OrderByReferences(m_trackerJet.Tables.FindAll(s => m_trackerSqlCe.Tables.Contains(s)));
                 foreach (string strTable in order)
                 {
                     Apply(strTable, false);
@@ -66,8 +69,16 @@ namespace Dallerex.Data.Jet
                 {
                     for (int i = 0; i < rows.Count; i++)
                     {
-                        m_trackerJet.Record(rows[i].TableName, rows[i].RowGuid, nNew);
-                        m_trackerSqlCe.Record(rows[i].TableName, rows[i].RowGuid, nNew);
+                        if (order.Contains(rows[i].TableName))
+                        {
+                            m_trackerJet.Record(rows[i].TableName, rows[i].RowGuid, nNew);
+                            m_trackerSqlCe.Record(rows[i].TableName, rows[i].RowGuid, nNew);
+                        }
+                        else
+                        {
+                            // Left as it is, and reported all the same: one report for each row.
+                            OnSynchronizing(rows == rowsJet);
+                        }
                     }
                 }
                 m_trackerJet.ExecuteTracking("UPDATE MSysSyncTables SET s_gen = ?", nNew);
@@ -100,8 +111,7 @@ namespace Dallerex.Data.Jet
                 ChangedRow row = rowsJet[i];
                 if (row.TableName == strTable && (row.Status == ChangeStatus.Deleted) == bDeletions)
                 {
-                    if (SynchronizingJetRow != null)
-                        SynchronizingJetRow(this, new SyncEventArgs());
+                    OnSynchronizing(true);
                     m_trackerSqlCe.Apply(row);
                 }
             }
@@ -110,12 +120,18 @@ namespace Dallerex.Data.Jet
                 ChangedRow row = rowsSqlCe[i];
                 if (row.TableName == strTable && (row.Status == ChangeStatus.Deleted) == bDeletions)
                 {
-                    if (SynchronizingSqlCeRow != null)
-                        SynchronizingSqlCeRow(this, new SyncEventArgs());
+                    OnSynchronizing(false);
                     if (rowsJet.Find(row.RowGuid) == -1)
                         m_trackerJet.Apply(row);
                 }
             }
+        }
+
+        private void OnSynchronizing(bool bJetRow)
+        {
+            SyncEventHandler handler = bJetRow ? SynchronizingJetRow : SynchronizingSqlCeRow;
+            if (handler != null)
+                handler(this, new SyncEventArgs());
         }
     }
 }

@@ -89,7 +89,8 @@ namespace Dallerex.Data.SqlCe.Core
 
         /// <summary>
         /// Makes a copy of the source's tracked tables (JetSyncExport) a tracked client: creates
-        /// its tracking tables and records its rows in the source's generation.
+        /// its tracking tables and records its rows in the source's generation. A table left out
+        /// of the copy, or copied without its row GUIDs (s_guid), is not tracked.
         /// </summary>
         internal static void PrepareClient(DatabaseTracker source, SqlCeDatabase target)
         {
@@ -102,7 +103,9 @@ namespace Dallerex.Data.SqlCe.Core
                 tracker.CreateTrackingTables();
                 foreach (string strTable in source.Tables)
                 {
-                    tracker.PrepareTable(strTable, nGeneration);
+                    DbTable table = tracker.GetTable(strTable);
+                    if (table != null && table.Columns.Contains(GuidColumn))
+                        tracker.PrepareTable(strTable, nGeneration);
                 }
             }
             finally
