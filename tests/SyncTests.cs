@@ -250,6 +250,12 @@ public class SyncTests : IDisposable
         Synchronize(syncSrc, client, m_pipe, DatabaseTrackOption.AllRows, out trackerAccess, out trackerSqlCe);
         Assert.Equal(new int[] { 1, 1, 0 }, new int[] { trackerAccess.Rows.InsertCount, trackerAccess.Rows.UpdateCount, trackerAccess.Rows.DeleteCount });
         Assert.Equal(new int[] { 1, 1, 1 }, new int[] { trackerSqlCe.Rows.InsertCount, trackerSqlCe.Rows.UpdateCount, trackerSqlCe.Rows.DeleteCount });
+        using (SyncTrackDialog details = new SyncTrackDialog(trackerSqlCe))
+        {
+            // The client's Details button: the changed rows listed.
+            details.Show();
+            Assert.Equal(3, ((ListView)details.Controls["listRows"]).Items.Count);
+        }
 
         string strClient = Rows(new SqlCeDatabase(m_pipe, client.FileName));
         Assert.Equal("-1|Dee\n1|Anna\n3|Eve\n4|Cid\n1|1|20\n", strClient);
