@@ -174,6 +174,8 @@ public class DataTests : IDisposable
         type.GetProperty("Name").SetValue(props, "Zip");
         type.GetProperty("Default").SetValue(props, "'00000'");
         Assert.Equal("Zip", node.Text);
+        // The unique constraint on the column names it anew without a reload.
+        Assert.Equal("Zip", ((SqlCeIndex)customers.UniqueConstraints[0]).Columns[0].Name);
 
         customers.LoadSchema();
         Assert.Equal("'00000'", customers.Columns["Zip"].Default);
@@ -244,6 +246,16 @@ public class DataTests : IDisposable
             Assert.Equal(1, table.Rows.Count);
         }
         dlg.Dispose();
+        // A statement without rows run as a query reports the rows it affected.
+        cmd.CommandText = "UPDATE Customers SET Name = ? WHERE Code = ?";
+        cmd.GetParameterInfo();
+        cmd.Parameters[0].Value = "Bea";
+        cmd.Parameters[1].Value = "B1";
+        using (SqlCeRowset rowset = cmd.ExecuteQuery())
+        {
+            Assert.Empty(rowset.Columns);
+            Assert.Equal(1, rowset.RowCount);
+        }
 
     }
 
