@@ -368,7 +368,8 @@ namespace DataPortConsole
             row["diagFooterC"] = diagProps.Footer.Text.Center;
             row["diagFooterR"] = diagProps.Footer.Text.Right;
             row["diagZoom"] = (int)diagProps.Zoom;
-            row["diagFont"] = converter.ConvertTo(diagProps.Font, typeof(string)) as string;
+            // ConvertToString names the culture, without which Mono's FontConverter fails.
+            row["diagFont"] = converter.ConvertToString(diagProps.Font);
             row["diagLandscape"] = diagProps.Orientation == PrintOrientation.Landscape;
             tblDiagram.Rows.Add(row);
             for (i = 0; i < diagProps.Tables.Count; i++)
@@ -391,8 +392,16 @@ namespace DataPortConsole
 
                     row["dgtbColor"] = convertTable.ConvertTo(tableProps.Color, typeof(string)) as string;
                 }
-                row["dgtbCaptionFont"] = converter.ConvertTo(tableProps.CaptionFont, typeof(string)) as string;
-                row["dgtbColumnFont"] = converter.ConvertTo(tableProps.ColumnFont, typeof(string)) as string;
+                // A table added to the diagram has no fonts of its own yet: like an empty color,
+                // they are left as DBNull, and LoadDiagrams keeps the drawing's fonts.
+                if (tableProps.CaptionFont != null)
+                {
+                    row["dgtbCaptionFont"] = converter.ConvertToString(tableProps.CaptionFont);
+                }
+                if (tableProps.ColumnFont != null)
+                {
+                    row["dgtbColumnFont"] = converter.ConvertToString(tableProps.ColumnFont);
+                }
                 tblDiagTable.Rows.Add(row);
             }
         }

@@ -225,14 +225,14 @@ namespace DataPortConsole
             dn.ContextMenuStrip = this.menuDiagram;
 
             // The selection is either the "Diagrams" folder itself or the database node. In the
-            // second case the diagrams folder is taken to be its second child.
+            // second case the diagrams folder is its third child, after Tables and Views.
             if (d.Text == "Diagrams")
             {
                 d.Nodes.Add(dn);
             }
             else
             {
-                d.Nodes[1].Nodes.Add(dn);
+                d.Nodes[2].Nodes.Add(dn);
             }
         }
 

@@ -116,7 +116,11 @@ namespace DataPortConsole
 			
 			if(table != null)
 			{
+				// Filled without the grid's new-row line: Mono's grid otherwise starts a new row
+				// of its own for each row added and commits it empty.
+				gridTable.AllowUserToAddRows = false;
 				FillTable();
+				gridTable.AllowUserToAddRows = true;
 				
 				// Identity cannot be switched on or off while altering, so the checkbox stays
 				// disabled; seed and increment are still sent if edited.

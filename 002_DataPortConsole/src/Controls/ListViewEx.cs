@@ -12,5 +12,15 @@ namespace DataPortConsole.Controls
         {
             this.DoubleBuffered = true;
         }
+
+        /// <summary>
+        /// Mono refuses to clear the items of a list in virtual mode; the list leaves virtual mode
+        /// first, and the caller turns it on again once the new rows are counted.
+        /// </summary>
+        public new void Clear()
+        {
+            this.VirtualMode = false;
+            base.Clear();
+        }
     }
 }
