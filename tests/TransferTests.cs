@@ -158,6 +158,34 @@ public class TransferTests : IDisposable
         return sb.ToString();
     }
 
+    /// <summary>
+    /// The connection the wizard hands on (LocalConnection) serves only the classes' dialogs, so
+    /// the target or source that the dialog would open is set in its place.
+    /// </summary>
+    [Fact]
+    public void SqlCeExportAndImportMoveSchemaAndRows()
+    {
+        SqlCeDatabase source = CreateSqlCe("source.sdf", Schema);
+        ExportToSqlCe export = new ExportToSqlCe(source, null);
+        Set(export, "m_dbSqlCeTgt", CreateSqlCe("copy.sdf", ""));
+        SelectAll(export.DbDatabase);
+        export.TransferData();
+        export.Close();
+        Assert.Empty(export.Errors);
+
+        SqlCeDatabase back = CreateSqlCe("back.sdf", "");
+        ImportFromSqlCe import = new ImportFromSqlCe(back, null);
+        SqlCeDatabase copy = new SqlCeDatabase(m_pipe, Path.Combine(m_strFolder, "copy.sdf"));
+        Assert.True(copy.Open());
+        Set(import, "m_dbSqlCeSrc", copy);
+        Set(import, "m_export", new SqlCeExport(copy));
+        SelectAll(import.DbDatabase);
+        import.TransferData();
+        import.Close();
+        Assert.Empty(import.Errors);
+        Assert.Equal(Dump(source), Dump(back));
+    }
+
     [Fact]
     public void AccessExportAndImportMoveSchemaAndRows()
     {
