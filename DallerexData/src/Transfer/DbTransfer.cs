@@ -536,7 +536,9 @@ namespace Dallerex.Data
 
         private bool Progress(DataTransferAction action, string strDescription)
         {
-            Log(action + ": " + strDescription);
+            // The actions have two names each; the log says what they do.
+            string[] steps = { "Start", "Creating table", "Indexing", "Transferring table", "Creating foreign key", "End:", "Error:" };
+            Log(steps[(int)action] + " " + strDescription);
             if (m_progress == null)
                 return true;
             DataTransferCancelEventArgs e = new DataTransferCancelEventArgs(action, strDescription, null);
@@ -546,7 +548,6 @@ namespace Dallerex.Data
 
         private bool Cancelled()
         {
-            Log("Cancelled");
             Progress(DataTransferAction.Stop, "Transfer cancelled.");
             return false;
         }
