@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using Dallerex.Data;
@@ -94,22 +95,21 @@ public class SmallDatabaseTests : IDisposable
         settings.ShowPrimaryKey = settings.ShowForeignKeys = settings.ShowIndexes = true;
         settings.ShowUniqueConstraints = settings.ShowSqlCreate = settings.CountRows = true;
 
-        MemoryStream stream = new MemoryStream();
-        using (StreamWriter writer = new StreamWriter(stream))
+        // As DatabaseUI's Document command does: the window generates the page and shows it.
+        string strPage;
+        using (DocumentationForm form = new DocumentationForm(null, new DatabaseProperties(db), settings))
         {
-            new DocumentationGenerator(settings, new DatabaseProperties(db)).Generate(writer);
+            strPage = form.Controls.OfType<TextBox>().Single().Text;
         }
-        string strPage = Encoding.UTF8.GetString(stream.ToArray());
 
-        foreach (string strName in new string[] { "<h2>Table: Orders</h2>", "OrderId", "CustomerId",
+        foreach (string strName in new string[] { "Table: Orders", "OrderId", "CustomerId",
             "Total", "Primary Key: PK_Orders", "Foreign Key: FK_Orders_Customers",
             "Non-unique index: IX_Orders_Total" })
         {
             Assert.Contains(strName, strPage);
         }
-        // A table left out of the selection gets no section, and nothing links to one.
+        // A table left out of the selection gets no section.
         Assert.DoesNotContain("Table: Customers", strPage);
-        Assert.DoesNotContain("#table_Customers", strPage);
     }
 
     [Fact]

@@ -8,7 +8,7 @@ namespace DataPortConsole
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.ToolStrip toolDoc;
         private System.Windows.Forms.ToolStripButton toolSave;
-        private System.Windows.Forms.WebBrowser webDoc;
+        private System.Windows.Forms.TextBox txtDoc;
         private System.Windows.Forms.ContextMenuStrip menuTab;
         private System.Windows.Forms.ToolStripMenuItem menuTabClose;
         private System.Windows.Forms.ToolStripMenuItem menuTabCloseAllButThis;
@@ -37,7 +37,7 @@ namespace DataPortConsole
             this.components = new System.ComponentModel.Container();
             this.toolDoc = new System.Windows.Forms.ToolStrip();
             this.toolSave = new System.Windows.Forms.ToolStripButton();
-            this.webDoc = new System.Windows.Forms.WebBrowser();
+            this.txtDoc = new System.Windows.Forms.TextBox();
             this.menuTab = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.menuTabClose = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTabCloseAllButThis = new System.Windows.Forms.ToolStripMenuItem();
@@ -63,13 +63,19 @@ namespace DataPortConsole
             this.toolSave.Text = "Save As...";
             this.toolSave.Click += new System.EventHandler(this.toolSave_Click);
             // 
-            // webDoc
+            // txtDoc
             // 
-            this.webDoc.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.webDoc.Location = new System.Drawing.Point(0, 25);
-            this.webDoc.Name = "webDoc";
-            this.webDoc.Size = new System.Drawing.Size(584, 439);
-            this.webDoc.TabIndex = 1;
+            this.txtDoc.BackColor = System.Drawing.SystemColors.Window;
+            this.txtDoc.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.txtDoc.Font = new System.Drawing.Font("Courier New", 9F);
+            this.txtDoc.Location = new System.Drawing.Point(0, 25);
+            this.txtDoc.Multiline = true;
+            this.txtDoc.Name = "txtDoc";
+            this.txtDoc.ReadOnly = true;
+            this.txtDoc.ScrollBars = System.Windows.Forms.ScrollBars.Both;
+            this.txtDoc.Size = new System.Drawing.Size(584, 439);
+            this.txtDoc.TabIndex = 1;
+            this.txtDoc.WordWrap = false;
             // 
             // menuTab
             // 
@@ -98,7 +104,7 @@ namespace DataPortConsole
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(584, 464);
-            this.Controls.Add(this.webDoc);
+            this.Controls.Add(this.txtDoc);
             this.Controls.Add(this.toolDoc);
             this.Name = "DocumentationForm";
             this.Text = "Documentation";

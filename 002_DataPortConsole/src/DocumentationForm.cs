@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 using DataPortConsole.Database.Properties;
@@ -9,8 +11,9 @@ namespace DataPortConsole
 {
     /// <summary>
     /// Shows the HTML page that DocumentationGenerator writes for a database. The page is written
-    /// to a file of its own, which the browser shows and Save As copies; the file is deleted when
-    /// the window closes.
+    /// to a file of its own, which Save As copies; the file is deleted when the window closes.
+    /// Mono has no browser engine (its WebBrowser shows nothing), so the window shows the page as
+    /// text: headings and table rows on lines of their own, cells separated by tabs.
     /// </summary>
     public partial class DocumentationForm : ConsoleDockContent
     {
@@ -32,7 +35,15 @@ namespace DataPortConsole
                 new DocumentationGenerator(settings, dbProps).Generate(writer);
             }
 
-            webDoc.Navigate(m_strFileName);
+            txtDoc.Text = PageText(File.ReadAllText(m_strFileName));
+        }
+
+        private static string PageText(string strPage)
+        {
+            string strText = Regex.Replace(strPage, "<style.*?</style>", "", RegexOptions.Singleline | RegexOptions.IgnoreCase);
+            strText = Regex.Replace(strText, "</(h[1-6]|tr|p|table)>|<br */?>", "\r\n", RegexOptions.IgnoreCase);
+            strText = Regex.Replace(strText, "</t[dh]>", "\t", RegexOptions.IgnoreCase);
+            return WebUtility.HtmlDecode(Regex.Replace(strText, "<[^>]*>", ""));
         }
 
         private void toolSave_Click(object sender, EventArgs e)
