@@ -58,7 +58,7 @@ namespace DataPortConsole
 		private System.Data.DataSet dsTable;
 		private System.Data.DataTable dtColumn;
 		private System.Data.DataColumn dataColumn1;
-		private System.Windows.Forms.DataGridView gridTable;
+		private DataPortConsole.Controls.DataGridViewEx gridTable;
 		private System.Data.DataColumn dataColumn2;
 		private System.Data.DataColumn dataColumn3;
 		private System.Data.DataColumn dataColumn4;
@@ -1376,7 +1376,7 @@ namespace DataPortConsole
 			this.dataColumn7 = new System.Data.DataColumn();
 			this.dataColumn8 = new System.Data.DataColumn();
 			this.dataColumn9 = new System.Data.DataColumn();
-			this.gridTable = new System.Windows.Forms.DataGridView();
+			this.gridTable = new DataPortConsole.Controls.DataGridViewEx();
 			this.colNameDataGridViewTextBoxColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
 			this.colTypeDataGridViewComboBoxColumn = new System.Windows.Forms.DataGridViewComboBoxColumn();
 			this.colNullDataGridViewCheckBoxColumn = new System.Windows.Forms.DataGridViewCheckBoxColumn();

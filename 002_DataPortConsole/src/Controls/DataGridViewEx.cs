@@ -6,9 +6,155 @@ namespace DataPortConsole.Controls
     using System.Windows.Forms;
     public class DataGridViewEx : DataGridView
     {
+        // Works around Mono's DataGridView, whose new-row line on a bound grid starts two new rows
+        // when it is entered and commits the first one empty, commits the row as soon as one cell
+        // edit ends, and shows every committed row twice. Under Mono the grid runs the row added
+        // through the new-row line itself, so that Mono's own handling (OnUserAddedRow) never
+        // starts: AddNew when the line is entered, EndCurrentEdit when the row is left after a
+        // value was set, CancelCurrentEdit when it is left untouched or on Escape, as on Windows.
+        private static readonly bool s_bMono = Type.GetType("Mono.Runtime") != null;
+        private bool m_bNewRow;
+        private bool m_bNewRowChanged;
+        private bool m_bDiscarding;
+
         public DataGridViewEx()
         {
             this.DoubleBuffered = true;
+        }
+
+        private CurrencyManager BoundList
+        {
+            get
+            {
+                return s_bMono && this.DataSource != null && this.BindingContext != null ? (CurrencyManager)this.BindingContext[this.DataSource, this.DataMember] : null;
+            }
+        }
+
+        protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
+        {
+            CurrencyManager list = this.BoundList;
+            if (list == null)
+            {
+                base.OnUserAddedRow(e);
+            }
+            else if (!m_bDiscarding)
+            {
+                AddNewRow(list);
+            }
+        }
+
+        /// <summary>
+        /// Mono puts the list's new item before the new-row line and moves the current cell to it.
+        /// </summary>
+        private void AddNewRow(CurrencyManager list)
+        {
+            list.AddNew();
+            m_bNewRow = true;
+            m_bNewRowChanged = false;
+        }
+
+        protected override void OnCellValueChanged(DataGridViewCellEventArgs e)
+        {
+            m_bNewRowChanged |= m_bNewRow && e.RowIndex == this.CurrentCellAddress.Y;
+            base.OnCellValueChanged(e);
+        }
+
+        protected override bool SetCurrentCellAddressCore(int columnIndex, int rowIndex, bool setAnchorCellAddress, bool validateCurrentCell, bool throughMouseClick)
+        {
+            if (m_bDiscarding)
+            {
+                // Mono moves the current cell while the list drops the row; it stays on the new-row line.
+                return false;
+            }
+            if (m_bNewRow && rowIndex != this.CurrentCellAddress.Y)
+            {
+                if (!EndEdit())
+                {
+                    return false;
+                }
+                CurrencyManager list = this.BoundList;
+                if (m_bNewRowChanged)
+                {
+                    try
+                    {
+                        list.EndCurrentEdit();
+                    }
+                    catch (Exception ex)
+                    {
+                        // A value the table refuses (a NOT NULL column left empty) keeps the user in the row.
+                        OnDataError(false, new DataGridViewDataErrorEventArgs(ex, this.CurrentCellAddress.X, this.CurrentCellAddress.Y, DataGridViewDataErrorContexts.Commit));
+                        Focus();
+                        return false;
+                    }
+                    m_bNewRow = false;
+                    // The list announces the committed row once more and Mono adds a second grid row for it.
+                    while (this.Rows.Count - 1 > list.Count)
+                    {
+                        this.Rows.RemoveAt(list.Count);
+                    }
+                }
+                else if (rowIndex == this.NewRowIndex)
+                {
+                    return false;
+                }
+                else
+                {
+                    DiscardNewRow(list);
+                }
+            }
+            return base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick);
+        }
+
+        private void DiscardNewRow(CurrencyManager list)
+        {
+            m_bNewRow = false;
+            m_bDiscarding = true;
+            try
+            {
+                base.SetCurrentCellAddressCore(this.CurrentCellAddress.X, this.NewRowIndex, true, false, false);
+                list.CancelCurrentEdit();
+            }
+            finally
+            {
+                m_bDiscarding = false;
+            }
+        }
+
+        /// <summary>
+        /// An added row still untouched when the focus leaves the grid is dropped, so that a form's
+        /// own EndCurrentEdit (TableDesignDialog's OK) does not commit it empty.
+        /// </summary>
+        protected override void OnLeave(EventArgs e)
+        {
+            base.OnLeave(e);
+            if (m_bNewRow && !m_bNewRowChanged)
+            {
+                DiscardNewRow(this.BoundList);
+                this.CurrentCell = this.NewRowIndex > 0 ? this[this.CurrentCellAddress.X, this.NewRowIndex - 1] : null;
+            }
+        }
+
+        /// <summary>
+        /// Escape on the added row undoes the cell being edited when the row already holds a value,
+        /// else discards the row and starts a new one on the new-row line. Mono leaves the focus
+        /// nowhere after Escape, so the grid takes it back.
+        /// </summary>
+        protected override bool ProcessDataGridViewKey(KeyEventArgs e)
+        {
+            if (e.KeyCode != Keys.Escape || !m_bNewRow)
+            {
+                return base.ProcessDataGridViewKey(e);
+            }
+            CurrencyManager list = this.BoundList;
+            bool bDiscard = !(this.IsCurrentCellInEditMode && m_bNewRowChanged);
+            CancelEdit();
+            if (bDiscard)
+            {
+                DiscardNewRow(list);
+                AddNewRow(list);
+            }
+            Focus();
+            return true;
         }
 
         protected override void OnDataError(bool displayErrorDialogIfNoHandler, System.Windows.Forms.DataGridViewDataErrorEventArgs e)
