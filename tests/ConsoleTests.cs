@@ -121,4 +121,51 @@ public class ConsoleTests : IDisposable
             form.Close();
         }
     }
+
+    static void Menu(ConsoleForm form, string strHandler)
+    {
+        typeof(ConsoleForm).GetMethod(strHandler, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .Invoke(form, new object[] { null, EventArgs.Empty });
+    }
+
+    [Fact]
+    public void OptionsAreKeptAcrossRestartsAndAboutShowsTheNotices()
+    {
+        System.Configuration.ApplicationSettingsBase settings = (System.Configuration.ApplicationSettingsBase)typeof(ConsoleForm)
+            .Assembly.GetType("DataPortConsole.Properties.Settings").GetProperty("Default").GetValue(null);
+        bool bNumbered = (bool)settings["NumberGridRows"];
+        ConsoleForm form = Start();
+        try
+        {
+            using (DialogDesignTests.Answer<OptionsDialog>(dlg =>
+            {
+                DialogDesignTests.Control<CheckBox>(dlg, "chkNumberGridRows").Checked = !bNumbered;
+                DialogDesignTests.Control<Button>(dlg, "btnOK").PerformClick();
+            }))
+            {
+                Menu(form, "menuToolsOptions_Click");
+            }
+            string strNotices = null;
+            using (DialogDesignTests.Answer<CopyrightDialog>(dlg =>
+            {
+                strNotices = dlg.Controls.OfType<TextBox>().Single().Text;
+                dlg.Close();
+            }))
+            {
+                Menu(form, "menuHelpAbout_Click");
+            }
+            Assert.Contains("DockPanelSuite", strNotices);
+
+            // Closing the window saves the settings; read back, the option is kept.
+            form.Close();
+            settings.Reload();
+            Assert.Equal(!bNumbered, settings["NumberGridRows"]);
+        }
+        finally
+        {
+            form.Close();
+            settings["NumberGridRows"] = bNumbered;
+            settings.Save();
+        }
+    }
 }
