@@ -31,6 +31,7 @@ namespace DataPortConsole
         {
             InitializeComponent();
             dockPanel.Theme = new StandIn.Docking.PlainTheme();
+            dockPanel.ContentAdded += new EventHandler<DockContentEventArgs>(dockPanel_ContentAdded);
             m_dsConfig = LoadConfigFile();
 
             m_propEditor = new PropertyEditor();
@@ -280,8 +281,32 @@ namespace DataPortConsole
         /// </summary>
         private void dockPanel_ActiveDocumentChanged(object sender, EventArgs e)
         {
+            ActivateDocument(dockPanel.ActiveDocument as Form);
+        }
+
+        /// <summary>
+        /// Mono gives DockPanelSuite no focus tracking, so its ActiveDocument stays with the first
+        /// document shown: the document its pane shows (a tab clicked, a document shown or closed)
+        /// is taken as the active one when it becomes visible.
+        /// </summary>
+        private void dockPanel_ContentAdded(object sender, DockContentEventArgs e)
+        {
+            ((Form)e.Content).VisibleChanged += new EventHandler(document_VisibleChanged);
+        }
+
+        private void document_VisibleChanged(object sender, EventArgs e)
+        {
+            Form form = (Form)sender;
+            if (form.Visible && form != m_activeDocument && ((IDockContent)form).DockHandler.DockState == DockState.Document)
+            {
+                ActivateDocument(form);
+            }
+        }
+
+        private void ActivateDocument(Form document)
+        {
             DeactivateDocument();
-            m_activeDocument = dockPanel.ActiveDocument as Form;
+            m_activeDocument = document;
             if (m_activeDocument != null)
             {
                 if (m_activeDocument.MainMenuStrip != null)

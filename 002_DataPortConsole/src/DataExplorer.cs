@@ -463,8 +463,11 @@ namespace DataPortConsole
                 }
             }
 
-            // The node and list entry are removed before the pipe closes. Once it is out of
-            // m_listSocket, Save, ClosePipes and GetPipeConnection no longer see it.
+            // The database list is kept, as the ActiveSync connection keeps it, for the next
+            // connection to the device. The node and list entry are removed before the pipe
+            // closes: once it is out of m_listSocket, Save, ClosePipes and GetPipeConnection no
+            // longer see it.
+            conn.Databases.Save();
             m_nodeDbRoot.Nodes.Remove(nodeSocket);
             m_listSocket.Remove(conn);
             pipePropsSocket.PipeConnection.Pipe.Close();

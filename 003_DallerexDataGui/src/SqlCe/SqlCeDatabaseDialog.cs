@@ -42,7 +42,7 @@ namespace Dallerex.Data.Gui.SqlCe
             // 
             // Enumerate Locales
             // 
-            m_cultures = CultureInfo.GetCultures(CultureTypes.FrameworkCultures);
+            m_cultures = CultureInfo.GetCultures(CultureTypes.SpecificCultures);
 
             // 
             // Default

@@ -1,0 +1,251 @@
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Dallerex.Data;
+using Dallerex.Data.Gui;
+using Dallerex.Data.Gui.SqlCe;
+using Dallerex.Data.SqlCe.Core;
+using Dallerex.Remote;
+using DataPortConsole;
+using DataPortConsole.Database.Properties;
+using Xunit;
+
+/// <summary>
+/// Jobs run from the main window as a user runs them: the explorer's menu handlers on the
+/// selected node, the dialogs they show answered as a user answers them. The user's folders
+/// are temporary ones.
+/// </summary>
+public class JobTests : IDisposable
+{
+    const string Schema =
+        "CREATE TABLE Customers (Id int IDENTITY (1,1) NOT NULL, Name nvarchar(40) NOT NULL, Code nchar(5), CONSTRAINT PK_Customers PRIMARY KEY (Id), CONSTRAINT UQ_Code UNIQUE (Code));" +
+        "CREATE TABLE Orders (OrderId int NOT NULL, CustomerId int NOT NULL, Total numeric(10,2), CONSTRAINT PK_Orders PRIMARY KEY (OrderId));" +
+        "ALTER TABLE Orders ADD CONSTRAINT FK_Orders_Customers FOREIGN KEY (CustomerId) REFERENCES Customers (Id);" +
+        "CREATE INDEX IX_Orders_Total ON Orders (Total DESC)";
+
+    readonly string m_strFolder = Path.Combine(Path.GetTempPath(), "JobTests_" + Guid.NewGuid().ToString("N"));
+    readonly string m_strConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+    readonly string m_strData = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+    readonly Pipe m_pipe = new Pipe();
+    ConsoleForm m_form;
+    Process m_agent;
+
+    public JobTests()
+    {
+        Directory.CreateDirectory(m_strFolder);
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(m_strFolder, "config"));
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(m_strFolder, "data"));
+        Assert.Equal(PipeStatus.Ok, m_pipe.TryOpenLocal());
+    }
+
+    public void Dispose()
+    {
+        if (m_form != null)
+        {
+            m_form.Close();
+        }
+        if (m_agent != null)
+        {
+            m_agent.Kill();
+            m_agent.WaitForExit();
+        }
+        m_pipe.Close();
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", m_strConfig);
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", m_strData);
+        Directory.Delete(m_strFolder, true);
+    }
+
+    SqlCeDatabase Database(string strName, string strSql)
+    {
+        SqlCeDatabase db = new SqlCeDatabase(m_pipe, Path.Combine(m_strFolder, strName));
+        if (!db.Open())
+        {
+            Assert.True(db.Create(true));
+        }
+        foreach (string strStatement in strSql.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+        {
+            using (SqlCeCmd cmd = new SqlCeCmd(db, strStatement))
+            {
+                cmd.Execute();
+            }
+        }
+        db.LoadSchema();
+        return db;
+    }
+
+    TreeView Start(params string[] args)
+    {
+        m_form = new ConsoleForm(args);
+        m_form.Show();
+        Application.DoEvents();
+        return m_form.DataExplorer.Controls.OfType<TreeView>().Single();
+    }
+
+    /// <summary>Selects the node and runs the explorer's menu handler, as a click does.</summary>
+    void Menu(TreeNode node, string strHandler)
+    {
+        node.TreeView.SelectedNode = node;
+        typeof(DataExplorer).GetMethod(strHandler, BindingFlags.NonPublic | BindingFlags.Instance)
+            .Invoke(m_form.DataExplorer, new object[] { null, EventArgs.Empty });
+        Application.DoEvents();
+    }
+
+    /// <summary>Clicks an item of the main window's menu, the active document's merged in.</summary>
+    void MainMenu(string strMenu, string strItem)
+    {
+        ToolStripMenuItem menu = m_form.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(m => m.Text == strMenu);
+        menu.DropDownItems.OfType<ToolStripMenuItem>().Single(m => m.Text == strItem).PerformClick();
+        for (int i = 0; i < 400 && (m_form.IsBusy || i < 2); i++)
+        {
+            Application.DoEvents();
+            Thread.Sleep(25);
+        }
+    }
+
+    [Fact]
+    public void ScriptCreateAndDropOfADatabaseRunInTheQueryWindow()
+    {
+        SqlCeDatabase shop = Database("shop.sdf", Schema);
+        shop.Close();
+        Database("copy.sdf", "").Close();
+        TreeView tree = Start(shop.FileName, Path.Combine(m_strFolder, "copy.sdf"));
+        TreeNode shopNode = tree.Nodes[0].Nodes[0].Nodes[0];
+
+        // Create: every table, then keys and indexes, then foreign keys; run on the empty copy.
+        using (DialogDesignTests.Answer<TableSelectDialog>(dlg =>
+        {
+            DialogDesignTests.Control<Button>(dlg, "btnAll").PerformClick();
+            DialogDesignTests.Control<Button>(dlg, "btnOK").PerformClick();
+        }))
+        {
+            Menu(shopNode, "menuDbScriptCreate_Click");
+        }
+        QueryForm script = (QueryForm)m_form.DockPanel.ActiveDocument;
+        string strCreate = script.EditorText;
+        script.Close();
+        Menu(tree.Nodes[0].Nodes[0].Nodes[1], "menuDbNewQuery_Click");
+        ((QueryForm)m_form.DockPanel.Documents.Last()).EditorText = strCreate;
+        MainMenu("&Tools", "Execute");
+
+        SqlCeDatabase copy = Database("copy.sdf", "");
+        Assert.Equal(new[] { "Customers", "Orders" }, copy.GetTableNames().OrderBy(s => s));
+        SqlCeTable orders = (SqlCeTable)copy.Tables["Orders"];
+        orders.LoadSchema();
+        Assert.Equal("PK_Orders", orders.PrimaryKey.Name);
+        Assert.Equal("FK_Orders_Customers", orders.ForeignKeys.Cast<DbForeignKey>().Single().Name);
+        Assert.Contains("IX_Orders_Total", orders.Indexes.Cast<DbIndex>().Select(i => i.Name));
+        copy.Close();
+
+        // Drop: the foreign keys first, then the tables, run from the window the script opens in.
+        using (DialogDesignTests.Answer<TableSelectDialog>(dlg =>
+        {
+            DialogDesignTests.Control<Button>(dlg, "btnAll").PerformClick();
+            DialogDesignTests.Control<Button>(dlg, "btnOK").PerformClick();
+        }))
+        {
+            Menu(shopNode, "menuDbScriptDrop_Click");
+        }
+        MainMenu("&Tools", "Execute");
+        Assert.Empty(((DatabaseProperties)shopNode.Tag).Database.GetTableNames());
+    }
+
+    /// <summary>Starts the agent program on a device folder (README) and returns its port.</summary>
+    int StartDevice(string strFolder)
+    {
+        Directory.CreateDirectory(Path.Combine(strFolder, "My Documents"));
+        ProcessStartInfo info = new ProcessStartInfo("mono", "agent.exe 0 \"" + strFolder + "\" Pocket");
+        info.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
+        info.UseShellExecute = false;
+        info.RedirectStandardOutput = true;
+        m_agent = Process.Start(info);
+        string strLine = m_agent.StandardOutput.ReadLine();
+        return int.Parse(strLine.Substring(strLine.LastIndexOf(':') + 1));
+    }
+
+    static void NewDatabase(SqlCeDatabaseDialog dlg, string strFile, string strPassword, int nVersion, string strLocale)
+    {
+        DialogDesignTests.Control<TextBox>(dlg, "txtFileName").Text = strFile;
+        DialogDesignTests.Control<TextBox>(dlg, "txtPassword").Text = strPassword;
+        DialogDesignTests.Control<ComboBox>(dlg, "cbxVersion").SelectedIndex = nVersion;
+        DialogDesignTests.Control<ComboBox>(dlg, "cbxLocale").SelectedItem = CultureInfo.GetCultureInfo(strLocale);
+        DialogDesignTests.Control<Button>(dlg, "btnOK").PerformClick();
+    }
+
+    [Fact]
+    public void NewDatabaseCreatesTheFileOfTheChosenVersionPasswordAndLocale()
+    {
+        TreeView tree = Start();
+        TreeNode desktop = tree.Nodes[0].Nodes[0];
+        string strFile = Path.Combine(m_strFolder, "orders");
+        using (DialogDesignTests.Answer<SqlCeDatabaseDialog>(dlg => NewDatabase(dlg, strFile, "pw", 3, "de-DE")))
+        {
+            Menu(desktop, "menuFileNew_Click");
+        }
+        DatabaseProperties props = (DatabaseProperties)desktop.Nodes.Cast<TreeNode>().Single().Tag;
+        Assert.Equal(strFile + ".sdf", props.FileName);
+        Assert.True(props.Database.IsOpen);
+        Assert.Equal(1031, props.Database.Locale);
+        Assert.Equal(SqlCeEncryptionMode.Encrypted_AES_128, props.Database.EncryptionMode);
+
+        // The file keeps its version and password.
+        SqlCeDatabase db = new SqlCeDatabase(m_pipe, strFile + ".sdf");
+        Assert.False(db.Open());
+        db.Password = "pw";
+        Assert.True(db.Open());
+        Assert.Equal(SqlCeVersion.SqlCe356, db.Version);
+        db.Close();
+    }
+
+    [Fact]
+    public void TcpConnectionCreatesADatabaseOnTheDeviceAndKeepsItWhenClosedAndTimesOut()
+    {
+        string strDevice = Path.Combine(m_strFolder, "device");
+        int nPort = StartDevice(strDevice);
+        TreeView tree = Start();
+        Func<TreeNode> connect = delegate
+        {
+            using (DialogDesignTests.Answer<OpenSocketDialog>(dlg =>
+            {
+                DialogDesignTests.Control<ComboBox>(dlg, "cbxMode").SelectedIndex = 0;
+                DialogDesignTests.Control<TextBox>(dlg, "txtIpAddress").Text = "127.0.0.1";
+                DialogDesignTests.Control<NumericUpDown>(dlg, "numPort").Value = nPort;
+                DialogDesignTests.Control<Button>(dlg, "btnOk").PerformClick();
+            }))
+            {
+                Menu(tree.Nodes[0], "toolTcpIp_Click");
+            }
+            return tree.Nodes[0].Nodes[1];
+        };
+        TreeNode device = connect();
+        Assert.Equal("Pocket (127.0.0.1)", device.Text);
+        using (DialogDesignTests.Answer<SqlCeDatabaseDialog>(dlg => NewDatabase(dlg, @"\My Documents\stock.sdf", "", 2, "en-US")))
+        {
+            Menu(device, "menuFileNew_Click");
+        }
+        Assert.True(File.Exists(Path.Combine(strDevice, "My Documents", "stock.sdf")));
+
+        // Closed and connected again, the connection lists the device's database.
+        Menu(device, "menuFileCloseConnection_Click");
+        Assert.Single(tree.Nodes[0].Nodes);
+        device = connect();
+        DatabaseProperties props = (DatabaseProperties)device.Nodes.Cast<TreeNode>().Single().Tag;
+        Assert.Equal(@"\My Documents\stock.sdf", props.FileName);
+
+        // A request past the time-out asks the user; Abort fails it and closes the pipe.
+        Pipe pipe = ((PipeProperties)device.Tag).PipeConnection.Pipe;
+        SqlCeDatabase db = props.Database;
+        Assert.True(db.Open());
+        pipe.Timeout = 100;
+        SqlCeCmd2 cmd = new SqlCeCmd2(db, "WITH RECURSIVE n(x) AS (SELECT 1 UNION ALL SELECT x + 1 FROM n WHERE x < 20000000) SELECT COUNT(*) FROM n");
+        using (DialogDesignTests.Answer<PipeTimeoutDialog>(dlg => DialogDesignTests.Control<Button>(dlg, "btnAbort").PerformClick()))
+        {
+            Assert.Throws<Dallerex.Data.SqlCe.SqlCeException>(() => cmd.ExecuteQuery());
+        }
+        Assert.False(pipe.IsOpen);
+    }
+}
