@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -10,6 +11,7 @@ using Dallerex.Data.Gui;
 using Dallerex.Data.SqlCe.Core;
 using Dallerex.Remote;
 using Dallerex.RemoteCE;
+using DataPortConsole;
 using Xunit;
 
 /// <summary>
@@ -94,40 +96,57 @@ public class DeviceTests : IDisposable
     }
 
     [Fact]
-    public void PipeOverActiveSyncOpensADatabaseOnTheDevice()
+    public void ActiveSyncConnectionOpensADatabaseOnTheDevice()
     {
-        using (Pipe pipe = new Pipe())
+        StartAgent();
+        RapiConnection conn = new RapiConnection(new DataSet());
+        Assert.Equal(PipeStatus.Ok, conn.TryConnect());
+        Pipe pipe = conn.Pipe;
+        Assert.Equal(PipeConnectionType.Rapi, pipe.ConnectionType);
+        Assert.Equal("Test Device", pipe.GetDeviceName());
+
+        Directory.CreateDirectory(Path.Combine(m_strDevice, "My Documents"));
+        using (SqlCeDatabase db = new SqlCeDatabase(pipe, "\\My Documents\\Orders.sdf"))
         {
-            StartAgent();
-            Assert.Equal(PipeStatus.Ok, pipe.TryOpenRAPI());
-            Assert.Equal(PipeConnectionType.Rapi, pipe.ConnectionType);
-            Assert.Equal("Test Device", pipe.GetDeviceName());
-
-            Directory.CreateDirectory(Path.Combine(m_strDevice, "My Documents"));
-            using (SqlCeDatabase db = new SqlCeDatabase(pipe, "\\My Documents\\Orders.sdf"))
-            {
-                Assert.True(db.Create(false));
-                Assert.True(db.Open());
-                Assert.True(db.Close());
-            }
-            using (CeFileSystem fs = new CeFileSystem())
-            {
-                Assert.True(fs.Connect());
-                Assert.Equal("Orders.sdf", Assert.Single(fs.FindAllFiles("\\My Documents\\*.sdf", FindAllOption.None)).Name);
-            }
-
-            // The server going away aborts the pipe.
-            m_agent.Kill();
-            m_agent.WaitForExit();
-            m_agent = null;
-            int nAborts = 0;
-            pipe.PipeAbort += (s, e) => nAborts++;
-            Assert.Null(pipe.Request("DbOpen", "\\My Documents\\Orders.sdf", "", new object[0]));
-            Assert.Equal(1, nAborts);
-            Assert.False(pipe.IsOpen);
-            // With no server on the device the connection is refused.
-            Assert.Equal(PipeStatus.ConnectionRefused, pipe.TryOpenRAPI());
+            db.Password = "pw";
+            Assert.True(db.Create(false));
         }
+        using (CeFileSystem fs = new CeFileSystem())
+        {
+            Assert.True(fs.Connect());
+            Assert.Equal("Orders.sdf", Assert.Single(fs.FindAllFiles("\\My Documents\\*.sdf", FindAllOption.None)).Name);
+        }
+
+        // Opened through the connection: the file chosen on the device, the password asked for
+        // when the engine refuses the empty one.
+        SqlCeDatabase opened;
+        using (DialogDesignTests.Answer<RemoteFileOpenDialog>(dlg =>
+        {
+            DialogDesignTests.Control<TextBox>(dlg, "txtFileName").Text = "My Documents\\Orders";
+            DialogDesignTests.Control<Button>(dlg, "btnOK").PerformClick();
+        }))
+        using (DialogDesignTests.Answer<DatabasePasswordDialog>(dlg =>
+        {
+            DialogDesignTests.Control<TextBox>(dlg, "txtPassword").Text = "pw";
+            DialogDesignTests.Control<Button>(dlg, "btnOK").PerformClick();
+        }))
+        {
+            opened = conn.OpenDatabase();
+        }
+        Assert.Equal("\\My Documents\\Orders.sdf", opened.FileName);
+        Assert.True(opened.IsOpen);
+
+        // The server going away aborts the pipe.
+        m_agent.Kill();
+        m_agent.WaitForExit();
+        m_agent = null;
+        int nAborts = 0;
+        pipe.PipeAbort += (s, e) => nAborts++;
+        Assert.False(opened.Close());
+        Assert.Equal(1, nAborts);
+        Assert.False(pipe.IsOpen);
+        // With no server on the device the connection is refused.
+        Assert.Equal(PipeStatus.ConnectionRefused, conn.TryConnect());
     }
 
     private class MonitoredForm : Form

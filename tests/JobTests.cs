@@ -167,6 +167,47 @@ public class JobTests : IDisposable
         return int.Parse(strLine.Substring(strLine.LastIndexOf(':') + 1));
     }
 
+    /// <summary>Opens a TCP/IP connection to the agent on the port, as the tool button does.</summary>
+    TreeNode Connect(TreeView tree, int nPort)
+    {
+        using (DialogDesignTests.Answer<OpenSocketDialog>(dlg =>
+        {
+            DialogDesignTests.Control<ComboBox>(dlg, "cbxMode").SelectedIndex = 0;
+            DialogDesignTests.Control<TextBox>(dlg, "txtIpAddress").Text = "127.0.0.1";
+            DialogDesignTests.Control<NumericUpDown>(dlg, "numPort").Value = nPort;
+            DialogDesignTests.Control<Button>(dlg, "btnOk").PerformClick();
+        }))
+        {
+            Menu(tree.Nodes[0], "toolTcpIp_Click");
+        }
+        return tree.Nodes[0].Nodes[1];
+    }
+
+    /// <summary>
+    /// Answers the next modal form with a button of that text: Mono's own message boxes and file
+    /// and folder dialogs, which Answer&lt;T&gt; can't name.
+    /// </summary>
+    static System.Windows.Forms.Timer Click(string strButton)
+    {
+        System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+        timer.Interval = 100;
+        timer.Tick += delegate
+        {
+            foreach (Form form in Application.OpenForms)
+            {
+                Button button = form.Controls.OfType<Button>().FirstOrDefault(b => b.Text == strButton);
+                if (form.Modal && button != null)
+                {
+                    timer.Stop();
+                    button.PerformClick();
+                    return;
+                }
+            }
+        };
+        timer.Start();
+        return timer;
+    }
+
     static void NewDatabase(SqlCeDatabaseDialog dlg, string strFile, string strPassword, int nVersion, string strLocale)
     {
         DialogDesignTests.Control<TextBox>(dlg, "txtFileName").Text = strFile;
@@ -207,21 +248,7 @@ public class JobTests : IDisposable
         string strDevice = Path.Combine(m_strFolder, "device");
         int nPort = StartDevice(strDevice);
         TreeView tree = Start();
-        Func<TreeNode> connect = delegate
-        {
-            using (DialogDesignTests.Answer<OpenSocketDialog>(dlg =>
-            {
-                DialogDesignTests.Control<ComboBox>(dlg, "cbxMode").SelectedIndex = 0;
-                DialogDesignTests.Control<TextBox>(dlg, "txtIpAddress").Text = "127.0.0.1";
-                DialogDesignTests.Control<NumericUpDown>(dlg, "numPort").Value = nPort;
-                DialogDesignTests.Control<Button>(dlg, "btnOk").PerformClick();
-            }))
-            {
-                Menu(tree.Nodes[0], "toolTcpIp_Click");
-            }
-            return tree.Nodes[0].Nodes[1];
-        };
-        TreeNode device = connect();
+        TreeNode device = Connect(tree, nPort);
         Assert.Equal("Pocket (127.0.0.1)", device.Text);
         using (DialogDesignTests.Answer<SqlCeDatabaseDialog>(dlg => NewDatabase(dlg, @"\My Documents\stock.sdf", "", 2, "en-US")))
         {
@@ -232,7 +259,7 @@ public class JobTests : IDisposable
         // Closed and connected again, the connection lists the device's database.
         Menu(device, "menuFileCloseConnection_Click");
         Assert.Single(tree.Nodes[0].Nodes);
-        device = connect();
+        device = Connect(tree, nPort);
         DatabaseProperties props = (DatabaseProperties)device.Nodes.Cast<TreeNode>().Single().Tag;
         Assert.Equal(@"\My Documents\stock.sdf", props.FileName);
 
@@ -247,5 +274,141 @@ public class JobTests : IDisposable
             Assert.Throws<Dallerex.Data.SqlCe.SqlCeException>(() => cmd.ExecuteQuery());
         }
         Assert.False(pipe.IsOpen);
+    }
+
+    [Fact]
+    public void OpenAsksThePasswordAndCloseAndRemoveTakeTheDatabaseOff()
+    {
+        SqlCeDatabase shop = new SqlCeDatabase(m_pipe, Path.Combine(m_strFolder, "shop.sdf"));
+        shop.Password = "pw";
+        Assert.True(shop.Create(true));
+        shop.Close();
+        TreeView tree = Start();
+        TreeNode desktop = tree.Nodes[0].Nodes[0];
+        using (DialogDesignTests.Answer<SqlCeDatabaseDialog>(dlg =>
+        {
+            DialogDesignTests.Control<TextBox>(dlg, "txtFileName").Text = shop.FileName;
+            DialogDesignTests.Control<TextBox>(dlg, "txtPassword").Text = "pw";
+            DialogDesignTests.Control<Button>(dlg, "btnOK").PerformClick();
+        }))
+        {
+            Menu(desktop, "menuFileOpen_Click");
+        }
+        TreeNode node = desktop.Nodes[0];
+        DatabaseProperties props = (DatabaseProperties)node.Tag;
+        Assert.True(props.Database.IsOpen);
+        Assert.True(props.AskPassword);
+        Menu(node, "menuDbClose_Click");
+        Assert.False(props.Database.IsOpen);
+
+        // Opened again, the password is asked; a wrong one is refused with the engine's error.
+        string strError = null;
+        using (DialogDesignTests.Answer<DatabasePasswordDialog>(dlg =>
+        {
+            DialogDesignTests.Control<TextBox>(dlg, "txtPassword").Text = "guess";
+            DialogDesignTests.Control<Button>(dlg, "btnOK").PerformClick();
+        }))
+        using (DialogDesignTests.Answer<DbExceptionDialog>(dlg =>
+        {
+            strError = DialogDesignTests.Control<TextBox>(dlg, "txtErrors").Text;
+            dlg.Close();
+        }))
+        {
+            Menu(node, "menuDbOpen_Click");
+        }
+        Assert.False(props.Database.IsOpen);
+        Assert.Contains("Native error: 25028", strError);
+        using (DialogDesignTests.Answer<DatabasePasswordDialog>(dlg =>
+        {
+            DialogDesignTests.Control<TextBox>(dlg, "txtPassword").Text = "pw";
+            DialogDesignTests.Control<Button>(dlg, "btnOK").PerformClick();
+        }))
+        {
+            Menu(node, "menuDbOpen_Click");
+        }
+        Assert.True(props.Database.IsOpen);
+
+        // Removed from the connection, closed; the file stays.
+        using (Click("Yes"))
+        {
+            Menu(node, "menuDbRemove_Click");
+        }
+        Assert.Empty(desktop.Nodes);
+        Assert.Equal(-1, ((PipeProperties)desktop.Tag).PipeConnection.Databases.IndexOf(shop.FileName));
+        Assert.False(props.Database.IsOpen);
+        Assert.True(File.Exists(shop.FileName));
+    }
+
+    [Fact]
+    public void ExploringTheDeviceFilesMakesRenamesAndDeletesFoldersAndCopiesFiles()
+    {
+        string strDevice = Path.Combine(m_strFolder, "device");
+        TreeView tree = Start();
+        TreeNode device = Connect(tree, StartDevice(strDevice));
+        Menu(device, "menuFileExplore_Click");
+        ServerFileExplorerForm explorer = (ServerFileExplorerForm)m_form.DockPanel.Documents.Single();
+        TreeView folders = DialogDesignTests.Control<TreeView>(explorer, "treeFolder");
+        ListView files = DialogDesignTests.Control<ListView>(explorer, "listFile");
+        Action<string> handler = delegate(string strName)
+        {
+            typeof(ServerFileExplorerForm).GetMethod(strName, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(explorer, new object[] { null, EventArgs.Empty });
+            Application.DoEvents();
+        };
+        TreeNode documents = folders.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "My Documents");
+
+        // New folder, renamed by editing its label.
+        folders.SelectedNode = documents;
+        using (DialogDesignTests.Answer<GetTextDialog>(dlg =>
+        {
+            DialogDesignTests.Control<TextBox>(dlg, "txtText").Text = "Pics";
+            DialogDesignTests.Control<Button>(dlg, "btnOK").PerformClick();
+        }))
+        {
+            handler("menuTreeNewFolder_Click");
+        }
+        TreeNode pics = documents.Nodes.Cast<TreeNode>().Single();
+        typeof(ServerFileExplorerForm).GetMethod("treeFolder_AfterLabelEdit", BindingFlags.NonPublic | BindingFlags.Instance)
+            .Invoke(explorer, new object[] { folders, new NodeLabelEditEventArgs(pics, "Photos") });
+        Assert.True(Directory.Exists(Path.Combine(strDevice, "My Documents", "Photos")));
+
+        // Upload into the folder: the file is listed with its properties; download it back.
+        string strLocal = Path.Combine(m_strFolder, "a.bin");
+        byte[] data = new byte[300000];
+        new Random(1).NextBytes(data);
+        File.WriteAllBytes(strLocal, data);
+        pics.Text = "Photos";
+        folders.SelectedNode = documents;
+        folders.SelectedNode = pics;
+        DialogDesignTests.Control<OpenFileDialog>(explorer, "openFileDlg").FileName = strLocal;
+        using (Click("Open"))
+        {
+            handler("menuListUpload_Click");
+        }
+        files.Items[0].Selected = true;
+        FileProperties properties = (FileProperties)m_form.PropertyEditor.Controls.OfType<PropertyGrid>().Single().SelectedObject;
+        Assert.Equal("a.bin", properties.FileName);
+        Assert.Equal(300000ul, properties.RawSize);
+        string strBack = Path.Combine(m_strFolder, "back");
+        Directory.CreateDirectory(strBack);
+        DialogDesignTests.Control<FolderBrowserDialog>(explorer, "folderBrowserDlg").SelectedPath = strBack;
+        using (Click("OK"))
+        {
+            handler("menuListDownload_Click");
+        }
+        Assert.Equal(data, File.ReadAllBytes(Path.Combine(strBack, "a.bin")));
+
+        // Delete the file, then the folder.
+        using (Click("Yes"))
+        {
+            handler("menuListDelete_Click");
+        }
+        Assert.Equal(0, files.Items.Count);
+        using (Click("Yes"))
+        {
+            handler("menuTreeDelete_Click");
+        }
+        Assert.Empty(documents.Nodes);
+        Assert.Empty(Directory.GetFileSystemEntries(Path.Combine(strDevice, "My Documents")));
     }
 }

@@ -1,25 +1,30 @@
 using System;
+using System.Data;
 using System.Diagnostics;
 using System.IO;
 using Dallerex;
 using Dallerex.Data.SqlCe;
 using Dallerex.Data.SqlCe.Core;
 using Dallerex.Remote;
+using DataPortConsole;
 using DataPortConsole.Database.Properties;
 using Xunit;
 
 /// <summary>
-/// The pipe over TCP to the agent program (a device played by a folder), the device's files,
-/// and a cancelled timeout.
+/// The explorer's connections: the Desktop one (LocalConnection, the agent in-process) and
+/// TCP/IP (SocketConnection to the agent program, a device played by a folder); the device's
+/// files, and a cancelled timeout. The desktop agent's device GUID goes to a temporary folder.
 /// </summary>
 public class PipeTests : IDisposable
 {
     readonly string m_strRoot = Path.Combine(Path.GetTempPath(), "PipeTests_" + Guid.NewGuid().ToString("N"));
+    readonly string m_strData = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
     Process m_agent;
 
     public PipeTests()
     {
         Directory.CreateDirectory(Path.Combine(m_strRoot, "My Documents"));
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(m_strRoot, "data"));
     }
 
     public void Dispose()
@@ -29,11 +34,12 @@ public class PipeTests : IDisposable
             m_agent.Kill();
             m_agent.WaitForExit();
         }
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", m_strData);
         Directory.Delete(m_strRoot, true);
     }
 
-    /// <summary>Starts agent.exe on a free port of 127.0.0.1 for the folder and connects.</summary>
-    Pipe OpenDevice()
+    /// <summary>Starts agent.exe on a free port of 127.0.0.1 for the folder; returns the port.</summary>
+    int StartAgent()
     {
         string strAgent = Path.Combine(Path.GetDirectoryName(typeof(PipeTests).Assembly.Location), "agent.exe");
         ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + strAgent + "\" 0 \"" + m_strRoot + "\" Pocket");
@@ -41,21 +47,39 @@ public class PipeTests : IDisposable
         info.RedirectStandardOutput = true;
         m_agent = Process.Start(info);
         string strLine = m_agent.StandardOutput.ReadLine();
-        Pipe pipe = new Pipe();
-        Assert.Equal(PipeStatus.Ok, pipe.TryOpenSocket("127.0.0.1", int.Parse(strLine.Substring(strLine.LastIndexOf(':') + 1))));
-        return pipe;
+        return int.Parse(strLine.Substring(strLine.LastIndexOf(':') + 1));
+    }
+
+    Pipe OpenDevice()
+    {
+        SocketConnection conn = new SocketConnection("127.0.0.1", StartAgent(), new DataSet());
+        Assert.Equal(PipeStatus.Ok, conn.TryConnect());
+        return conn.Pipe;
     }
 
     [Fact]
-    public void TcpPipeRunsStatementsAndRefusesAWrongPassword()
+    public void DesktopAndTcpConnectionsRunStatementsRefuseAWrongPasswordAndListTheirDatabases()
     {
-        Pipe pipe = OpenDevice();
-        Assert.Equal("Pocket", pipe.GetDeviceName());
-        Assert.Equal(PipeConnectionType.Tcp, pipe.ConnectionType);
-        // Messages from 1 KB on travel compressed, both ways.
+        int nPort = StartAgent();
+        RunStatements(config => new LocalConnection(config), Path.Combine(m_strRoot, "desk.sdf"));
+        RunStatements(config => new SocketConnection("127.0.0.1", nPort, config), @"\My Documents\shop.sdf");
+        Assert.True(File.Exists(Path.Combine(m_strRoot, "My Documents", "shop.sdf")));
+    }
+
+    static void RunStatements(Func<DataSet, PipeConnection> connection, string strFile)
+    {
+        DataSet config = new DataSet();
+        using (Stream schema = typeof(ConsoleForm).Assembly.GetManifestResourceStream("DataPortConsole.Config.xsd"))
+        {
+            config.ReadXmlSchema(schema);
+        }
+        PipeConnection conn = connection(config);
+        Assert.Equal(PipeStatus.Ok, conn.TryConnect());
+        Pipe pipe = conn.Pipe;
+        // Messages from 1 KB on travel compressed, both ways (over TCP).
         pipe.CompressionThreshold = 1024;
 
-        SqlCeDatabase db = new SqlCeDatabase(pipe, @"\My Documents\shop.sdf");
+        SqlCeDatabase db = new SqlCeDatabase(pipe, strFile);
         db.Password = "pw";
         Assert.True(db.Create(true));
         string strLong = new string('x', 5000);
@@ -73,17 +97,24 @@ public class PipeTests : IDisposable
             Assert.False(rowset.GetNextRow());
         }
         db.Close();
-        Assert.True(File.Exists(Path.Combine(m_strRoot, "My Documents", "shop.sdf")));
 
         // PipeConnection.TryOpenDatabase reads the refusal from the pipe's queue this way.
-        SqlCeDatabase wrong = new SqlCeDatabase(pipe, @"\My Documents\shop.sdf");
+        SqlCeDatabase wrong = new SqlCeDatabase(pipe, strFile);
         wrong.Password = "guess";
         Assert.False(wrong.Open());
         Assert.Equal(1, pipe.ErrorCount);
         SqlCeException exception = new SqlCeException(pipe.GetError());
         Assert.Equal(unchecked((int)0x80040E4D), new HResult(exception.HResult).Value);
         Assert.Equal(25028, exception.NativeError);
+
+        // The connection's list, saved under the server's device GUID, is the next connection's.
+        conn.Databases.Add(new DatabaseProperties(db));
+        conn.Databases.Save();
         pipe.Close();
+        PipeConnection again = connection(config);
+        Assert.Equal(PipeStatus.Ok, again.TryConnect());
+        Assert.Equal(strFile, again.Databases[0].FileName);
+        again.Pipe.Close();
     }
 
     [Fact]
@@ -133,8 +164,9 @@ public class PipeTests : IDisposable
     [Fact]
     public void ACancelledTimeoutFailsTheRequestAndAbortsThePipe()
     {
-        Pipe pipe = new Pipe();
-        Assert.Equal(PipeStatus.Ok, pipe.TryOpenLocal());
+        LocalConnection conn = new LocalConnection(new DataSet());
+        Assert.Equal(PipeStatus.Ok, conn.TryConnect());
+        Pipe pipe = conn.Pipe;
         SqlCeDatabase db = new SqlCeDatabase(pipe, Path.Combine(m_strRoot, "slow.sdf"));
         Assert.True(db.Create(true));
         int nTimeouts = 0;
