@@ -95,11 +95,39 @@ public class JobTests : IDisposable
         Application.DoEvents();
     }
 
+    /// <summary>Runs a script menu of a database on all its tables (TableSelectDialog: All, OK).</summary>
+    void Script(TreeNode node, string strHandler)
+    {
+        using (DialogDesignTests.Answer<TableSelectDialog>(dlg =>
+        {
+            DialogDesignTests.Control<Button>(dlg, "btnAll").PerformClick();
+            DialogDesignTests.Control<Button>(dlg, "btnOK").PerformClick();
+        }))
+        {
+            Menu(node, strHandler);
+        }
+    }
+
     /// <summary>Clicks an item of the main window's menu, the active document's merged in.</summary>
     void MainMenu(string strMenu, string strItem)
     {
         ToolStripMenuItem menu = m_form.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(m => m.Text == strMenu);
         menu.DropDownItems.OfType<ToolStripMenuItem>().Single(m => m.Text == strItem).PerformClick();
+        WaitWhileBusy();
+    }
+
+    /// <summary>Presses a key in the query window's editor, as Mono hands a key press on.</summary>
+    void Press(QueryForm form, Keys key)
+    {
+        Control editor = DialogDesignTests.Control<Control>(form, "textSql");
+        Message msg = Message.Create(editor.Handle, 0x100, (IntPtr)key, IntPtr.Zero);
+        typeof(Control).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance)
+            .Invoke(editor, new object[] { msg, key });
+        WaitWhileBusy();
+    }
+
+    void WaitWhileBusy()
+    {
         for (int i = 0; i < 400 && (m_form.IsBusy || i < 2); i++)
         {
             Application.DoEvents();
@@ -116,22 +144,21 @@ public class JobTests : IDisposable
         TreeView tree = Start(shop.FileName, Path.Combine(m_strFolder, "copy.sdf"));
         TreeNode shopNode = tree.Nodes[0].Nodes[0].Nodes[0];
 
-        // Create: every table, then keys and indexes, then foreign keys; run on the empty copy.
-        using (DialogDesignTests.Answer<TableSelectDialog>(dlg =>
-        {
-            DialogDesignTests.Control<Button>(dlg, "btnAll").PerformClick();
-            DialogDesignTests.Control<Button>(dlg, "btnOK").PerformClick();
-        }))
-        {
-            Menu(shopNode, "menuDbScriptCreate_Click");
-        }
-        QueryForm script = (QueryForm)m_form.DockPanel.ActiveDocument;
-        string strCreate = script.EditorText;
-        script.Close();
+        // Create: every table, then keys and indexes, then foreign keys; put in a query window
+        // of the empty copy. Drop: the foreign keys first, then the tables.
+        Script(shopNode, "menuDbScriptCreate_Click");
+        QueryForm create = (QueryForm)m_form.DockPanel.Documents.Last();
+        string strCreate = create.EditorText;
+        create.Close();
         Menu(tree.Nodes[0].Nodes[0].Nodes[1], "menuDbNewQuery_Click");
-        ((QueryForm)m_form.DockPanel.Documents.Last()).EditorText = strCreate;
-        MainMenu("&Tools", "Execute");
+        QueryForm copyQuery = (QueryForm)m_form.DockPanel.Documents.Last();
+        copyQuery.EditorText = strCreate;
+        Script(shopNode, "menuDbScriptDrop_Click");
+        QueryForm drop = (QueryForm)m_form.DockPanel.Documents.Last();
 
+        // Back in the copy's window (its tab clicked), Tools > Execute runs its script.
+        m_form.DockPanel.ActiveDocumentPane.ActiveContent = copyQuery;
+        MainMenu("&Tools", "Execute");
         SqlCeDatabase copy = Database("copy.sdf", "");
         Assert.Equal(new[] { "Customers", "Orders" }, copy.GetTableNames().OrderBy(s => s));
         SqlCeTable orders = (SqlCeTable)copy.Tables["Orders"];
@@ -141,16 +168,9 @@ public class JobTests : IDisposable
         Assert.Contains("IX_Orders_Total", orders.Indexes.Cast<DbIndex>().Select(i => i.Name));
         copy.Close();
 
-        // Drop: the foreign keys first, then the tables, run from the window the script opens in.
-        using (DialogDesignTests.Answer<TableSelectDialog>(dlg =>
-        {
-            DialogDesignTests.Control<Button>(dlg, "btnAll").PerformClick();
-            DialogDesignTests.Control<Button>(dlg, "btnOK").PerformClick();
-        }))
-        {
-            Menu(shopNode, "menuDbScriptDrop_Click");
-        }
-        MainMenu("&Tools", "Execute");
+        // In the drop script's window, F5 runs it.
+        m_form.DockPanel.ActiveDocumentPane.ActiveContent = drop;
+        Press(drop, Keys.F5);
         Assert.Empty(((DatabaseProperties)shopNode.Tag).Database.GetTableNames());
     }
 

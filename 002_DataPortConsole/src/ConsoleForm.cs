@@ -312,6 +312,7 @@ namespace DataPortConsole
                 if (m_activeDocument.MainMenuStrip != null)
                 {
                     ToolStripManager.Merge(m_activeDocument.MainMenuStrip, menuStripMain);
+                    m_activeDocument.Controls.Add(m_activeDocument.MainMenuStrip);
                 }
                 RaiseFormEvent(m_activeDocument, "OnActivated");
                 m_activeDocument.FormClosed += new FormClosedEventHandler(activeDocument_FormClosed);
@@ -331,6 +332,10 @@ namespace DataPortConsole
                 if (m_activeDocument.MainMenuStrip != null)
                 {
                     ToolStripManager.RevertMerge(menuStripMain, m_activeDocument.MainMenuStrip);
+                    // Mono gives a shortcut key to the first menu item made that has it and whose
+                    // own menu (merged or not) is in the window: only the active document's hidden
+                    // menu is kept in it.
+                    m_activeDocument.Controls.Remove(m_activeDocument.MainMenuStrip);
                 }
                 RaiseFormEvent(m_activeDocument, "OnDeactivate");
                 m_activeDocument = null;
