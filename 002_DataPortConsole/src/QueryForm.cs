@@ -2344,6 +2344,7 @@ namespace DataPortConsole
             this.textSql.TabIndex = 1;
             this.textSql.UseFont = true;
             this.textSql.FileDrop += new System.EventHandler<ScintillaNet.FileDropEventArgs>(this.textSql_FileDrop);
+            this.textSql.TextChanged += new System.EventHandler(this.textSql_TextChanged);
             // 
             // tabQueryResult
             // 
