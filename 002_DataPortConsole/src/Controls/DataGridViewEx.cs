@@ -2,13 +2,61 @@ namespace DataPortConsole.Controls
 {
     using DataPortConsole.Properties;
     using System;
+    using System.ComponentModel;
     using System.Drawing;
     using System.Windows.Forms;
     public class DataGridViewEx : DataGridView
     {
+        /// <summary>
+        /// Mono's grid ends the program (an index out of range) when the user leaves a cell of its
+        /// new-row line, as it turns the line into a row of the data source. Under Mono the line is
+        /// left out and rows are added with the navigator's Add button.
+        /// </summary>
+        private static readonly bool s_bMono = Type.GetType("Mono.Runtime") != null;
+
         public DataGridViewEx()
         {
             this.DoubleBuffered = true;
+            this.AllowUserToAddRows = true;
+        }
+
+        public new bool AllowUserToAddRows
+        {
+            get { return base.AllowUserToAddRows; }
+            set { base.AllowUserToAddRows = value && !s_bMono; }
+        }
+
+        private CurrencyManager m_manager;
+
+        /// <summary>
+        /// Mono's DataView reports a row added through the navigator twice, when it is added and
+        /// when its edit ends, and Mono's grid then shows a second line bound to another row. Once
+        /// the grid holds more lines than the list, it is filled again from the list.
+        /// </summary>
+        protected override void OnDataBindingComplete(DataGridViewBindingCompleteEventArgs e)
+        {
+            base.OnDataBindingComplete(e);
+            CurrencyManager manager = this.DataSource == null ? null : this.BindingContext[this.DataSource, this.DataMember] as CurrencyManager;
+            if (s_bMono && manager != m_manager)
+            {
+                if (m_manager != null)
+                    m_manager.ListChanged -= new ListChangedEventHandler(manager_ListChanged);
+                m_manager = manager;
+                if (m_manager != null)
+                    m_manager.ListChanged += new ListChangedEventHandler(manager_ListChanged);
+            }
+        }
+
+        private void manager_ListChanged(object sender, ListChangedEventArgs e)
+        {
+            if (e.ListChangedType == ListChangedType.ItemAdded && this.IsHandleCreated)
+                this.BeginInvoke(new MethodInvoker(this.RemoveExtraRows));
+        }
+
+        private void RemoveExtraRows()
+        {
+            if (m_manager != null && this.Rows.Count > m_manager.Count + (this.AllowUserToAddRows ? 1 : 0))
+                m_manager.Refresh();
         }
 
         protected override void OnDataError(bool displayErrorDialogIfNoHandler, System.Windows.Forms.DataGridViewDataErrorEventArgs e)
