@@ -59,6 +59,7 @@ namespace DataPortConsole
             this.dockPanel.Size = new System.Drawing.Size(984, 590);
             this.dockPanel.TabIndex = 0;
             this.dockPanel.ActiveDocumentChanged += new System.EventHandler(this.dockPanel_ActiveDocumentChanged);
+            this.dockPanel.ContentAdded += new System.EventHandler<WeifenLuo.WinFormsUI.Docking.DockContentEventArgs>(this.dockPanel_ContentAdded);
             // 
             // menuStripMain
             // 

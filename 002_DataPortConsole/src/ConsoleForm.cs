@@ -293,6 +293,25 @@ namespace DataPortConsole
             }
         }
 
+        /// <summary>
+        /// Under Mono DockPanelSuite tracks no focus: its ActiveDocument stays the first document
+        /// while the user brings others up by their tabs. When a document is shown, the panel is
+        /// made to take its active document again from the document pane.
+        /// </summary>
+        private void dockPanel_ContentAdded(object sender, DockContentEventArgs e)
+        {
+            e.Content.DockHandler.Form.VisibleChanged += new EventHandler(content_VisibleChanged);
+        }
+
+        private void content_VisibleChanged(object sender, EventArgs e)
+        {
+            if (((Form)sender).Visible)
+            {
+                dockPanel.SuspendLayout(true);
+                dockPanel.ResumeLayout(true, true);
+            }
+        }
+
         private void activeDocument_FormClosed(object sender, FormClosedEventArgs e)
         {
             DeactivateDocument();
