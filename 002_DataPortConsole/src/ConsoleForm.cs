@@ -299,7 +299,14 @@ namespace DataPortConsole
             Form form = (Form)sender;
             if (form.Visible && form != m_activeDocument && ((IDockContent)form).DockHandler.DockState == DockState.Document)
             {
-                ActivateDocument(form);
+                // The panel takes its ActiveDocument (which a tab's Close closes) again from the
+                // document pane, and raises ActiveDocumentChanged.
+                dockPanel.SuspendLayout(true);
+                dockPanel.ResumeLayout(true, true);
+                if (form != m_activeDocument)
+                {
+                    ActivateDocument(form);
+                }
             }
         }
 
