@@ -149,6 +149,37 @@ public class DeviceTests : IDisposable
         Assert.Equal(PipeStatus.ConnectionRefused, conn.TryConnect());
     }
 
+    [Fact]
+    public void ActiveSyncButtonConnectsTheDeviceInTheExplorerAndClosesIt()
+    {
+        StartAgent();
+        string strConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        string strData = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(m_strDesktop, "config"));
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(m_strDesktop, "data"));
+        ConsoleForm form = new ConsoleForm(new string[0]);
+        try
+        {
+            form.Show();
+            TreeView tree = (TreeView)form.DataExplorer.Controls.Find("treeExplorer", true)[0];
+            MethodInfo click = typeof(DataExplorer).GetMethod("toolRapi_Click", BindingFlags.Instance | BindingFlags.NonPublic);
+            // The connection opens on a worker; the node comes when it is done.
+            click.Invoke(form.DataExplorer, new object[] { null, EventArgs.Empty });
+            PumpUntil(() => tree.Nodes[0].Nodes.Count == 2);
+            Assert.Equal("ActiveSync (Test Device)", tree.Nodes[0].Nodes[1].Text);
+            // Clicked again, the button closes the connection and saves the configuration.
+            click.Invoke(form.DataExplorer, new object[] { null, EventArgs.Empty });
+            Assert.Equal(1, tree.Nodes[0].Nodes.Count);
+            Assert.True(File.Exists(ConsoleForm.ConfigFileName));
+        }
+        finally
+        {
+            form.Close();
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", strConfig);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", strData);
+        }
+    }
+
     private class MonitoredForm : Form
     {
         public List<DeviceMonitorMsg> Messages = new List<DeviceMonitorMsg>();
