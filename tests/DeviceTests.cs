@@ -229,16 +229,13 @@ public class DeviceTests : IDisposable
     [Fact]
     public void DeviceInstallUploadsThePackageAndRunsItsInstaller()
     {
-        // The device's installer records its command line beside it.
-        string wceload = Path.Combine(m_strDevice, "Windows", "wceload.exe");
-        Directory.CreateDirectory(Path.GetDirectoryName(wceload));
-        File.WriteAllText(wceload, "#!/bin/sh\necho \"$@\" > Windows/wceload.log\n");
-        System.Diagnostics.Process.Start("chmod", "+x " + wceload).WaitForExit();
-        File.WriteAllText(Path.Combine(m_strDesktop, "RemSqlCe.1.57.wce50.armv4i.cab"), "cab");
+        // A device folder as README's device start makes it, with its installer stand-in.
+        string bin = AppDomain.CurrentDomain.BaseDirectory;
+        Directory.CreateDirectory(Path.Combine(m_strDevice, "Windows"));
+        File.Copy(Path.Combine(bin, "device", "Windows", "wceload.exe"), Path.Combine(m_strDevice, "Windows", "wceload.exe"));
 
         using (DeviceInstallDialog dlg = new DeviceInstallDialog())
         {
-            dlg.InstallPath = m_strDesktop + "/";
             TreeView tree = (TreeView)typeof(DeviceInstallDialog).GetField("treeDevice",
                 BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dlg);
             CheckBox rapi = (CheckBox)typeof(DeviceInstallDialog).GetField("chkUseRAPI",
@@ -249,7 +246,9 @@ public class DeviceTests : IDisposable
                 .Invoke(dlg, null);
         }
 
-        Assert.Equal("cab", File.ReadAllText(Path.Combine(m_strDevice, "RemSqlCe.1.57.wce50.armv4i.cab")));
+        // The package of cabs/ beside the program reached the device.
+        Assert.Equal(File.ReadAllText(Path.Combine(bin, "cabs", "RemSqlCe.1.57.wce50.armv4i.cab")),
+            File.ReadAllText(Path.Combine(m_strDevice, "RemSqlCe.1.57.wce50.armv4i.cab")));
         Assert.Equal("/delete 1 /noui \\RemSqlCe.1.57.wce50.armv4i.cab",
             File.ReadAllText(Path.Combine(m_strDevice, "Windows", "wceload.log")).Trim());
     }
