@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -10,6 +11,7 @@ using Dallerex.Data.Gui;
 using Dallerex.Data.SqlCe.Core;
 using Dallerex.Remote;
 using Dallerex.RemoteCE;
+using DataPortConsole;
 using Xunit;
 
 /// <summary>
@@ -94,39 +96,87 @@ public class DeviceTests : IDisposable
     }
 
     [Fact]
-    public void PipeOverActiveSyncOpensADatabaseOnTheDevice()
+    public void ActiveSyncConnectionOpensADatabaseOnTheDevice()
     {
-        using (Pipe pipe = new Pipe())
+        StartAgent();
+        RapiConnection conn = new RapiConnection(new DataSet());
+        Assert.Equal(PipeStatus.Ok, conn.TryConnect());
+        Pipe pipe = conn.Pipe;
+        Assert.Equal(PipeConnectionType.Rapi, pipe.ConnectionType);
+        Assert.Equal("Test Device", pipe.GetDeviceName());
+
+        Directory.CreateDirectory(Path.Combine(m_strDevice, "My Documents"));
+        using (SqlCeDatabase db = new SqlCeDatabase(pipe, "\\My Documents\\Orders.sdf"))
         {
-            StartAgent();
-            Assert.Equal(PipeStatus.Ok, pipe.TryOpenRAPI());
-            Assert.Equal(PipeConnectionType.Rapi, pipe.ConnectionType);
-            Assert.Equal("Test Device", pipe.GetDeviceName());
+            db.Password = "pw";
+            Assert.True(db.Create(false));
+        }
+        using (CeFileSystem fs = new CeFileSystem())
+        {
+            Assert.True(fs.Connect());
+            Assert.Equal("Orders.sdf", Assert.Single(fs.FindAllFiles("\\My Documents\\*.sdf", FindAllOption.None)).Name);
+        }
 
-            Directory.CreateDirectory(Path.Combine(m_strDevice, "My Documents"));
-            using (SqlCeDatabase db = new SqlCeDatabase(pipe, "\\My Documents\\Orders.sdf"))
-            {
-                Assert.True(db.Create(false));
-                Assert.True(db.Open());
-                Assert.True(db.Close());
-            }
-            using (CeFileSystem fs = new CeFileSystem())
-            {
-                Assert.True(fs.Connect());
-                Assert.Equal("Orders.sdf", Assert.Single(fs.FindAllFiles("\\My Documents\\*.sdf", FindAllOption.None)).Name);
-            }
+        // Opened through the connection: the file chosen on the device, the password asked for
+        // when the engine refuses the empty one.
+        SqlCeDatabase opened;
+        using (DialogDesignTests.Answer<RemoteFileOpenDialog>(dlg =>
+        {
+            DialogDesignTests.Control<TextBox>(dlg, "txtFileName").Text = "My Documents\\Orders";
+            DialogDesignTests.Control<Button>(dlg, "btnOK").PerformClick();
+        }))
+        using (DialogDesignTests.Answer<DatabasePasswordDialog>(dlg =>
+        {
+            DialogDesignTests.Control<TextBox>(dlg, "txtPassword").Text = "pw";
+            DialogDesignTests.Control<Button>(dlg, "btnOK").PerformClick();
+        }))
+        {
+            opened = conn.OpenDatabase();
+        }
+        Assert.Equal("\\My Documents\\Orders.sdf", opened.FileName);
+        Assert.True(opened.IsOpen);
 
-            // The server going away aborts the pipe.
-            m_agent.Kill();
-            m_agent.WaitForExit();
-            m_agent = null;
-            int nAborts = 0;
-            pipe.PipeAbort += (s, e) => nAborts++;
-            Assert.Null(pipe.Request("DbOpen", "\\My Documents\\Orders.sdf", "", new object[0]));
-            Assert.Equal(1, nAborts);
-            Assert.False(pipe.IsOpen);
-            // With no server on the device the connection is refused.
-            Assert.Equal(PipeStatus.ConnectionRefused, pipe.TryOpenRAPI());
+        // The server going away aborts the pipe.
+        m_agent.Kill();
+        m_agent.WaitForExit();
+        m_agent = null;
+        int nAborts = 0;
+        pipe.PipeAbort += (s, e) => nAborts++;
+        Assert.False(opened.Close());
+        Assert.Equal(1, nAborts);
+        Assert.False(pipe.IsOpen);
+        // With no server on the device the connection is refused.
+        Assert.Equal(PipeStatus.ConnectionRefused, conn.TryConnect());
+    }
+
+    [Fact]
+    public void ActiveSyncButtonConnectsTheDeviceInTheExplorerAndClosesIt()
+    {
+        StartAgent();
+        string strConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        string strData = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(m_strDesktop, "config"));
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(m_strDesktop, "data"));
+        ConsoleForm form = new ConsoleForm(new string[0]);
+        try
+        {
+            form.Show();
+            TreeView tree = (TreeView)form.DataExplorer.Controls.Find("treeExplorer", true)[0];
+            MethodInfo click = typeof(DataExplorer).GetMethod("toolRapi_Click", BindingFlags.Instance | BindingFlags.NonPublic);
+            // The connection opens on a worker; the node comes when it is done.
+            click.Invoke(form.DataExplorer, new object[] { null, EventArgs.Empty });
+            PumpUntil(() => tree.Nodes[0].Nodes.Count == 2);
+            Assert.Equal("ActiveSync (Test Device)", tree.Nodes[0].Nodes[1].Text);
+            // Clicked again, the button closes the connection and saves the configuration.
+            click.Invoke(form.DataExplorer, new object[] { null, EventArgs.Empty });
+            Assert.Equal(1, tree.Nodes[0].Nodes.Count);
+            Assert.True(File.Exists(ConsoleForm.ConfigFileName));
+        }
+        finally
+        {
+            form.Close();
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", strConfig);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", strData);
         }
     }
 
@@ -179,16 +229,13 @@ public class DeviceTests : IDisposable
     [Fact]
     public void DeviceInstallUploadsThePackageAndRunsItsInstaller()
     {
-        // The device's installer records its command line beside it.
-        string wceload = Path.Combine(m_strDevice, "Windows", "wceload.exe");
-        Directory.CreateDirectory(Path.GetDirectoryName(wceload));
-        File.WriteAllText(wceload, "#!/bin/sh\necho \"$@\" > Windows/wceload.log\n");
-        System.Diagnostics.Process.Start("chmod", "+x " + wceload).WaitForExit();
-        File.WriteAllText(Path.Combine(m_strDesktop, "RemSqlCe.1.57.wce50.armv4i.cab"), "cab");
+        // A device folder as README's device start makes it, with its installer stand-in.
+        string bin = AppDomain.CurrentDomain.BaseDirectory;
+        Directory.CreateDirectory(Path.Combine(m_strDevice, "Windows"));
+        File.Copy(Path.Combine(bin, "device", "Windows", "wceload.exe"), Path.Combine(m_strDevice, "Windows", "wceload.exe"));
 
         using (DeviceInstallDialog dlg = new DeviceInstallDialog())
         {
-            dlg.InstallPath = m_strDesktop + "/";
             TreeView tree = (TreeView)typeof(DeviceInstallDialog).GetField("treeDevice",
                 BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dlg);
             CheckBox rapi = (CheckBox)typeof(DeviceInstallDialog).GetField("chkUseRAPI",
@@ -199,7 +246,9 @@ public class DeviceTests : IDisposable
                 .Invoke(dlg, null);
         }
 
-        Assert.Equal("cab", File.ReadAllText(Path.Combine(m_strDevice, "RemSqlCe.1.57.wce50.armv4i.cab")));
+        // The package of cabs/ beside the program reached the device.
+        Assert.Equal(File.ReadAllText(Path.Combine(bin, "cabs", "RemSqlCe.1.57.wce50.armv4i.cab")),
+            File.ReadAllText(Path.Combine(m_strDevice, "RemSqlCe.1.57.wce50.armv4i.cab")));
         Assert.Equal("/delete 1 /noui \\RemSqlCe.1.57.wce50.armv4i.cab",
             File.ReadAllText(Path.Combine(m_strDevice, "Windows", "wceload.log")).Trim());
     }

@@ -31,6 +31,7 @@ namespace DataPortConsole
         {
             InitializeComponent();
             dockPanel.Theme = new StandIn.Docking.PlainTheme();
+            dockPanel.ContentAdded += new EventHandler<DockContentEventArgs>(dockPanel_ContentAdded);
             m_dsConfig = LoadConfigFile();
 
             m_propEditor = new PropertyEditor();
@@ -280,13 +281,45 @@ namespace DataPortConsole
         /// </summary>
         private void dockPanel_ActiveDocumentChanged(object sender, EventArgs e)
         {
+            ActivateDocument(dockPanel.ActiveDocument as Form);
+        }
+
+        /// <summary>
+        /// Mono gives DockPanelSuite no focus tracking, so its ActiveDocument stays with the first
+        /// document shown: the document its pane shows (a tab clicked, a document shown or closed)
+        /// is taken as the active one when it becomes visible.
+        /// </summary>
+        private void dockPanel_ContentAdded(object sender, DockContentEventArgs e)
+        {
+            ((Form)e.Content).VisibleChanged += new EventHandler(document_VisibleChanged);
+        }
+
+        private void document_VisibleChanged(object sender, EventArgs e)
+        {
+            Form form = (Form)sender;
+            if (form.Visible && form != m_activeDocument && ((IDockContent)form).DockHandler.DockState == DockState.Document)
+            {
+                // The panel takes its ActiveDocument (which a tab's Close closes) again from the
+                // document pane, and raises ActiveDocumentChanged.
+                dockPanel.SuspendLayout(true);
+                dockPanel.ResumeLayout(true, true);
+                if (form != m_activeDocument)
+                {
+                    ActivateDocument(form);
+                }
+            }
+        }
+
+        private void ActivateDocument(Form document)
+        {
             DeactivateDocument();
-            m_activeDocument = dockPanel.ActiveDocument as Form;
+            m_activeDocument = document;
             if (m_activeDocument != null)
             {
                 if (m_activeDocument.MainMenuStrip != null)
                 {
                     ToolStripManager.Merge(m_activeDocument.MainMenuStrip, menuStripMain);
+                    m_activeDocument.Controls.Add(m_activeDocument.MainMenuStrip);
                 }
                 RaiseFormEvent(m_activeDocument, "OnActivated");
                 m_activeDocument.FormClosed += new FormClosedEventHandler(activeDocument_FormClosed);
@@ -306,6 +339,10 @@ namespace DataPortConsole
                 if (m_activeDocument.MainMenuStrip != null)
                 {
                     ToolStripManager.RevertMerge(menuStripMain, m_activeDocument.MainMenuStrip);
+                    // Mono gives a shortcut key to the first menu item made that has it and whose
+                    // own menu (merged or not) is in the window: only the active document's hidden
+                    // menu is kept in it.
+                    m_activeDocument.Controls.Remove(m_activeDocument.MainMenuStrip);
                 }
                 RaiseFormEvent(m_activeDocument, "OnDeactivate");
                 m_activeDocument = null;

@@ -2,6 +2,7 @@ namespace DataPortConsole.Controls
 {
     using DataPortConsole.Properties;
     using System;
+    using System.ComponentModel;
     using System.Drawing;
     using System.Windows.Forms;
     public class DataGridViewEx : DataGridView
@@ -20,6 +21,39 @@ namespace DataPortConsole.Controls
         public DataGridViewEx()
         {
             this.DoubleBuffered = true;
+        }
+
+        private CurrencyManager m_manager;
+
+        /// <summary>
+        /// Mono's DataView reports a row added through the navigator twice, when it is added and
+        /// when its edit ends, and Mono's grid then shows a second line bound to another row. Once
+        /// the grid holds more lines than the list, it is filled again from the list.
+        /// </summary>
+        protected override void OnDataBindingComplete(DataGridViewBindingCompleteEventArgs e)
+        {
+            base.OnDataBindingComplete(e);
+            CurrencyManager manager = this.DataSource == null ? null : this.BindingContext[this.DataSource, this.DataMember] as CurrencyManager;
+            if (s_bMono && manager != m_manager)
+            {
+                if (m_manager != null)
+                    m_manager.ListChanged -= new ListChangedEventHandler(manager_ListChanged);
+                m_manager = manager;
+                if (m_manager != null)
+                    m_manager.ListChanged += new ListChangedEventHandler(manager_ListChanged);
+            }
+        }
+
+        private void manager_ListChanged(object sender, ListChangedEventArgs e)
+        {
+            if (e.ListChangedType == ListChangedType.ItemAdded && this.IsHandleCreated)
+                this.BeginInvoke(new MethodInvoker(this.RemoveExtraRows));
+        }
+
+        private void RemoveExtraRows()
+        {
+            if (m_manager != null && this.Rows.Count > m_manager.Count + (this.AllowUserToAddRows ? 1 : 0))
+                m_manager.Refresh();
         }
 
         private CurrencyManager BoundList
