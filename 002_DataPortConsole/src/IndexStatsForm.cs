@@ -217,8 +217,9 @@ namespace DataPortConsole
         {
             // Runs on every move in the summary grid, so each row change issues two more queries
             // against the database. Mono raises it also before any row is bound (EndInit), when
-            // there is no current row for the detail loaders.
-            if ( bindMain.Current == null )
+            // there is no current row for the detail loaders, and while it binds the rows, at
+            // position -1, where its Current throws.
+            if ( bindMain.Position < 0 || bindMain.Current == null )
                 return;
             LoadColumnStatistics();
             LoadStepStatistics();
