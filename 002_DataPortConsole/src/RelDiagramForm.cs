@@ -43,6 +43,9 @@ namespace DataPortConsole
 
             m_mainForm = mainForm;            
             InitializeComponent();
+            // The dock pane sizes the window. Under Mono an AutoSize form also grows itself to the
+            // canvas, which is at least the client area, and the two layouts never end.
+            AutoSize = false;
             // The canvas is taken from diagProps rather than created here, so its state belongs to
             // the diagram properties object.
             m_canvas = diagProps.GetCanvas();

@@ -233,16 +233,20 @@ namespace Dallerex.Data.SqlCe
             List<SqlCeColumn> columns = new List<SqlCeColumn>();
             string strTable = null;
             using (SqlCeCmd2 cmd = new SqlCeCmd2(m_adapter.Connection.Database, m_adapter.SelectCommandText))
-            using (SqlCeRowset rowset = cmd.ExecuteQuery())
             {
-                foreach (SqlCeColumn column in rowset.Columns)
+                // The SELECT's parameters go as nulls: only its columns are read.
+                cmd.GetParameterInfo();
+                using (SqlCeRowset rowset = cmd.ExecuteQuery())
                 {
-                    if (column.BaseTable.Length == 0 || column.BaseColumn.Length == 0)
-                        continue;
-                    if (strTable != null && !string.Equals(strTable, column.BaseTable, StringComparison.OrdinalIgnoreCase))
-                        throw new InvalidOperationException("The rows can't be written back: the query reads more than one table.");
-                    strTable = column.BaseTable;
-                    columns.Add(column);
+                    foreach (SqlCeColumn column in rowset.Columns)
+                    {
+                        if (column.BaseTable.Length == 0 || column.BaseColumn.Length == 0)
+                            continue;
+                        if (strTable != null && !string.Equals(strTable, column.BaseTable, StringComparison.OrdinalIgnoreCase))
+                            throw new InvalidOperationException("The rows can't be written back: the query reads more than one table.");
+                        strTable = column.BaseTable;
+                        columns.Add(column);
+                    }
                 }
             }
             if (strTable == null)
