@@ -201,6 +201,39 @@ public class JobDocumentTests : IDisposable
     }
 
     [Fact]
+    public void TableGridFiltersAColumnFromItsHeaderAndEditsALongValue()
+    {
+        TreeNode tables = Start().Nodes[0];
+        tables.Expand();
+        Menu(tables.Nodes.Cast<TreeNode>().Single(n => n.Text == "Customers"), "menuTableOpen_Click");
+        TableGridForm form = (TableGridForm)m_form.DockPanel.ActiveDocument;
+        DataGridView grid = DialogDesignTests.Control<DataGridView>(form, "gridTable");
+
+        // A right click on the Name header, as Mono's grid reports it, opens the filter menu.
+        typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid,
+            new object[] { new DataGridViewCellMouseEventArgs(grid.Columns["Name"].Index, -1, 5, 5, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0)) });
+        ContextMenuStrip menu = Field<ContextMenuStrip>(form, "menuFilter");
+        Assert.True(menu.Visible);
+        menu.Close();
+        Handler(form, "menuFilterFree_Click");
+        Form popup = Application.OpenForms.Cast<Form>().Single(f => f.Text == "Filter: Name");
+        popup.Controls.OfType<DgvFilterPopup.DgvTextBoxColumnFilter>().Single().Controls.OfType<TextBox>().Single().Text = "nn";
+        popup.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == "Apply").PerformClick();
+        Assert.Equal(new object[] { "Ann" }, grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Cells["Name"].Value).ToArray());
+
+        // The long-value editor writes the edited text into the cell, saved when the row is left.
+        grid.ClearSelection();
+        grid.Rows[0].Cells["Code"].Selected = true;
+        using (DialogDesignTests.Answer<EditValueDialog>(dlg => { dlg.ValueText = "Z9"; dlg.DialogResult = DialogResult.OK; }))
+        {
+            Handler(form, "menuGridEditText_Click");
+        }
+        Assert.Equal("Z9", grid.Rows[0].Cells["Code"].Value);
+        Field<BindingSource>(form, "bindSrc").EndEdit();
+        Assert.Equal("Z9", Rows("SELECT Code FROM Customers WHERE Name = 'Ann'").Rows[0][0].ToString().Trim());
+    }
+
+    [Fact]
     public void DiagramDrawsTablesAndRelationsAndIsKept()
     {
         Menu(Start(), "menuDbNewDiagram_Click");

@@ -25,6 +25,27 @@ namespace DataPortConsole.Controls
 
         private CurrencyManager m_manager;
 
+        private DataGridViewCellMouseEventHandler m_headerClick;
+
+        /// <summary>
+        /// Windows raises CellMouseClick for a click on a column header too (row -1), where the
+        /// table and query windows open their column filter menu; Mono raises only
+        /// ColumnHeaderMouseClick (its OnCellMouseClick fails on row -1), so under Mono the
+        /// handlers of CellMouseClick are called for a header click here.
+        /// </summary>
+        public new event DataGridViewCellMouseEventHandler CellMouseClick
+        {
+            add { base.CellMouseClick += value; m_headerClick += value; }
+            remove { base.CellMouseClick -= value; m_headerClick -= value; }
+        }
+
+        protected override void OnColumnHeaderMouseClick(DataGridViewCellMouseEventArgs e)
+        {
+            if (s_bMono && m_headerClick != null)
+                m_headerClick(this, e);
+            base.OnColumnHeaderMouseClick(e);
+        }
+
         /// <summary>
         /// Mono's DataView reports a row added through the navigator twice, when it is added and
         /// when its edit ends, and Mono's grid then shows a second line bound to another row. Once
