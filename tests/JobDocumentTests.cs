@@ -123,6 +123,10 @@ public class JobDocumentTests : IDisposable
         Menu(Start(), "menuDbNewQuery_Click");
         QueryForm query = (QueryForm)m_form.DockPanel.ActiveDocument;
 
+        // File > Open... of the main window is the query window's, which opens a .sql file.
+        ToolStripMenuItem file = m_form.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(m => m.Text == "&File");
+        Assert.Same(Field<ToolStripMenuItem>(query, "menuFileOpen"), file.DropDownItems.OfType<ToolStripMenuItem>().Single(m => m.Text == "&Open..."));
+
         // The parameter is asked for, the row comes back in the grid, and its edit is saved.
         query.EditorText = "SELECT Id, Name FROM Customers WHERE Code = ?";
         using (DialogDesignTests.Answer<ParameterDialog>(dlg =>

@@ -87,7 +87,7 @@ namespace DataPortConsole
             // 
             this.menuFileOpen.Image = global::DataPortConsole.Properties.Resources.Open;
             this.menuFileOpen.Name = "menuFileOpen";
-            this.menuFileOpen.Text = "&Open";
+            this.menuFileOpen.Text = "&Open...";
             this.menuFileOpen.Click += new System.EventHandler(this.menuFileOpen_Click);
             // 
             // menuFileExit

@@ -339,6 +339,18 @@ namespace DataPortConsole
                 if (m_activeDocument.MainMenuStrip != null)
                 {
                     ToolStripManager.RevertMerge(menuStripMain, m_activeDocument.MainMenuStrip);
+                    // Mono puts back an item that a document's menu item replaced (QueryForm's
+                    // File > Open...) only when the drop-down itself is reverted.
+                    foreach (ToolStripItem item in m_activeDocument.MainMenuStrip.Items)
+                    {
+                        foreach (ToolStripItem mainItem in menuStripMain.Items)
+                        {
+                            if (mainItem is ToolStripMenuItem && item is ToolStripMenuItem && mainItem.Text == item.Text)
+                            {
+                                ToolStripManager.RevertMerge(((ToolStripMenuItem)mainItem).DropDown, ((ToolStripMenuItem)item).DropDown);
+                            }
+                        }
+                    }
                     // Mono gives a shortcut key to the first menu item made that has it and whose
                     // own menu (merged or not) is in the window: only the active document's hidden
                     // menu is kept in it.
