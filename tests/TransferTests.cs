@@ -186,6 +186,29 @@ public class TransferTests : IDisposable
         Assert.Equal(Dump(source), Dump(back));
     }
 
+    /// <summary>
+    /// A transfer into related tables that exist empties and fills them again, though the
+    /// target's foreign key keeps the rows of its referenced table, whatever the tables' names.
+    /// </summary>
+    [Fact]
+    public void TransferIntoRelatedTablesThatExistRefillsThem()
+    {
+        string strSchema = Schema.Replace("Orders", "Baskets").Replace(" ON DELETE CASCADE", "");
+        SqlCeDatabase source = CreateSqlCe("source.sdf", strSchema);
+        CreateSqlCe("copy.sdf", strSchema + ";DELETE FROM Baskets WHERE CustomerId = 1").Close();
+        ExportToSqlCe export = new ExportToSqlCe(source, null);
+        SqlCeDatabase copy = new SqlCeDatabase(m_pipe, Path.Combine(m_strFolder, "copy.sdf"));
+        Assert.True(copy.Open());
+        Set(export, "m_dbSqlCeTgt", copy);
+        SelectAll(export.DbDatabase);
+        export.TransferData();
+        export.Close();
+        Assert.Empty(export.Errors);
+        copy = new SqlCeDatabase(m_pipe, Path.Combine(m_strFolder, "copy.sdf"));
+        Assert.True(copy.Open());
+        Assert.Equal(Dump(source), Dump(copy));
+    }
+
     [Fact]
     public void AccessExportAndImportMoveSchemaAndRows()
     {

@@ -292,11 +292,30 @@ namespace Dallerex.Data
 
         private bool Run(DbDatabase source, DataPort target)
         {
-            List<DbTable> tables = source.Tables.FindAll(delegate(DbTable t) { return t.UserInt != 0 && !IsSkipped(t); });
+            List<DbTable> tables = ParentsFirst(source.Tables.FindAll(delegate(DbTable t) { return t.UserInt != 0 && !IsSkipped(t); }));
             List<DbTable> created = new List<DbTable>();
+            List<DbTable> failed = new List<DbTable>();
 
             if (!Progress(DataTransferAction.Start, ""))
                 return Cancelled();
+
+            // Existing tables are emptied before any is filled, a table before those it references,
+            // so that the target's foreign keys between them let the rows go.
+            for (int i = tables.Count - 1; i >= 0; i--)
+            {
+                TableTransferOptions options = tables[i].UserData as TableTransferOptions ?? new TableTransferOptions();
+                try
+                {
+                    if (!m_bAppendMode && !options.AppendMode && target.HasTable(tables[i].Name))
+                        target.ClearTable(tables[i].Name);
+                }
+                catch (Exception e)
+                {
+                    failed.Add(tables[i]);
+                    if (Fail("Table " + tables[i].Name + ": " + e.Message, tables[i].Name, target.Command, e))
+                        throw;
+                }
+            }
 
             foreach (DbTable table in tables)
             {
@@ -307,6 +326,8 @@ namespace Dallerex.Data
                     return Cancelled();
                 if (m_tableProgress != null)
                     m_tableProgress(this, new TableTransferEventArgs(table));
+                if (failed.Contains(table))
+                    continue;
 
                 try
                 {
@@ -314,10 +335,6 @@ namespace Dallerex.Data
                     {
                         target.CreateTable(table, columns);
                         created.Add(table);
-                    }
-                    else if (!m_bAppendMode && !options.AppendMode)
-                    {
-                        target.ClearTable(table.Name);
                     }
                 }
                 catch (Exception e)
@@ -384,6 +401,31 @@ namespace Dallerex.Data
 
             Progress(DataTransferAction.Stop, m_errors.Count == 0 ? "Transfer completed." : "Transfer completed with " + m_errors.Count + " error(s).");
             return true;
+        }
+
+        /// <summary>
+        /// The tables, each after the tables of the list that its foreign keys reference (tables
+        /// that reference each other keep their order).
+        /// </summary>
+        private static List<DbTable> ParentsFirst(List<DbTable> tables)
+        {
+            List<DbTable> ordered = new List<DbTable>();
+            while (ordered.Count < tables.Count)
+            {
+                int nOrdered = ordered.Count;
+                foreach (DbTable table in tables)
+                {
+                    if (!ordered.Contains(table) && table.ForeignKeys.TrueForAll(delegate(DbForeignKey fk)
+                        {
+                            return fk.RefTable.Name == table.Name || ordered.Exists(delegate(DbTable t) { return t.Name == fk.RefTable.Name; }) ||
+                                !tables.Exists(delegate(DbTable t) { return t.Name == fk.RefTable.Name; });
+                        }))
+                        ordered.Add(table);
+                }
+                if (ordered.Count == nOrdered)
+                    ordered.AddRange(tables.FindAll(delegate(DbTable t) { return !ordered.Contains(t); }));
+            }
+            return ordered;
         }
 
         private static List<DbColumn> SelectedColumns(DbTable table)
