@@ -221,6 +221,20 @@ public class JobDocumentTests : IDisposable
         Assert.Equal(2, Field<System.Collections.IList>(canvas, "m_tables").Count);
         Assert.Equal("FK_Orders_Customers", Field<System.Collections.IList>(canvas, "m_connections").Cast<ForeignKeyProperties>().Single().Name);
 
+        // Design from the diagram: the table drawn shows the column added.
+        TableProperties orders = Field<System.Collections.IList>(canvas, "m_tables").Cast<TableProperties>().Single(t => t.Name == "Orders");
+        canvas.GetType().GetProperty("SelectedTable").SetValue(canvas, orders);
+        using (DialogDesignTests.Answer<TableDesignDialog>(dlg =>
+        {
+            DataTable columns = Field<DataTable>(dlg, "dtColumn");
+            columns.Rows.Add("Note", "nvarchar(20)", true, false, false, 1, 1, false, "");
+            DialogDesignTests.Control<Button>(dlg, "btnOK").PerformClick();
+        }))
+        {
+            Handler(diagram, "menuTableProperties_Click");
+        }
+        Assert.True(orders.Table.Columns.Contains("Note"));
+
         Handler(diagram, "toolSave_Click");
         m_form.Close();
 

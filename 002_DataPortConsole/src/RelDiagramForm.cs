@@ -230,6 +230,7 @@ namespace DataPortConsole
                 TableDesignDialog dlg = new TableDesignDialog(m_mainForm, m_dbProps, table, TableDesignMode.Auto);
                 if (dlg.ShowDialog() == DialogResult.OK)
                 {
+                    table.LoadSchema();
                     m_canvas.Repaint();
                 }
             }
