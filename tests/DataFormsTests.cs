@@ -158,6 +158,33 @@ public class DataFormsTests : IDisposable
     }
 
     [Fact]
+    public void TableDesignTakesATypeTypedInTheTypeBox()
+    {
+        SqlCeDatabase db = Create("typed.sdf", "");
+        TableDesignDialog dlg = new TableDesignDialog(null, new DatabaseProperties(db), (SqlCeTable)db.Tables["Customers"], TableDesignMode.Alter);
+        dlg.Show();
+        Application.DoEvents();
+        DataGridView grid = DialogDesignTests.Control<DataGridView>(dlg, "gridTable");
+        string strError = null;
+        grid.DataError += delegate(object sender, DataGridViewDataErrorEventArgs e) { strError = e.Exception.Message; };
+        // A failed commit shows its message in a box, which is closed for the assertion below.
+        Timer timer = new Timer();
+        timer.Tick += delegate { foreach (Form form in Application.OpenForms) if (form.GetType().Name == "MessageBoxForm") { form.Close(); return; } };
+        timer.Start();
+
+        grid.CurrentCell = grid[1, 1];
+        grid.BeginEdit(true);
+        ComboBox box = (ComboBox)grid.EditingControl;
+        box.SelectedIndex = -1;
+        box.Text = "nvarchar(70)";
+        grid.CurrentCell = grid[2, 1];
+        timer.Stop();
+        Assert.Null(strError);
+        Assert.Equal("nvarchar(70)", grid[1, 1].Value);
+        dlg.Close();
+    }
+
+    [Fact]
     public void StatisticsListTheIndexesOfTheDatabase()
     {
         SqlCeDatabase db = Create("stats.sdf", "");

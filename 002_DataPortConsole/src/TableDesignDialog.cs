@@ -1028,6 +1028,8 @@ namespace DataPortConsole
 				{
 					cmb.AutoCompleteMode = AutoCompleteMode.Append;
 					cmb.DropDownStyle = ComboBoxStyle.DropDown;
+					// Mono's grid leaves the type unselected, so a typed type went in front of it.
+					cmb.SelectAll();
 				}
 			}
 		}
@@ -1059,6 +1061,13 @@ namespace DataPortConsole
 					// missing from its list.
 					if(!TypeExistsInCombo(strType))
 				    {
+						// Mono gives the open type box the column's items again and fails when
+						// the box has no item selected, as for a typed type: the box gets it first.
+						ComboBox editor = gridTable.EditingControl as ComboBox;
+						if(editor != null && editor.SelectedItem == null)
+						{
+							editor.SelectedIndex = editor.Items.Add(strType);
+						}
 						this.colTypeDataGridViewComboBoxColumn.Items.Add(strType); 
 				    }
 					
