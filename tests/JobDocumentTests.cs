@@ -123,6 +123,10 @@ public class JobDocumentTests : IDisposable
         Menu(Start(), "menuDbNewQuery_Click");
         QueryForm query = (QueryForm)m_form.DockPanel.ActiveDocument;
 
+        // File > Open... of the main window is the query window's, which opens a .sql file.
+        ToolStripMenuItem file = m_form.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(m => m.Text == "&File");
+        Assert.Same(Field<ToolStripMenuItem>(query, "menuFileOpen"), file.DropDownItems.OfType<ToolStripMenuItem>().Single(m => m.Text == "&Open..."));
+
         // The parameter is asked for, the row comes back in the grid, and its edit is saved.
         query.EditorText = "SELECT Id, Name FROM Customers WHERE Code = ?";
         using (DialogDesignTests.Answer<ParameterDialog>(dlg =>
@@ -249,6 +253,20 @@ public class JobDocumentTests : IDisposable
         object canvas = Field<object>(diagram, "m_canvas");
         Assert.Equal(2, Field<System.Collections.IList>(canvas, "m_tables").Count);
         Assert.Equal("FK_Orders_Customers", Field<System.Collections.IList>(canvas, "m_connections").Cast<ForeignKeyProperties>().Single().Name);
+
+        // Design from the diagram: the table drawn shows the column added.
+        TableProperties orders = Field<System.Collections.IList>(canvas, "m_tables").Cast<TableProperties>().Single(t => t.Name == "Orders");
+        canvas.GetType().GetProperty("SelectedTable").SetValue(canvas, orders);
+        using (DialogDesignTests.Answer<TableDesignDialog>(dlg =>
+        {
+            DataTable columns = Field<DataTable>(dlg, "dtColumn");
+            columns.Rows.Add("Note", "nvarchar(20)", true, false, false, 1, 1, false, "");
+            DialogDesignTests.Control<Button>(dlg, "btnOK").PerformClick();
+        }))
+        {
+            Handler(diagram, "menuTableProperties_Click");
+        }
+        Assert.True(orders.Table.Columns.Contains("Note"));
 
         Handler(diagram, "toolSave_Click");
         m_form.Close();
