@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
@@ -430,5 +431,34 @@ public class JobTests : IDisposable
         }
         Assert.Empty(documents.Nodes);
         Assert.Empty(Directory.GetFileSystemEntries(Path.Combine(strDevice, "My Documents")));
+    }
+
+    [Fact]
+    public void IndexMenuBrowsesTheTableInTheIndexOrderAndRenamesTheIndex()
+    {
+        SqlCeDatabase db = Database("shop.sdf", Schema + ";INSERT INTO Customers (Name) VALUES ('Ann');INSERT INTO Orders VALUES (1, 1, 5);INSERT INTO Orders VALUES (2, 1, 9)");
+        TreeNode orders = Start(db.FileName).Nodes[0].Nodes[0].Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Orders");
+        orders.Expand();
+        TreeNode indexes = orders.Nodes.Cast<TreeNode>().Single(n => n.Text == "Indexes");
+        indexes.Expand();
+        TreeNode index = indexes.Nodes.Cast<TreeNode>().Single(n => n.Text == "IX_Orders_Total");
+
+        // Browse opens the table on the index (Total DESC): the larger total comes first.
+        Menu(index, "menuIndexBrowse_Click");
+        TableBrowserForm form = (TableBrowserForm)m_form.DockPanel.ActiveDocument;
+        Assert.Equal("IX_Orders_Total", DialogDesignTests.Control<ToolStripComboBox>(form, "toolIndexSelect").Text);
+        Assert.Equal("2", DialogDesignTests.Control<ListView>(form, "listData").Items[0].Text);
+
+        // A new label renames the index in the file.
+        index.TreeView.SelectedNode = index;
+        typeof(DataExplorer).GetMethod("treeExplorer_AfterLabelEdit", BindingFlags.NonPublic | BindingFlags.Instance)
+            .Invoke(m_form.DataExplorer, new object[] { index.TreeView, new NodeLabelEditEventArgs(index, "IX_Total") });
+        using (SqlCeCmd2 cmd = new SqlCeCmd2(db, "SELECT INDEX_NAME FROM INFORMATION_SCHEMA.INDEXES WHERE TABLE_NAME = 'Orders' ORDER BY INDEX_NAME"))
+        using (SqlCeRowset rowset = cmd.ExecuteQuery())
+        {
+            DataTable names = rowset.BuildDataTable("Names");
+            rowset.LoadDataTable(names);
+            Assert.Equal(new object[] { "IX_Total", "PK_Orders" }, names.Rows.Cast<DataRow>().Select(r => r[0]).ToArray());
+        }
     }
 }

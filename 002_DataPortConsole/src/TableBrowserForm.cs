@@ -255,13 +255,15 @@ namespace DataPortConsole
 			if (m_table.Indexes.Count == 0)
 			    m_table.LoadSchema();
 			// Slot 0 is always "<No Index>", so index i in the table sits at combo position i + 1.
+			// Selecting slot 0 clears m_strIndex, so the index given to the form is kept first.
+			string strIndex = m_strIndex;
 			toolIndexSelect.Items.Add("<No Index>");
 			toolIndexSelect.SelectedIndex = 0;
 			for (int i = 0; i < m_table.Indexes.Count; i++)
 			{
 				DbIndex index = m_table.Indexes[i];
 				toolIndexSelect.Items.Add(index.Name);
-				if (m_strIndex == index.Name)
+				if (strIndex == index.Name)
 					toolIndexSelect.SelectedIndex = i + 1;
 			}
 		}
