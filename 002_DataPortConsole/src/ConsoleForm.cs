@@ -409,6 +409,14 @@ namespace DataPortConsole
             {
                 dlg.ShowDialog(this);
             }
+            // The wizard's Install runs the installer and calls Application.Exit, which closes the
+            // windows (the configuration and settings are saved as they close); under Mono its quit
+            // message ends only the wizard's own message loop and the program's loop waits on with
+            // no window, so the program ends here once this window is gone.
+            if (IsDisposed)
+            {
+                Environment.Exit(0);
+            }
         }
 
         private void menuHelpAbout_Click(object sender, EventArgs e)
