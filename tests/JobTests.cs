@@ -461,4 +461,21 @@ public class JobTests : IDisposable
             Assert.Equal(new object[] { "IX_Total", "PK_Orders" }, names.Rows.Cast<DataRow>().Select(r => r[0]).ToArray());
         }
     }
+
+    [Fact]
+    public void GroupedTablesShowACopiedTableInTheGroupOfItsLetter()
+    {
+        SqlCeDatabase db = Database("shop.sdf", Schema);
+        TreeNode database = Start(db.FileName).Nodes[0].Nodes[0].Nodes[0];
+        ((ToolStripMenuItem)typeof(DataExplorer).GetField("menuTableFolderGroup", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m_form.DataExplorer)).Checked = true;
+        Menu(database.Nodes[0], "menuTableFolderGroup_Click");
+        using (DialogDesignTests.Answer<TableDesignDialog>(dlg => DialogDesignTests.Control<Button>(dlg, "btnOK").PerformClick()))
+        {
+            Menu(database.Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Customers"), "menuTableCopy_Click");
+        }
+        TreeNode tables = database.Nodes[0];
+        Assert.Equal("Tables (3)", tables.Text);
+        Assert.Equal(new[] { "C", "O" }, tables.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+        Assert.Equal(new[] { "Customers", "Customers_Copy" }, tables.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+    }
 }

@@ -73,8 +73,18 @@ namespace Dallerex.Data
         }
     }
 
+    /// <summary>
+    /// Tables in name order, as LoadSchema reads them: the explorer groups them by first letter,
+    /// one group for each run of names, so a table added at the end (a copy, a new table) must
+    /// take its place in the order.
+    /// </summary>
     public class DbTableList : DbSchemaItemList<DbTable>
     {
+        public new void Add(DbTable table)
+        {
+            int index = FindIndex(delegate(DbTable item) { return string.Compare(item.Name, table.Name, StringComparison.OrdinalIgnoreCase) > 0; });
+            Insert(index == -1 ? Count : index, table);
+        }
     }
 
     /// <summary>
