@@ -421,6 +421,28 @@ public class TransferTests : IDisposable
     }
 
     /// <summary>
+    /// Rows whose parent a WHERE clause left out: the target refuses the foreign key over them,
+    /// and that is an error of the transfer, the rows copied all the same.
+    /// </summary>
+    [Fact]
+    public void AForeignKeyOverRowsWithoutTheirParentIsAnError()
+    {
+        SqlCeDatabase source = CreateSqlCe("source.sdf", Schema);
+        ExportToSqlCe export = new ExportToSqlCe(source, null);
+        SqlCeDatabase copy = CreateSqlCe("copy.sdf", "");
+        Set(export, "m_dbSqlCeTgt", copy);
+        SelectAll(export.DbDatabase);
+        ((TableTransferOptions)export.DbDatabase.Tables["Customers"].UserData).WhereClause = "WHERE [Id] > 1";
+        export.StopOnError = false;
+        export.TransferData();
+        export.Close();
+        Assert.Equal("Foreign key FK_Orders_Customers of Orders: A foreign key value cannot be inserted because a corresponding primary key value does not exist. [ Foreign key constraint name = FK_Orders_Customers ]",
+            Assert.Single(export.Errors).Description);
+        Assert.True(copy.Open());
+        Assert.Equal(2, Query(copy, "SELECT * FROM Orders").Rows.Count);
+    }
+
+    /// <summary>
     /// The check of an OLE DB source before its transfer: a foreign key to a table that is not
     /// selected is reported, and the transfer leaves that key out.
     /// </summary>

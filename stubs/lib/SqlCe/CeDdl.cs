@@ -245,6 +245,9 @@ namespace StandIn.SqlCe
                 Exec("PRAGMA writable_schema = OFF");
             }
             Exec("PRAGMA schema_version = " + (nVersion + 1).ToString(CultureInfo.InvariantCulture));
+            // Inside the DDL's savepoint the connection keeps the schema it parsed before; checks
+            // that follow (PRAGMA foreign_key_check of a new foreign key) need the new one.
+            Exec("PRAGMA writable_schema = RESET");
         }
 
         private void CheckNoNulls(string strTable, string strCol)
