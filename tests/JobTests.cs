@@ -478,4 +478,29 @@ public class JobTests : IDisposable
         Assert.Equal(new[] { "C", "O" }, tables.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
         Assert.Equal(new[] { "Customers", "Customers_Copy" }, tables.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
     }
+
+    [Fact]
+    public void CompareToChosenInTheWizardShowsTheChangedRows()
+    {
+        SqlCeDatabase shop = Database("shop.sdf", Schema + ";INSERT INTO Customers (Name) VALUES ('Ann')");
+        SqlCeDatabase copy = Database("copy.sdf", Schema + ";INSERT INTO Customers (Name) VALUES ('Anna')");
+        TreeNode tables = Start(shop.FileName, copy.FileName).Nodes[0].Nodes[0].Nodes[0].Nodes[0];
+        // On the first start the desktop gets its device GUID; the wizard lists both databases.
+        using (DialogDesignTests.Answer<TableDiffWizard>(dlg =>
+        {
+            Gui.Wizard.Wizard wizard = DialogDesignTests.Control<Gui.Wizard.Wizard>(dlg, "wizard");
+            wizard.Next();
+            TreeView databases = DialogDesignTests.Control<TreeView>(dlg, "treeDb");
+            databases.SelectedNode = databases.Nodes[0].Nodes.Cast<TreeNode>().Single(n => ((DatabaseProperties)n.Tag).FileName == copy.FileName);
+            wizard.Next();
+            DialogDesignTests.Control<ListView>(dlg, "listTables").Items.Cast<ListViewItem>().Single(i => i.Text == "Customers").Selected = true;
+            wizard.Next();
+            wizard.Next();
+        }))
+        {
+            Menu(tables.Nodes.Cast<TreeNode>().Single(n => n.Text == "Customers"), "menuTableCompareTo_Click");
+        }
+        TableDiffForm form = (TableDiffForm)m_form.DockPanel.ActiveDocument;
+        Assert.Equal("0 rows only in source, 0 only in target, 1 changed.", DialogDesignTests.Control<Label>(form, "lblSummary").Text);
+    }
 }

@@ -45,8 +45,7 @@ namespace DataPortConsole
         {
             get
             {
-                // Count and the indexer load on demand; after a device with no GUID, Load returns
-                // before setting m_bLoaded, so it runs again on each access.
+                // Count and the indexer load on demand, once.
                 if (!m_bLoaded)
                 {
                     Load();
@@ -259,10 +258,12 @@ namespace DataPortConsole
             DataTable tblDatabase = m_dsConfig.Tables["Database"];
 
             m_list.Clear();
-            // A device without a GUID gets a new one and is treated as having no saved databases.
+            // A device without a GUID gets a new one and is treated as having no saved databases;
+            // the list is loaded then, so the databases added to it later are kept.
             if (!pipesync.HasGuid)
             {
                 pipesync.Guid = Guid.NewGuid();
+                m_bLoaded = true;
                 return;
             }
             m_guid = pipesync.Guid;
