@@ -477,6 +477,13 @@ public class JobTests : IDisposable
         Assert.Equal("Tables (3)", tables.Text);
         Assert.Equal(new[] { "C", "O" }, tables.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
         Assert.Equal(new[] { "Customers", "Customers_Copy" }, tables.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+
+        // So does a renamed table, once the tables are grouped again.
+        TreeNode copy = tables.Nodes[0].Nodes[1];
+        typeof(DataExplorer).GetMethod("treeExplorer_AfterLabelEdit", BindingFlags.NonPublic | BindingFlags.Instance)
+            .Invoke(m_form.DataExplorer, new object[] { copy.TreeView, new NodeLabelEditEventArgs(copy, "Accounts") });
+        Menu(database.Nodes[0], "menuTableFolderGroup_Click");
+        Assert.Equal(new[] { "A", "C", "O" }, database.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
     }
 
     [Fact]

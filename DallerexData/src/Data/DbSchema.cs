@@ -266,6 +266,9 @@ namespace Dallerex.Data
         protected void OnRenamed(string strNewName)
         {
             m_strName = strNewName;
+            // The table moves to its place in the database's name order.
+            if (m_database.Tables.Remove(this))
+                m_database.Tables.Add(this);
             if (Renamed != null)
                 Renamed(this, new TableRenamedEventArgs(strNewName));
         }
