@@ -460,6 +460,12 @@ public class JobTests : IDisposable
             rowset.LoadDataTable(names);
             Assert.Equal(new object[] { "IX_Total", "PK_Orders" }, names.Rows.Cast<DataRow>().Select(r => r[0]).ToArray());
         }
+
+        // A key, dropped and created again under the new name, is shown under that name.
+        TreeNode key = indexes.Nodes.Cast<TreeNode>().Single(n => n.Text == "PK_Orders");
+        typeof(DataExplorer).GetMethod("treeExplorer_AfterLabelEdit", BindingFlags.NonPublic | BindingFlags.Instance)
+            .Invoke(m_form.DataExplorer, new object[] { key.TreeView, new NodeLabelEditEventArgs(key, "PK_Order") });
+        Assert.Equal("PK_Order", ((IndexProperties)key.Tag).Name);
     }
 
     [Fact]

@@ -1199,6 +1199,7 @@ namespace DataPortConsole
 
                                 cmdDrop.CommandText = sqlIndex.GetCreateCommand(e.Label, ColumnDelimiter.SquareBrace);
                                 cmdDrop.Execute();
+                                sqlIndex.SetName(e.Label);
                             }
                         }
                         else

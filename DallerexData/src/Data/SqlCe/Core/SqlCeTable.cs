@@ -349,6 +349,15 @@ namespace Dallerex.Data.SqlCe.Core
         }
 
         /// <summary>
+        /// The name a key or unique constraint has in the file after the explorer dropped it and
+        /// created it again under a new name.
+        /// </summary>
+        internal void SetName(string strNewName)
+        {
+            m_strName = strNewName;
+        }
+
+        /// <summary>
         /// SQL Compact can't rename an index, so it is dropped and created under the new name.
         /// </summary>
         public void Rename(string strNewName)
