@@ -60,9 +60,10 @@ namespace DataPortConsole.Database.UI
 					try
 						{
 						sqlCeCmd.Execute();
-						// The tree node is removed only after Execute succeeds. On a DbException
-						// the node stays and the error dialog is shown.
+						// The tree node and the table's column are removed only after Execute
+						// succeeds. On a DbException the node stays and the error dialog is shown.
 						node.Parent.Nodes.Remove(node);
+						colProps.Column.Table.Columns.Remove(colProps.Column);
 						}
 					catch(Dallerex.Data.DbException ex)
 						{
