@@ -74,6 +74,9 @@ namespace DataPortConsole.Database.UI
           {
             command.Execute();
             node.Parent.Nodes.Remove(node); // remove from the tree
+            // and from the table's lists, as a dropped foreign key is
+            ndxProps.Index.SqlCeTable.Indexes.Remove(ndxProps.Index);
+            ndxProps.Index.SqlCeTable.UniqueConstraints.Remove(ndxProps.Index);
           }
           catch (DbException e)
           {
