@@ -466,6 +466,15 @@ public class JobTests : IDisposable
         typeof(DataExplorer).GetMethod("treeExplorer_AfterLabelEdit", BindingFlags.NonPublic | BindingFlags.Instance)
             .Invoke(m_form.DataExplorer, new object[] { key.TreeView, new NodeLabelEditEventArgs(key, "PK_Order") });
         Assert.Equal("PK_Order", ((IndexProperties)key.Tag).Name);
+
+        // A dropped key leaves the table's schema: its script no longer creates it.
+        SqlCeTable table = ((IndexProperties)key.Tag).Index.SqlCeTable;
+        using (Click("Yes"))
+        {
+            Menu(key, "menuIndexDrop_Click");
+        }
+        Assert.Null(table.PrimaryKey);
+        Assert.DoesNotContain("PK_Order", table.Indexes.Concat(table.UniqueConstraints).Select(i => i.Name));
     }
 
     [Fact]

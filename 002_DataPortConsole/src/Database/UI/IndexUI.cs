@@ -74,9 +74,8 @@ namespace DataPortConsole.Database.UI
           {
             command.Execute();
             node.Parent.Nodes.Remove(node); // remove from the tree
-            // and from the table's lists, as a dropped foreign key is
-            ndxProps.Index.SqlCeTable.Indexes.Remove(ndxProps.Index);
-            ndxProps.Index.SqlCeTable.UniqueConstraints.Remove(ndxProps.Index);
+            // and from the table's schema, as a dropped foreign key is
+            ndxProps.Index.SqlCeTable.RemoveIndex(ndxProps.Index);
           }
           catch (DbException e)
           {

@@ -155,6 +155,21 @@ namespace Dallerex.Data.SqlCe.Core
             }
         }
 
+        /// <summary>
+        /// Takes a dropped index, unique constraint or primary key out of the table's schema.
+        /// </summary>
+        internal void RemoveIndex(SqlCeIndex index)
+        {
+            m_indexes.Remove(index);
+            m_uniqueConstraints.Remove(index);
+            if (m_primaryKey == index)
+            {
+                m_primaryKey = null;
+                foreach (SqlCeColumn column in m_columns)
+                    column.SetKey(false);
+            }
+        }
+
         internal void LoadColumns()
         {
             DataTable columns = SqlCeDatabase.Select("SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = ? ORDER BY ORDINAL_POSITION", m_strName);
