@@ -85,6 +85,32 @@ namespace Dallerex.Data
             int index = FindIndex(delegate(DbTable item) { return string.Compare(item.Name, table.Name, StringComparison.OrdinalIgnoreCase) > 0; });
             Insert(index == -1 ? Count : index, table);
         }
+
+        /// <summary>
+        /// The tables given, each after the tables of the list that its foreign keys refer to
+        /// (tables that refer to each other: the rest in their order).
+        /// </summary>
+        internal static List<DbTable> ParentsFirst(List<DbTable> tables)
+        {
+            List<DbTable> ordered = new List<DbTable>();
+            while (ordered.Count < tables.Count)
+            {
+                int nOrdered = ordered.Count;
+                foreach (DbTable table in tables)
+                {
+                    if (!ordered.Contains(table) && table.ForeignKeys.TrueForAll(delegate(DbForeignKey fk)
+                        {
+                            string strRef = fk.RefTable == null ? table.Name : fk.RefTable.Name;
+                            return strRef == table.Name || ordered.Exists(delegate(DbTable t) { return t.Name == strRef; }) ||
+                                !tables.Exists(delegate(DbTable t) { return t.Name == strRef; });
+                        }))
+                        ordered.Add(table);
+                }
+                if (ordered.Count == nOrdered)
+                    ordered.AddRange(tables.FindAll(delegate(DbTable t) { return !ordered.Contains(t); }));
+            }
+            return ordered;
+        }
     }
 
     /// <summary>

@@ -404,31 +404,8 @@ namespace Dallerex.Data.Sync.Core
         /// </summary>
         internal List<string> OrderByReferences(List<string> tables)
         {
-            List<string> order = new List<string>();
-            while (order.Count < tables.Count)
-            {
-                int nPlaced = order.Count;
-                foreach (string strTable in tables)
-                {
-                    if (order.Contains(strTable))
-                        continue;
-                    bool bReady = true;
-                    foreach (DbForeignKey key in GetTable(strTable).ForeignKeys)
-                    {
-                        string strRef = key.RefTable == null ? strTable : key.RefTable.Name;
-                        if (strRef != strTable && tables.Contains(strRef) && !order.Contains(strRef))
-                            bReady = false;
-                    }
-                    if (bReady)
-                        order.Add(strTable);
-                }
-                if (order.Count == nPlaced)
-                {
-                    // Tables that refer to each other: the rest in any order.
-                    order.AddRange(tables.FindAll(s => !order.Contains(s)));
-                }
-            }
-            return order;
+            List<DbTable> dbTables = tables.ConvertAll(GetTable);
+            return DbTableList.ParentsFirst(dbTables).ConvertAll(t => tables[dbTables.IndexOf(t)]);
         }
 
         #endregion

@@ -292,7 +292,7 @@ namespace Dallerex.Data
 
         private bool Run(DbDatabase source, DataPort target)
         {
-            List<DbTable> tables = ParentsFirst(source.Tables.FindAll(delegate(DbTable t) { return t.UserInt != 0 && !IsSkipped(t); }));
+            List<DbTable> tables = DbTableList.ParentsFirst(source.Tables.FindAll(delegate(DbTable t) { return t.UserInt != 0 && !IsSkipped(t); }));
             List<DbTable> created = new List<DbTable>();
             List<DbTable> failed = new List<DbTable>();
 
@@ -401,31 +401,6 @@ namespace Dallerex.Data
 
             Progress(DataTransferAction.Stop, m_errors.Count == 0 ? "Transfer completed." : "Transfer completed with " + m_errors.Count + " error(s).");
             return true;
-        }
-
-        /// <summary>
-        /// The tables, each after the tables of the list that its foreign keys reference (tables
-        /// that reference each other keep their order).
-        /// </summary>
-        private static List<DbTable> ParentsFirst(List<DbTable> tables)
-        {
-            List<DbTable> ordered = new List<DbTable>();
-            while (ordered.Count < tables.Count)
-            {
-                int nOrdered = ordered.Count;
-                foreach (DbTable table in tables)
-                {
-                    if (!ordered.Contains(table) && table.ForeignKeys.TrueForAll(delegate(DbForeignKey fk)
-                        {
-                            return fk.RefTable.Name == table.Name || ordered.Exists(delegate(DbTable t) { return t.Name == fk.RefTable.Name; }) ||
-                                !tables.Exists(delegate(DbTable t) { return t.Name == fk.RefTable.Name; });
-                        }))
-                        ordered.Add(table);
-                }
-                if (ordered.Count == nOrdered)
-                    ordered.AddRange(tables.FindAll(delegate(DbTable t) { return !ordered.Contains(t); }));
-            }
-            return ordered;
         }
 
         private static List<DbColumn> SelectedColumns(DbTable table)
