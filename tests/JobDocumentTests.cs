@@ -170,6 +170,20 @@ public class JobDocumentTests : IDisposable
     }
 
     [Fact]
+    public void QueryWindowEditsASelectAfterAReadOnlyJoin()
+    {
+        Menu(Start(), "menuDbNewQuery_Click");
+        QueryForm query = (QueryForm)m_form.DockPanel.ActiveDocument;
+        DataGridView grid = DialogDesignTests.Control<DataGridView>(query, "gridQuery");
+        query.EditorText = "SELECT c.Name, o.OrderId FROM Customers c JOIN Orders o ON o.CustomerId = c.Id";
+        Handler(query, "menuQueryExecute_Click");
+        Assert.True(grid.ReadOnly);
+        query.EditorText = "SELECT Id, Name FROM Customers";
+        Handler(query, "menuQueryExecute_Click");
+        Assert.False(grid.ReadOnly);
+    }
+
+    [Fact]
     public void TableGridAddsAndEditsRowsInBothCommitModes()
     {
         TreeNode tables = Start().Nodes[0];

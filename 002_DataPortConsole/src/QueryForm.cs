@@ -1186,7 +1186,6 @@ namespace DataPortConsole
                             this.gridQuery.AllowUserToDeleteRows = true;
 
                             this.bindNav.AddNewItem.Enabled = true;
-                            this.bindNav.DeleteItem.Enabled = true;
                             this.bindSrc.AllowNew = true;
                             // The delete button is set again because the catch branch below clears
                             // it for read-only results.
