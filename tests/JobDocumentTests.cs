@@ -184,6 +184,26 @@ public class JobDocumentTests : IDisposable
     }
 
     [Fact]
+    public void QueryWindowSavesADeletedRowAndTheRowsAfterIt()
+    {
+        Menu(Start(), "menuDbNewQuery_Click");
+        QueryForm query = (QueryForm)m_form.DockPanel.ActiveDocument;
+        query.EditorText = "SELECT Id, Name FROM Customers";
+        Handler(query, "menuQueryExecute_Click");
+        DataTable result = Field<DataTable>(query, "m_dataTable");
+        result.Rows[0].Delete();
+        result.Rows[1]["Name"] = "Bea";
+        // A failed save shows its message in a box, which is closed for the assertions below.
+        System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+        timer.Tick += delegate { foreach (Form form in Application.OpenForms) if (form.GetType().Name == "MessageBoxForm") { form.Close(); return; } };
+        timer.Start();
+        Handler(query, "toolQueryUpdate_Click");
+        timer.Stop();
+        Assert.Equal("Bea", Names());
+        Assert.False(Field<bool>(query, "m_bDirtyData"));
+    }
+
+    [Fact]
     public void TableGridAddsAndEditsRowsInBothCommitModes()
     {
         TreeNode tables = Start().Nodes[0];

@@ -307,7 +307,7 @@ namespace DataPortConsole
         {
             try
             {
-                foreach (DataRow row in this.m_dataTable.Rows)
+                foreach (DataRow row in new System.Collections.ArrayList(this.m_dataTable.Rows))
                 {
                     switch (row.RowState)
                     {
