@@ -167,9 +167,9 @@ namespace StandIn.SqlCe
         public string Ident()
         {
             Tok tok = Next();
-            if (!tok.IsIdent)
+            if (!tok.IsIdent || tok.Text.Length == 0)
             {
-                throw CeSql.ParseError(tok.Text);
+                throw CeSql.ParseError(tok.Sql);
             }
             return tok.Text;
         }
