@@ -357,6 +357,24 @@ public class TransferTests : IDisposable
     }
 
     /// <summary>
+    /// An import from SQL Compact with Stop on error: a WHERE clause the source refuses ends it.
+    /// </summary>
+    [Fact]
+    public void ImportFromSqlCeStopsAtAnInvalidWhereClause()
+    {
+        SqlCeDatabase source = CreateSqlCe("source.sdf", Schema);
+        ImportFromSqlCe import = new ImportFromSqlCe(CreateSqlCe("back.sdf", ""), null);
+        Set(import, "m_dbSqlCeSrc", source);
+        Set(import, "m_export", new SqlCeExport(source));
+        SelectAll(import.DbDatabase);
+        ((TableTransferOptions)import.DbDatabase.Tables["Customers"].UserData).WhereClause = "WHERE NoSuchColumn = 1";
+        import.StopOnError = true;
+        Assert.ThrowsAny<DbException>(() => import.TransferData());
+        Assert.Single(import.Errors);
+        import.Close();
+    }
+
+    /// <summary>
     /// A desktop sync client starts as a copy of the Access source: Access's keys stay, the
     /// client's identity columns count from its own seed, Access's system tables stay behind.
     /// </summary>

@@ -83,6 +83,7 @@ namespace DataPortConsole.Database.Transfer
             // effect.
             m_export.SchemaOnly = this.SchemaOnly;
             m_export.AppendMode = m_bAppendMode;
+            m_export.StopOnError = m_bStopOnError;
 			m_export.CountSourceRows = m_countRows;
             m_export.ExportTo(m_dbSqlCeTgt);
             }
