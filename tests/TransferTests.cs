@@ -375,6 +375,27 @@ public class TransferTests : IDisposable
     }
 
     /// <summary>
+    /// The wizard's error count comes from the row events: an error outside the rows (the WHERE
+    /// clause of the last table) is counted there too.
+    /// </summary>
+    [Fact]
+    public void RowEventsCountAnErrorOutsideTheRows()
+    {
+        SqlCeDatabase source = CreateSqlCe("source.sdf", Schema);
+        ExportToSqlCe export = new ExportToSqlCe(source, null);
+        Set(export, "m_dbSqlCeTgt", CreateSqlCe("copy.sdf", ""));
+        SelectAll(export.DbDatabase);
+        ((TableTransferOptions)export.DbDatabase.Tables["Orders"].UserData).WhereClause = "WHERE NoSuchColumn = 1";
+        export.StopOnError = false;
+        int nErrors = 0;
+        export.RowProgress += delegate(object sender, RowTransferCancelEventArgs e) { nErrors = e.ErrorCount; };
+        export.TransferData();
+        export.Close();
+        Assert.Single(export.Errors);
+        Assert.Equal(1, nErrors);
+    }
+
+    /// <summary>
     /// A desktop sync client starts as a copy of the Access source: Access's keys stay, the
     /// client's identity columns count from its own seed, Access's system tables stay behind.
     /// </summary>

@@ -538,7 +538,8 @@ namespace Dallerex.Data
         }
 
         /// <summary>
-        /// Records an error; true when it ends the transfer (StopOnError).
+        /// Records an error and tells the new count in a row event, where the wizard reads it, also
+        /// for an error outside the rows; true when it ends the transfer (StopOnError).
         /// </summary>
         private bool Fail(string strDescription, string strTable, string strCommand, Exception e)
         {
@@ -548,6 +549,8 @@ namespace Dallerex.Data
             DataTransferCancelEventArgs args = new DataTransferCancelEventArgs(DataTransferAction.Error, strDescription, error);
             if (m_progress != null)
                 m_progress(this, args);
+            if (m_rowProgress != null)
+                m_rowProgress(this, new RowTransferCancelEventArgs(0, 0, m_errors.Count));
             return m_bStopOnError;
         }
 
