@@ -203,6 +203,8 @@ public class DataFormsTests : IDisposable
         Assert.Equal(PipeStatus.Success, conn.TryConnect());
         RepairDatabaseDialog dlg = new RepairDatabaseDialog(conn);
         dlg.FileName = db.FileName;
+        // The engine of the file's version (3.5): another refuses the file.
+        DialogDesignTests.Control<ComboBox>(dlg, "cbxEngine").SelectedIndex = 1;
 
         int nErrors = 0;
         using (DialogDesignTests.Answer<DbExceptionDialog>(delegate(DbExceptionDialog error) { nErrors++; error.Close(); }))

@@ -203,8 +203,8 @@ namespace StandIn.SqlCe
         }
 
         /// <summary>
-        /// Repairs source into dest with the given version: every row SQLite can still read is
-        /// copied, whichever repair option is asked for.
+        /// Repairs source into dest with the engine of the given version, which refuses a file of
+        /// another: every row SQLite can still read is copied, whichever repair option is asked for.
         /// </summary>
         public static void Repair(string strSource, string strPassword, string strDest, string strDestPassword, int nVersion)
         {
@@ -220,6 +220,11 @@ namespace StandIn.SqlCe
             }
             using (CeDatabase db = Open(strSource, strPassword))
             {
+                // An engine opens only its own file format: 2.0, 3.0/3.1, 3.5 (SP1 too) or 4.0.
+                if (nVersion / 5 != 0 && nVersion / 5 != db.m_nVersion / 5)
+                {
+                    throw new CeException(CeException.E_FAIL, 25138, "You are trying to access an older version of a SQL Server Compact database. If this is a SQL Server CE 1.0 or 2.0 database, run upgrade.exe. If this is a SQL Server Compact 3.0 or later database, run Compact / Repair. [ Db version = " + db.m_nVersion + ",Requested version = " + nVersion + ",File name = " + strSource + " ]");
+                }
                 db.Guard(() =>
                 {
                     if (bInPlace)
