@@ -357,6 +357,45 @@ public class TransferTests : IDisposable
     }
 
     /// <summary>
+    /// An import from SQL Compact with Stop on error: a WHERE clause the source refuses ends it.
+    /// </summary>
+    [Fact]
+    public void ImportFromSqlCeStopsAtAnInvalidWhereClause()
+    {
+        SqlCeDatabase source = CreateSqlCe("source.sdf", Schema);
+        ImportFromSqlCe import = new ImportFromSqlCe(CreateSqlCe("back.sdf", ""), null);
+        Set(import, "m_dbSqlCeSrc", source);
+        Set(import, "m_export", new SqlCeExport(source));
+        SelectAll(import.DbDatabase);
+        ((TableTransferOptions)import.DbDatabase.Tables["Customers"].UserData).WhereClause = "WHERE NoSuchColumn = 1";
+        import.StopOnError = true;
+        Assert.ThrowsAny<DbException>(() => import.TransferData());
+        Assert.Single(import.Errors);
+        import.Close();
+    }
+
+    /// <summary>
+    /// The wizard's error count comes from the row events: an error outside the rows (the WHERE
+    /// clause of the last table) is counted there too.
+    /// </summary>
+    [Fact]
+    public void RowEventsCountAnErrorOutsideTheRows()
+    {
+        SqlCeDatabase source = CreateSqlCe("source.sdf", Schema);
+        ExportToSqlCe export = new ExportToSqlCe(source, null);
+        Set(export, "m_dbSqlCeTgt", CreateSqlCe("copy.sdf", ""));
+        SelectAll(export.DbDatabase);
+        ((TableTransferOptions)export.DbDatabase.Tables["Orders"].UserData).WhereClause = "WHERE NoSuchColumn = 1";
+        export.StopOnError = false;
+        int nErrors = 0;
+        export.RowProgress += delegate(object sender, RowTransferCancelEventArgs e) { nErrors = e.ErrorCount; };
+        export.TransferData();
+        export.Close();
+        Assert.Single(export.Errors);
+        Assert.Equal(1, nErrors);
+    }
+
+    /// <summary>
     /// A desktop sync client starts as a copy of the Access source: Access's keys stay, the
     /// client's identity columns count from its own seed, Access's system tables stay behind.
     /// </summary>

@@ -307,7 +307,7 @@ namespace DataPortConsole
         {
             try
             {
-                foreach (DataRow row in this.m_dataTable.Rows)
+                foreach (DataRow row in new System.Collections.ArrayList(this.m_dataTable.Rows))
                 {
                     switch (row.RowState)
                     {
@@ -1186,7 +1186,6 @@ namespace DataPortConsole
                             this.gridQuery.AllowUserToDeleteRows = true;
 
                             this.bindNav.AddNewItem.Enabled = true;
-                            this.bindNav.DeleteItem.Enabled = true;
                             this.bindSrc.AllowNew = true;
                             // The delete button is set again because the catch branch below clears
                             // it for read-only results.
