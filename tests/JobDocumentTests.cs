@@ -197,11 +197,18 @@ public class JobDocumentTests : IDisposable
         Application.DoEvents();
         Assert.Equal(3, DialogDesignTests.Control<DataGridView>(grid, "gridTable").Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
 
+        // The last row, deleted with the navigator, leaves the file and the grid, which adds no row.
+        rows.Position = 2;
+        Field<BindingNavigator>(grid, "bindNav").DeleteItem.PerformClick();
+        Handler(grid, "toolSave_Click");
+        Assert.Equal("Anna,Bob", Names());
+        Assert.Equal(2, rows.Count);
+
         // Auto commit: an edit is written at once.
         autoCommit.Checked = true;
         Handler(grid, "toolAutoCommit_Click");
         data.Rows[1]["Name"] = "Bo";
-        Assert.Equal("Anna,Bo,Cy", Names());
+        Assert.Equal("Anna,Bo", Names());
     }
 
     [Fact]

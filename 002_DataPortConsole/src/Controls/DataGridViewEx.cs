@@ -121,6 +121,13 @@ namespace DataPortConsole.Controls
                 // Mono moves the current cell while the list drops the row; it stays on the new-row line.
                 return false;
             }
+            if (rowIndex == this.NewRowIndex && this.BoundList != null && this.Rows.Count > this.BoundList.Count + 1)
+            {
+                // Mono moves the current cell off a removed last row to the new-row line, which would add a
+                // row; as on Windows, it goes to the row above (nowhere when no row is left).
+                base.SetCurrentCellAddressCore(rowIndex > 1 ? columnIndex : -1, rowIndex - 2, setAnchorCellAddress, false, false);
+                return false;
+            }
             if (m_bNewRow && rowIndex != this.CurrentCellAddress.Y)
             {
                 if (!EndEdit())
