@@ -663,9 +663,17 @@ namespace StandIn.SqlCe
                     sp.Value = CeTypes.ToDb(param.Value);
                     cmd.Parameters.Add(sp);
                 }
-                using (SqliteDataReader reader = cmd.ExecuteReader())
+                try
                 {
-                    ReadResult(reader, result);
+                    using (SqliteDataReader reader = cmd.ExecuteReader())
+                    {
+                        ReadResult(reader, result);
+                    }
+                }
+                catch (SqliteException e) when (toks[0].Is("DELETE") && e.Message.Contains("FOREIGN KEY constraint failed"))
+                {
+                    CeCon fk = ForeignKeyTo(toks[toks[1].Is("FROM") ? 2 : 1].Text, c => true);
+                    throw Fail(25025, "The primary key value cannot be deleted because references to this key still exist. [ Foreign key constraint name = " + (fk == null ? "" : fk.Name) + " ]");
                 }
             }
             if (!toks[0].Is("SELECT"))
