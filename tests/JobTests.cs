@@ -453,6 +453,13 @@ public class JobTests : IDisposable
         index.TreeView.SelectedNode = index;
         typeof(DataExplorer).GetMethod("treeExplorer_AfterLabelEdit", BindingFlags.NonPublic | BindingFlags.Instance)
             .Invoke(m_form.DataExplorer, new object[] { index.TreeView, new NodeLabelEditEventArgs(index, "IX_Total") });
+        // A name another index has is refused, and the index stays in the file.
+        using (DialogDesignTests.Answer<DbExceptionDialog>(dlg => dlg.Close()))
+        {
+            index.BeginEdit();
+            typeof(DataExplorer).GetMethod("treeExplorer_AfterLabelEdit", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(m_form.DataExplorer, new object[] { index.TreeView, new NodeLabelEditEventArgs(index, "PK_Orders") });
+        }
         using (SqlCeCmd2 cmd = new SqlCeCmd2(db, "SELECT INDEX_NAME FROM INFORMATION_SCHEMA.INDEXES WHERE TABLE_NAME = 'Orders' ORDER BY INDEX_NAME"))
         using (SqlCeRowset rowset = cmd.ExecuteQuery())
         {

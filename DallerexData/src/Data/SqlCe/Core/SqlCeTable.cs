@@ -373,20 +373,24 @@ namespace Dallerex.Data.SqlCe.Core
         }
 
         /// <summary>
-        /// SQL Compact can't rename an index, so it is dropped and created under the new name.
+        /// SQL Compact can't rename an index, so it is dropped and created under the new name in one
+        /// transaction: a name that is refused leaves the index as it was.
         /// </summary>
         public void Rename(string strNewName)
         {
             SqlCeCmd cmd = new SqlCeCmd(SqlCeTable.SqlCeDatabase, DropCommand);
+            SqlCeTransaction tran = SqlCeTable.SqlCeDatabase.BeginTransaction();
             try
             {
                 cmd.Execute();
                 cmd.CommandText = GetCreateCommand(strNewName, ColumnDelimiter.DoubleQuote);
                 cmd.Execute();
+                tran.Commit();
                 m_strName = strNewName;
             }
             finally
             {
+                tran.Dispose();
                 cmd.Dispose();
             }
         }
