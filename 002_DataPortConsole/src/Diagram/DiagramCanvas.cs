@@ -715,6 +715,8 @@ namespace DataPortConsole.Diagram
         /// </summary>
         private void PaintRelations(Graphics graphics, Rectangle clipRect)
         {
+            // A reloaded schema (a new key, a table designed) has new key objects; the old ones' connections go.
+            m_connections.RemoveAll(c => !c.ForeignKey.Table.ForeignKeys.Contains(c.ForeignKey));
             for (int i = 0; i < m_tables.Count; i++)
             {
                 TableDrawing tableCtrl = m_tables[i];
