@@ -138,6 +138,8 @@ namespace DataPortConsole
                 m_diagProps.Orientation == PrintOrientation.Landscape;
             if (printDlg.ShowDialog() == DialogResult.OK)
             {
+                // Mono's preview leaves its own controller on the document: the print goes to the printer's.
+                printDoc.PrintController = new StandardPrintController();
                 printDoc.Print();
             }
         }
