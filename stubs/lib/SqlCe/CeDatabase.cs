@@ -904,7 +904,7 @@ namespace StandIn.SqlCe
             }
             if (message.Contains("FOREIGN KEY constraint failed"))
             {
-                return new CeException(CeException.E_FAIL, 25025, "A foreign key value cannot be inserted because a corresponding primary key value does not exist. [ " + message + " ]");
+                return new CeException(CeException.E_FAIL, 25026, "A foreign key value cannot be inserted because a corresponding primary key value does not exist. [ " + message + " ]");
             }
             if (message.Contains("NOT NULL constraint failed"))
             {

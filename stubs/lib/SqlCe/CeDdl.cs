@@ -498,7 +498,7 @@ namespace StandIn.SqlCe
                     Rewrite(table);
                     if (Rows("PRAGMA foreign_key_check(" + CeSql.Quote(table.Name) + ")").Count > 0)
                     {
-                        throw Fail(25025, "A foreign key value cannot be inserted because a corresponding primary key value does not exist. [ Foreign key constraint name = " + con.Name + " ]");
+                        throw Fail(25026, "A foreign key value cannot be inserted because a corresponding primary key value does not exist. [ Foreign key constraint name = " + con.Name + " ]");
                     }
                     return;
                 }
