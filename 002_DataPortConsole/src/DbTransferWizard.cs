@@ -1702,10 +1702,10 @@ namespace DataPortConsole
 
         lblRowCount.Text = e.RowIndex.ToString();
       }
-      else
+      else if (e.RowIndex > 0)
       {
         // With no known row count the bar switches to marquee style and only the running row index
-        // is shown.
+        // is shown; an error outside the rows (row 0) leaves the bar as the rows left it.
         progBarDetail.Style = System.Windows.Forms.ProgressBarStyle.Marquee;
         progBarDetail.Minimum = 1;
         progBarDetail.Maximum = 100;

@@ -538,8 +538,8 @@ namespace Dallerex.Data
         }
 
         /// <summary>
-        /// Records an error and tells the new count in a row event, where the wizard reads it, also
-        /// for an error outside the rows; true when it ends the transfer (StopOnError).
+        /// Records an error and tells the new count in a row event (row 0), where the wizard reads it,
+        /// also for an error outside the rows; true when it ends the transfer (StopOnError).
         /// </summary>
         private bool Fail(string strDescription, string strTable, string strCommand, Exception e)
         {
