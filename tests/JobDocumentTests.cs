@@ -204,6 +204,41 @@ public class JobDocumentTests : IDisposable
     }
 
     [Fact]
+    public void QueryWindowDeletesTheRowTheGridMarksAfterADelete()
+    {
+        Menu(Start(), "menuDbNewQuery_Click");
+        QueryForm query = (QueryForm)m_form.DockPanel.ActiveDocument;
+        query.EditorText = "INSERT INTO Customers (Name) VALUES ('Cy')";
+        Handler(query, "menuQueryExecute_Click");
+        query.EditorText = "SELECT Id, Name FROM Customers";
+        Handler(query, "menuQueryExecute_Click");
+        // After Ann's delete the grid marks Bob, and the navigator's second delete takes Bob.
+        Field<BindingNavigator>(query, "bindNav").DeleteItem.PerformClick();
+        Field<BindingNavigator>(query, "bindNav").DeleteItem.PerformClick();
+        Handler(query, "toolQueryUpdate_Click");
+        Assert.Equal("Cy", Names());
+    }
+
+    [Fact]
+    public void TableGridDeletesARowWhileItsCellIsEdited()
+    {
+        TreeNode tables = Start().Nodes[0];
+        tables.Expand();
+        Menu(tables.Nodes.Cast<TreeNode>().Single(n => n.Text == "Customers"), "menuTableOpen_Click");
+        TableGridForm form = (TableGridForm)m_form.DockPanel.ActiveDocument;
+        DataGridView grid = DialogDesignTests.Control<DataGridView>(form, "gridTable");
+        Field<ToolStripButton>(form, "toolAutoCommit").Checked = false;
+        Handler(form, "toolAutoCommit_Click");
+        // Ann's row goes with the name being edited in it; Bob's row stays as it was.
+        grid.CurrentCell = grid["Name", 0];
+        grid.BeginEdit(true);
+        grid.EditingControl.Text = "Anna";
+        Field<BindingNavigator>(form, "bindNav").DeleteItem.PerformClick();
+        Handler(form, "toolSave_Click");
+        Assert.Equal("Bob", Names());
+    }
+
+    [Fact]
     public void TableGridAddsAndEditsRowsInBothCommitModes()
     {
         TreeNode tables = Start().Nodes[0];

@@ -121,6 +121,12 @@ namespace DataPortConsole.Controls
                 // Mono moves the current cell while the list drops the row; it stays on the new-row line.
                 return false;
             }
+            if (this.IsCurrentCellInEditMode && this.BoundList != null && this.Rows.Count > this.BoundList.Count + (this.NewRowIndex >= 0 ? 1 : 0))
+            {
+                // Mono moves the current cell off a row the list has dropped and would commit the row's
+                // open edit into the row now at its index; as on Windows, the edit goes with the row.
+                CancelEdit();
+            }
             if (rowIndex == this.NewRowIndex && this.BoundList != null && this.Rows.Count > this.BoundList.Count + 1)
             {
                 // Mono moves the current cell off a removed last row to the new-row line, which would add a
@@ -165,6 +171,20 @@ namespace DataPortConsole.Controls
                 }
             }
             return base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick);
+        }
+
+        /// <summary>
+        /// Mono moves the current cell off a removed row while the row is still in the grid and sets the
+        /// list's position from that row index, one row too far; the position follows the current row.
+        /// </summary>
+        protected override void OnRowsRemoved(DataGridViewRowsRemovedEventArgs e)
+        {
+            base.OnRowsRemoved(e);
+            CurrencyManager list = this.BoundList;
+            if (list != null && this.CurrentCell != null && this.CurrentCell.RowIndex < list.Count)
+            {
+                list.Position = this.CurrentCell.RowIndex;
+            }
         }
 
         private void DiscardNewRow(CurrencyManager list)
