@@ -74,6 +74,15 @@ public class JobDocumentTests : IDisposable
         return m_form.DataExplorer.Controls.OfType<TreeView>().Single().Nodes[0].Nodes[0].Nodes[0];
     }
 
+    /// <summary>The main window with Customers open in a table window (table > Open).</summary>
+    TableGridForm OpenCustomers()
+    {
+        TreeNode tables = Start().Nodes[0];
+        tables.Expand();
+        Menu(tables.Nodes.Cast<TreeNode>().Single(n => n.Text == "Customers"), "menuTableOpen_Click");
+        return (TableGridForm)m_form.DockPanel.ActiveDocument;
+    }
+
     /// <summary>Selects the node and runs the explorer's menu handler, as a click does.</summary>
     void Menu(TreeNode node, string strHandler)
     {
@@ -222,10 +231,7 @@ public class JobDocumentTests : IDisposable
     [Fact]
     public void TableGridDeletesARowWhileItsCellIsEdited()
     {
-        TreeNode tables = Start().Nodes[0];
-        tables.Expand();
-        Menu(tables.Nodes.Cast<TreeNode>().Single(n => n.Text == "Customers"), "menuTableOpen_Click");
-        TableGridForm form = (TableGridForm)m_form.DockPanel.ActiveDocument;
+        TableGridForm form = OpenCustomers();
         DataGridView grid = DialogDesignTests.Control<DataGridView>(form, "gridTable");
         Field<ToolStripButton>(form, "toolAutoCommit").Checked = false;
         Handler(form, "toolAutoCommit_Click");
@@ -241,10 +247,7 @@ public class JobDocumentTests : IDisposable
     [Fact]
     public void TableGridAddsAndEditsRowsInBothCommitModes()
     {
-        TreeNode tables = Start().Nodes[0];
-        tables.Expand();
-        Menu(tables.Nodes.Cast<TreeNode>().Single(n => n.Text == "Customers"), "menuTableOpen_Click");
-        TableGridForm grid = (TableGridForm)m_form.DockPanel.ActiveDocument;
+        TableGridForm grid = OpenCustomers();
         DataTable data = Field<DataTable>(grid, "m_dataTable");
         BindingSource rows = Field<BindingSource>(grid, "bindSrc");
         ToolStripButton autoCommit = Field<ToolStripButton>(grid, "toolAutoCommit");
@@ -283,10 +286,7 @@ public class JobDocumentTests : IDisposable
     [Fact]
     public void TableGridFiltersAColumnFromItsHeaderAndEditsALongValue()
     {
-        TreeNode tables = Start().Nodes[0];
-        tables.Expand();
-        Menu(tables.Nodes.Cast<TreeNode>().Single(n => n.Text == "Customers"), "menuTableOpen_Click");
-        TableGridForm form = (TableGridForm)m_form.DockPanel.ActiveDocument;
+        TableGridForm form = OpenCustomers();
         DataGridView grid = DialogDesignTests.Control<DataGridView>(form, "gridTable");
 
         // A right click on the Name header, as Mono's grid reports it, opens the filter menu.
