@@ -240,8 +240,30 @@ public class JobDocumentTests : IDisposable
         grid.BeginEdit(true);
         grid.EditingControl.Text = "Anna";
         Field<BindingNavigator>(form, "bindNav").DeleteItem.PerformClick();
+        // The arrow keys start from Bob's row, which the grid marks.
+        Assert.Equal(grid.CurrentCell.RowIndex, grid.CurrentCellAddress.Y);
         Handler(form, "toolSave_Click");
         Assert.Equal("Bob", Names());
+    }
+
+    [Fact]
+    public void TableGridKeepsARowWhoseDeleteIsAnsweredNo()
+    {
+        TableGridForm form = OpenCustomers();
+        ToolStripButton autoCommit = Field<ToolStripButton>(form, "toolAutoCommit");
+        autoCommit.Checked = true;
+        Handler(form, "toolAutoCommit_Click");
+        // Auto commit asks before a delete; No keeps Ann's row, also through a later Save.
+        using (JobTests.Click("No"))
+        {
+            Field<BindingNavigator>(form, "bindNav").DeleteItem.PerformClick();
+        }
+        autoCommit.Checked = false;
+        Handler(form, "toolAutoCommit_Click");
+        Assert.Equal(2, Field<BindingSource>(form, "bindSrc").Count);
+        Field<DataTable>(form, "m_dataTable").Rows[1]["Name"] = "Bo";
+        Handler(form, "toolSave_Click");
+        Assert.Equal("Ann,Bo", Names());
     }
 
     [Fact]

@@ -208,7 +208,7 @@ public class JobTests : IDisposable
     /// Answers the next modal form with a button of that text: Mono's own message boxes and file
     /// and folder dialogs, which Answer&lt;T&gt; can't name.
     /// </summary>
-    static System.Windows.Forms.Timer Click(string strButton)
+    internal static System.Windows.Forms.Timer Click(string strButton)
     {
         System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
         timer.Interval = 100;

@@ -1128,8 +1128,8 @@ namespace DataPortConsole {
         }
 
         /// <summary>
-        /// A row delete in auto commit mode needs confirmation first. Answering No calls
-        /// RejectChanges on the row. Answering Yes writes the delete right away, guarded by
+        /// A row delete in auto commit mode needs confirmation first. Answering No restores the
+        /// row once deleted. Answering Yes writes the delete right away, guarded by
         /// m_bUpdateRow like RowChanged.
         /// </summary>
         private void m_dataTable_RowDeleting(object sender, DataRowChangeEventArgs e) {
@@ -1140,7 +1140,10 @@ namespace DataPortConsole {
             if (m_bAutoCommit) {
                 DialogResult result = MessageBox.Show("You are about to delete a row from the database. This action cannot be undone. Proceed?", "Delete Row", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 if (result == DialogResult.No) {
-                    e.Row.RejectChanges();
+                    // RejectChanges during RowDeleting leaves the delete to go on; once it is done, it is
+                    // undone, and the kept row is the current one again.
+                    int nPosition = bindSrc.Position;
+                    BeginInvoke(new MethodInvoker(delegate { e.Row.RejectChanges(); bindSrc.Position = nPosition; }));
                 }
                 else {
                     m_bUpdateRow = true;

@@ -124,8 +124,10 @@ namespace DataPortConsole.Controls
             if (this.IsCurrentCellInEditMode && this.BoundList != null && this.Rows.Count > this.BoundList.Count + (this.NewRowIndex >= 0 ? 1 : 0))
             {
                 // Mono moves the current cell off a row the list has dropped and would commit the row's
-                // open edit into the row now at its index; as on Windows, the edit goes with the row.
+                // open edit into the row now at its index; as on Windows, the edit goes with the row, and
+                // the grid keeps the focus that Mono leaves nowhere.
                 CancelEdit();
+                Focus();
             }
             if (rowIndex == this.NewRowIndex && this.BoundList != null && this.Rows.Count > this.BoundList.Count + 1)
             {
@@ -184,6 +186,9 @@ namespace DataPortConsole.Controls
             if (list != null && this.CurrentCell != null && this.CurrentCell.RowIndex < list.Count)
             {
                 list.Position = this.CurrentCell.RowIndex;
+                // Mono's current cell address can still hold the row's index from before the removal,
+                // where the arrow keys start from; it is read again from the current cell.
+                base.SetCurrentCellAddressCore(this.CurrentCell.ColumnIndex, this.CurrentCell.RowIndex, true, false, false);
             }
         }
 
