@@ -12,7 +12,7 @@ namespace DataPortConsole
 			// closed through that form. If the parent is not a ConsoleForm, nothing is closed.
 			if (DockPanel.DocumentStyle == WeifenLuo.WinFormsUI.Docking.DocumentStyle.SystemMdi)
 			{
-				ConsoleForm frmConsole = this.Parent as ConsoleForm;
+				ConsoleForm frmConsole = this.MdiParent as ConsoleForm;
 				if (frmConsole != null)
 				{
 					frmConsole.ActiveMdiChild.Close();
@@ -28,7 +28,7 @@ namespace DataPortConsole
 		{
 			if (DockPanel.DocumentStyle == WeifenLuo.WinFormsUI.Docking.DocumentStyle.SystemMdi)
 			{
-				ConsoleForm frmConsole = this.Parent as ConsoleForm;
+				ConsoleForm frmConsole = this.MdiParent as ConsoleForm;
 				if (frmConsole != null)
 				{
 					Form active = frmConsole.ActiveMdiChild;
