@@ -29,7 +29,7 @@ namespace DataPortConsole
             copyFilePath.Append("\\Copyrights.txt");
             try
             {
-                FileStream fs = new FileStream(copyFilePath.ToString(), FileMode.Open);
+                FileStream fs = new FileStream(copyFilePath.ToString(), FileMode.Open, FileAccess.Read);
                 StreamReader sr = new StreamReader(fs);
                 txtCopyright.Text = sr.ReadToEnd();
                 // Clears the selection so the dialog does not open with all the notice text
