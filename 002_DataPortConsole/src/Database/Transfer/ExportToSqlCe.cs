@@ -74,10 +74,8 @@ namespace DataPortConsole.Database.Transfer
             dlg.CreateMode = false;
             if (dlg.ShowDialog() == DialogResult.OK)
             {
-                // The result of Open is ignored, so true is returned whenever the dialog is
-                // accepted.
-                this.m_dbSqlCeTgt.Open();
-                return true;
+                // The result of Open is returned, so true means the target is open.
+                return this.m_dbSqlCeTgt.Open();
             }
             return false;
         }
