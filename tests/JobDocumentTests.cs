@@ -129,7 +129,8 @@ public class JobDocumentTests : IDisposable
     [Fact]
     public void QueryWindowAsksParametersWritesRowsBackAndRunsBatches()
     {
-        Menu(Start(), "menuDbNewQuery_Click");
+        TreeNode tables = Start().Nodes[0];
+        Menu(tables.Parent, "menuDbNewQuery_Click");
         QueryForm query = (QueryForm)m_form.DockPanel.ActiveDocument;
 
         // File > Open... of the main window is the query window's, which opens a .sql file.
@@ -171,6 +172,14 @@ public class JobDocumentTests : IDisposable
             Handler(query, "menuQueryExecute_Click");
         }
         Assert.Equal(1, nErrors);
+
+        // A table created in the window rebuilds the explorer's tables; one dropped then leaves it.
+        foreach (string strSql in new[] { "CREATE TABLE Extra (Id int)", "DROP TABLE Orders" })
+        {
+            query.EditorText = strSql;
+            Handler(query, "menuQueryExecute_Click");
+        }
+        Assert.Equal(new[] { "Customers", "Extra" }, tables.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
 
         // Typing in the editor marks the text changed, so closing offers to save it.
         DialogDesignTests.Control<Control>(query, "textSql").Text += " ";

@@ -19,8 +19,9 @@ namespace DataPortConsole.Database.TreeNodes
 
     void table_Dropped(object sender, EventArgs e)
     {
-      // Assumes the node has a parent when the table is dropped.
-      this.Parent.Nodes.Remove(this);
+      // The node may already be detached when the table is dropped.
+      if (this.Parent != null)
+        this.Parent.Nodes.Remove(this);
     }
 
     void table_Renamed(object sender, TableRenamedEventArgs e)
