@@ -624,12 +624,12 @@ namespace DataPortConsole.Diagram
                 else
                 {
                     // When the foreign-key table is on the left, the end points are swapped. The
-                    // column lookups here cross over (RefColumns against the FK table, Columns
+                    // column lookups follow their tables (Columns against the FK table, RefColumns
                     // against the PK table), and the marker positions follow x1/x2 accordingly.
                     x1 = right2;
-                    y1 = top2 + tblCtrlFK.GetItemOffset(fk.RefColumns[0].Name);
+                    y1 = top2 + tblCtrlFK.GetItemOffset(fk.Columns[0].Name);
                     x2 = left1;
-                    y2 = top1 + tblCtrlPK.GetItemOffset(fk.Columns[0].Name);
+                    y2 = top1 + tblCtrlPK.GetItemOffset(fk.RefColumns[0].Name);
 
                     xPK = x2 - 16;
                     yPK = y2 - 8;
@@ -948,7 +948,7 @@ namespace DataPortConsole.Diagram
             }
 
             // When no region was queued by ZoomInvalidate, the invalidation came from Windows
-            // itself, so the clip rectangle (in zoomed pixels) is converted to drawing units and
+            // itself, so the clip rectangle, already in zoomed pixels like the queued region, is
             // used instead.
             if (m_invalidRect.IsEmpty)
             {
@@ -957,7 +957,7 @@ namespace DataPortConsole.Diagram
                     return;
                 }
 
-                m_invalidRect = this.ZoomToReal(e.ClipRectangle);
+                m_invalidRect = e.ClipRectangle;
             }
 
             Graphics vg = Graphics.FromImage(m_bmp);
