@@ -235,9 +235,9 @@ namespace DataPortConsole.Diagram
       {
         // The low word of WParam is the scroll request code.
         int iType = m.WParam.ToInt32() & 0xFFFF;
-        // Only codes 8 and 5 raise Scrolling, with the flag true for 5. Scrolling is called
-        // without a null check, so it throws if nobody has subscribed.
-        if (iType == 8 || iType == 5)
+        // Only codes 8 and 5 raise Scrolling, with the flag true for 5. Scrolling is only
+        // raised when a handler has subscribed.
+        if ((iType == 8 || iType == 5) && Scrolling != null)
           Scrolling(this, new TableControlScrollEventArgs(this.TopIndex, iType == 5));
       }
     }
