@@ -139,6 +139,16 @@ namespace DataPortConsole
                         }
                         Kernel32.CloseHandle(ptrSrc);
                     }
+                    else
+                    {
+                        m_strError = "Error opening file " + strSource;
+                        bRetVal = false;
+                    }
+                }
+                else
+                {
+                    m_strError = "Error creating file " + strTarget;
+                    bRetVal = false;
                 }
             }
 
@@ -211,6 +221,16 @@ namespace DataPortConsole
                         }
                         Kernel32.CloseHandle(ptrTarget);
                     }
+                    else
+                    {
+                        m_strError = "Error creating file " + strTarget;
+                        bRetVal = false;
+                    }
+                }
+                else
+                {
+                    m_strError = "Error opening file " + strSource;
+                    bRetVal = false;
                 }
             }
 
