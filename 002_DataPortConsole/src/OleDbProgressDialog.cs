@@ -215,6 +215,19 @@ namespace DataPortConsole
             m_xfer = xfer;
             m_mainProgress = new MainProgress(MainExportProgressHandler);
             m_tableProgress = new TableProgress(TableExportProgressHandler);
+            this.FormClosing += new FormClosingEventHandler(OleDbProgressDialog_FormClosing);
+        }
+
+        private void OleDbProgressDialog_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            // While the worker runs, closing only requests a cancel; the dialog closes once the
+            // worker completes.
+            if (transferThread.IsBusy)
+            {
+                m_bCancel = true;
+                btnCancel.Enabled = false;
+                e.Cancel = true;
+            }
         }
 
         /// <summary>
