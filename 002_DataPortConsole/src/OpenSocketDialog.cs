@@ -14,13 +14,18 @@ namespace DataPortConsole
         {
             InitializeComponent();
             cbxMode.SelectedIndex = Properties.Settings.Default.ServerAddressType;
+            cbxMode.SelectedIndexChanged += txtIpAddress_TextChanged;
         }
 
         private IPAddress m_ipAddress = IPAddress.None;
         private void txtIpAddress_TextChanged(object sender,EventArgs e)
         {
             if( cbxMode.SelectedIndex != 0 ) // if mode is not IP Address then return; this is valid value
+            {
+                txtIpAddress.BackColor = Color.White;
+                btnOk.Enabled = true;
                 return;
+            }
 
             if (IPAddress.TryParse(txtIpAddress.Text, out m_ipAddress) )
             {
