@@ -137,14 +137,19 @@ public class JobDocumentTests : IDisposable
         ToolStripMenuItem file = m_form.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(m => m.Text == "&File");
         Assert.Same(Field<ToolStripMenuItem>(query, "menuFileOpen"), file.DropDownItems.OfType<ToolStripMenuItem>().Single(m => m.Text == "&Open..."));
 
-        // The parameter is asked for, the row comes back in the grid, and its edit is saved.
-        query.EditorText = "SELECT Id, Name FROM Customers WHERE Code = ?";
+        // The parameters are asked for, also in a grid sorted by name, the row comes back in
+        // the grid, and its edit is saved.
+        query.EditorText = "SELECT Id, Name FROM Customers WHERE Name = @b AND Code = @a";
         using (DialogDesignTests.Answer<ParameterDialog>(dlg =>
         {
             DataGridView grid = DialogDesignTests.Control<DataGridView>(dlg, "gridParam");
-            grid[3, 0].Value = "B2";
-            dlg.GetType().GetMethod("gridParam_CellEndEdit", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(dlg, new object[] { grid, new DataGridViewCellEventArgs(3, 0) });
+            grid.Sort(grid.Columns[0], System.ComponentModel.ListSortDirection.Ascending);
+            foreach (int nRow in new[] { 0, 1 })
+            {
+                grid[3, nRow].Value = nRow == 0 ? "B2" : "Bob";
+                dlg.GetType().GetMethod("gridParam_CellEndEdit", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(dlg, new object[] { grid, new DataGridViewCellEventArgs(3, nRow) });
+            }
             DialogDesignTests.Control<Button>(dlg, "btnOK").PerformClick();
         }))
         {

@@ -298,7 +298,7 @@ namespace DataPortConsole
 
 		private void gridParam_CellEndEdit (object sender, DataGridViewCellEventArgs e)
 		{
-			SqlCeParameter sqlp = m_parameters[e.RowIndex];
+			SqlCeParameter sqlp = m_parameters[dtParam.Rows.IndexOf (((DataRowView)gridParam.Rows[e.RowIndex].DataBoundItem).Row)];
 			DataGridViewRow dgvr = gridParam.Rows[e.RowIndex];
 
 			// Column 2 is the Null check box and column 3 is the value text.
