@@ -73,6 +73,7 @@ namespace DataPortConsole
 
 			m_pipe = new Pipe();
 			m_databases = new ConnectionDatabaseList(m_pipe, m_dsConfig);
+			m_syncClient = new SqlCeSyncClient(m_pipe);
 
 		}
 
@@ -146,8 +147,8 @@ namespace DataPortConsole
 						}
 						else if (hResult.Value == unchecked((int)0x80004005))		// E_FAIL
 						{
-							// An E_FAIL with any other native error sets no flag and shows no
-							// dialog, so the loop calls Open again.
+							// An E_FAIL with any other native error shows the default exception
+							// dialog and stops.
 							if (exception.NativeError == 25104)
 							{
 								// Show database version failure
@@ -162,6 +163,13 @@ namespace DataPortConsole
 								{
 									bRetry = false;
 								}
+							}
+							else
+							{
+								DbExceptionDialog dlgException = new DbExceptionDialog(exception);
+
+								dlgException.ShowDialog();
+								bRetry = false;
 							}
 						}
 						else
