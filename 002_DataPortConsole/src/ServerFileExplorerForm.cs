@@ -825,19 +825,27 @@ namespace DataPortConsole
         /// </summary>
         private void treeFolder_AfterLabelEdit(object sender, NodeLabelEditEventArgs e)
         {
-            if ( e.CancelEdit)
+            if ( e.CancelEdit || e.Label == null)
                 return;
             using ( RemoteFile file = new RemoteFile( m_pipe))
             {
                 String strOldPath = GetNodePath( e.Node);
+                String strParentDir = Path.GetDirectoryName( strOldPath);
+                if ( strParentDir == null)
+                {
+                    e.CancelEdit = true;
+                    return;
+                }
                 // The new name replaces only the last segment. The node's Text is updated by the
                 // tree itself once the edit is accepted.
-                String strNewPath = Path.Combine( Path.GetDirectoryName( strOldPath), e.Label);
+                String strNewPath = Path.Combine( strParentDir, e.Label);
                 if ( !file.Move( strOldPath, strNewPath))
                 {
                     MessageBox.Show("Failed to rename directory: " + GetLastErrorMessage(file.LastError), @"Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     e.CancelEdit = true;
                 }
+                else
+                    e.Node.Name = e.Label;
             }
         }
 
