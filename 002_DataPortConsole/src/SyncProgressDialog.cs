@@ -25,6 +25,7 @@ namespace DataPortConsole
         private int m_iCliTable;
         private int m_nSrcTables;
         private int m_iSrcTable;
+        private bool m_bTrackFailed;
 
         public SyncProgressDialog(SyncProperties syncProps, SyncClientProperties syncClientProps, PipeConnection pipeConn)
         {
@@ -295,6 +296,12 @@ namespace DataPortConsole
 
         private void backgroundTrackSource_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                m_bTrackFailed = true;
+                MessageBox.Show(e.Error.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             // With no changed rows, the label is replaced by "None" and the details button stays
             // disabled.
             if (m_trackerAccess.Rows.Count == 0)
@@ -309,7 +316,7 @@ namespace DataPortConsole
             // Both RunWorkerCompleted handlers run on the UI thread, and a worker is no longer
             // busy by the time its own completion fires. So whichever tracker finishes second sees
             // the other idle and runs OnTrackingFinished exactly once.
-            if (!this.backgroundTrackClient.IsBusy)
+            if (!m_bTrackFailed && !this.backgroundTrackClient.IsBusy)
             {
                 OnTrackingFinished();
             }
@@ -361,6 +368,12 @@ namespace DataPortConsole
 
         private void backgroundTrackClient_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                m_bTrackFailed = true;
+                MessageBox.Show(e.Error.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             if (m_trackerSqlCe.Rows.Count == 0)
             {
                 lblCliChanges.Text = "Changes: None";
@@ -372,7 +385,7 @@ namespace DataPortConsole
 
             // Mirror of the source-side check, so the conflict count and merge buttons wait until
             // both change sets are complete.
-            if (!this.backgroundTrackSource.IsBusy)
+            if (!m_bTrackFailed && !this.backgroundTrackSource.IsBusy)
             {
                 OnTrackingFinished();
             }
@@ -406,6 +419,12 @@ namespace DataPortConsole
         {
             // The dialog closes itself once the merge completes, which runs FormClosed and
             // disposes both databases.
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+
             this.Close();
         }
 
