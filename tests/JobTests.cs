@@ -491,10 +491,19 @@ public class JobTests : IDisposable
         TreeNode database = Start(db.FileName).Nodes[0].Nodes[0].Nodes[0];
         ((ToolStripMenuItem)typeof(DataExplorer).GetField("menuTableFolderGroup", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m_form.DataExplorer)).Checked = true;
         Menu(database.Nodes[0], "menuTableFolderGroup_Click");
-        using (DialogDesignTests.Answer<TableDesignDialog>(dlg => DialogDesignTests.Control<Button>(dlg, "btnOK").PerformClick()))
+        // The copy leaves out a column deleted in the designer.
+        using (DialogDesignTests.Answer<TableDesignDialog>(dlg =>
+        {
+            ((DataTable)typeof(TableDesignDialog).GetField("dtColumn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg)).Rows[2].Delete();
+            DialogDesignTests.Control<Button>(dlg, "btnOK").PerformClick();
+        }))
         {
             Menu(database.Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Customers"), "menuTableCopy_Click");
         }
+        db.LoadSchema();
+        SqlCeTable copied = (SqlCeTable)db.Tables["Customers_Copy"];
+        copied.LoadSchema();
+        Assert.Equal(new[] { "Id", "Name" }, copied.Columns.Cast<SqlCeColumn>().Select(c => c.Name).ToArray());
         TreeNode tables = database.Nodes[0];
         Assert.Equal("Tables (3)", tables.Text);
         Assert.Equal(new[] { "C", "O" }, tables.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());

@@ -529,12 +529,18 @@ namespace DataPortConsole
 				sb.Append("\" (");
 				
 				int count = 0;
+				int written = 0;
 				
 				for(int i=0; i<dtColumn.Rows.Count; i++)
 				{
 					DataRow row = dtColumn.Rows[i];
 
-					if(i > 0)
+					if(row.RowState == DataRowState.Deleted)
+					{
+						continue;
+					}
+
+					if(written++ > 0)
 					{
 						sb.Append(","); 
 					} 
@@ -568,7 +574,7 @@ namespace DataPortConsole
 						DataRow row = dtColumn.Rows[i];
 								
 						//Examine column to see if it is part of the primary key
-						bool bPK = (bool) row["colPK"];
+						bool bPK = row.RowState != DataRowState.Deleted && (bool) row["colPK"];
 							
 						if(bPK)
 						{
@@ -745,7 +751,7 @@ namespace DataPortConsole
 				//Add the column mappings
 				foreach(DataRow row in this.dtColumn.Rows)
 				{
-					SqlCeColumn col = row["colOriginal"] as SqlCeColumn;
+					SqlCeColumn col = (row.RowState == DataRowState.Deleted) ? null : row["colOriginal"] as SqlCeColumn;
 					if(col != null)
 					{
 		 				m_tableCopy.MapColumn(col.Name, row["colName"].ToString());
@@ -786,7 +792,7 @@ namespace DataPortConsole
 						//Add the column mappings
 						foreach(DataRow row in this.dtColumn.Rows)
 						{
-							SqlCeColumn col = row["colOriginal"] as SqlCeColumn;
+							SqlCeColumn col = (row.RowState == DataRowState.Deleted) ? null : row["colOriginal"] as SqlCeColumn;
 							if(col != null)
 							{
 				 				m_tableCopy.MapColumn(col.Name, row["colName"].ToString());
@@ -1005,9 +1011,10 @@ namespace DataPortConsole
 																		DataGridViewCellEventArgs e)
 		{
 			// The grid's trailing new-row line has no DataRow behind it yet.
-			if(e.RowIndex < dtColumn.Rows.Count)
+			DataRowView view = gridTable.Rows[e.RowIndex].DataBoundItem as DataRowView;
+			if(view != null)
 			{
-				 DataRow row = dtColumn.Rows[e.RowIndex];
+				 DataRow row = view.Row;
 				 UpdateControls(row);
 			}
 		}
@@ -1233,7 +1240,7 @@ namespace DataPortConsole
 					!m_rectDrag.Contains(e.X, e.Y))
 				{
 					//If user drag, Left, Rigt, Up or Down
-					if(m_iDragRow != -1)
+					if(m_iDragRow != -1 && !gridTable.Rows[m_iDragRow].IsNewRow)
 					{
 						gridTable.DoDragDrop(dtColumn.Rows[m_iDragRow], 
 															DragDropEffects.Move);
