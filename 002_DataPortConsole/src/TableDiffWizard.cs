@@ -134,12 +134,13 @@ namespace DataPortConsole
 
         /// <summary>
         /// Opens the chosen target database and lists its tables. If Open fails the list stays
-        /// empty and Next keeps whatever state it had.
+        /// empty and Next stays disabled.
         /// </summary>
         private void wpSelectTable_ShowFromNext(object sender, EventArgs e)
         {
             SqlCeDatabase db = m_tgtDbProps.Database;
             listTables.Items.Clear();
+            wizard.NextEnabled = false;
 
             if (db.Open())
             {
