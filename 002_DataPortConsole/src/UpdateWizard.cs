@@ -31,8 +31,21 @@ namespace DataPortConsole
             WebClient downloader = new WebClient();
 
             this.Cursor = Cursors.WaitCursor;
-            data = downloader.DownloadData("http://www.updates.example/Downloads/DPConsoleVER.txt");
-            this.Cursor = Cursors.Default;
+            try
+            {
+                data = downloader.DownloadData("http://www.updates.example/Downloads/DPConsoleVER.txt");
+            }
+            catch (WebException ex)
+            {
+                downloader.Dispose();
+                MessageBox.Show(ex.Message, "Version Check Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                wizard.NextEnabled = false;
+                return;
+            }
+            finally
+            {
+                this.Cursor = Cursors.Default;
+            }
 
             m_strNewVersion = Encoding.ASCII.GetString(data);
             lblNewVersion.Text = "New version is " + m_strNewVersion;
