@@ -285,6 +285,13 @@ namespace Dallerex.Data.Gui
 
 				remote.Disconnect();
 			}
+			else
+			{
+				MessageBox.Show("Failed to connect to the device.",
+					"Error",
+					MessageBoxButtons.OK,
+					MessageBoxIcon.Error);
+			}
 		}
 
 		/// <summary>
@@ -488,10 +495,17 @@ namespace Dallerex.Data.Gui
 				treeDevice.SelectedNode = n;
 
 				// Double-click calls Install directly, bypassing the button handler, so exceptions
-				// from Install are not caught here.
+				// from Install are caught here.
 				if (n.Tag is string)
 				{
-					Install();
+					try
+					{
+						Install();
+					}
+					catch (Exception install)
+					{
+						MessageBox.Show(install.Message, "Install error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+					}
 				}
 			}
 		}
