@@ -79,14 +79,30 @@ namespace Dallerex.Data.Gui.SqlCe
 
             // The grid shows the open properties wrapper rather than the database itself.
             propDB.SelectedObject = m_openProps;
-            // The encryption combo starts at no encryption and the version combo at its first
-            // entry. A loaded password or a browsed file changes these afterwards.
+            // The encryption combo starts at no encryption and the version combo at the database
+            // version. A loaded password or a browsed file changes these afterwards.
             cbxEncrypt.SelectedIndex = 0;
             cbxVersion.SelectedIndex = 0;
+            switch (database.Version)
+            {
+                case SqlCeVersion.SqlCe300:
+                    cbxVersion.SelectedIndex = 1;
+                    break;
+                case SqlCeVersion.SqlCe350:
+                    cbxVersion.SelectedIndex = 2;
+                    break;
+                case SqlCeVersion.SqlCe356:
+                    cbxVersion.SelectedIndex = 3;
+                    break;
+                case SqlCeVersion.SqlCe400:
+                    cbxVersion.SelectedIndex = 4;
+                    break;
+            }
 
             txtFileName.Focus();
             txtTempPath.Text = database.TempPath;
             txtFileName.Text = database.FileName;
+            txtFileName_TextChanged(txtFileName, EventArgs.Empty);
         }
         #endregion
 
