@@ -102,8 +102,8 @@ namespace Dallerex.RemoteCE
 				Marshal.DestroyStructure( pRapiInit, rapiInit.GetType() );
 				Marshal.FreeHGlobal( pRapiInit );
 
-				// Test the Waitresult from CeRapiInitEx to ensure the connection succeeded.
-				if( iWaitResult != 0)
+				// Test the Waitresult and the HRESULT from CeRapiInitEx to ensure the connection succeeded.
+				if( iWaitResult != 0 || iResult < 0)
 				{
 					// Unint the library, failed to connect.
 					RAPI.CeRapiUninit();
@@ -186,7 +186,7 @@ namespace Dallerex.RemoteCE
             uint dwOption = (uint)option;
 
             // Combine with constants in OR'ing the options
-            dwOption += 0xFF;
+            dwOption |= 0xFF;
 
             // There could be found items.
             uint dwFoundItems = 0;
