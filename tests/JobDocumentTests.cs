@@ -129,21 +129,27 @@ public class JobDocumentTests : IDisposable
     [Fact]
     public void QueryWindowAsksParametersWritesRowsBackAndRunsBatches()
     {
-        Menu(Start(), "menuDbNewQuery_Click");
+        TreeNode tables = Start().Nodes[0];
+        Menu(tables.Parent, "menuDbNewQuery_Click");
         QueryForm query = (QueryForm)m_form.DockPanel.ActiveDocument;
 
         // File > Open... of the main window is the query window's, which opens a .sql file.
         ToolStripMenuItem file = m_form.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(m => m.Text == "&File");
         Assert.Same(Field<ToolStripMenuItem>(query, "menuFileOpen"), file.DropDownItems.OfType<ToolStripMenuItem>().Single(m => m.Text == "&Open..."));
 
-        // The parameter is asked for, the row comes back in the grid, and its edit is saved.
-        query.EditorText = "SELECT Id, Name FROM Customers WHERE Code = ?";
+        // The parameters are asked for, also in a grid sorted by name, the row comes back in
+        // the grid, and its edit is saved.
+        query.EditorText = "SELECT Id, Name FROM Customers WHERE Name = @b AND Code = @a";
         using (DialogDesignTests.Answer<ParameterDialog>(dlg =>
         {
             DataGridView grid = DialogDesignTests.Control<DataGridView>(dlg, "gridParam");
-            grid[3, 0].Value = "B2";
-            dlg.GetType().GetMethod("gridParam_CellEndEdit", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(dlg, new object[] { grid, new DataGridViewCellEventArgs(3, 0) });
+            grid.Sort(grid.Columns[0], System.ComponentModel.ListSortDirection.Ascending);
+            foreach (int nRow in new[] { 0, 1 })
+            {
+                grid[3, nRow].Value = nRow == 0 ? "B2" : "Bob";
+                dlg.GetType().GetMethod("gridParam_CellEndEdit", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(dlg, new object[] { grid, new DataGridViewCellEventArgs(3, nRow) });
+            }
             DialogDesignTests.Control<Button>(dlg, "btnOK").PerformClick();
         }))
         {
@@ -171,6 +177,14 @@ public class JobDocumentTests : IDisposable
             Handler(query, "menuQueryExecute_Click");
         }
         Assert.Equal(1, nErrors);
+
+        // A table created in the window rebuilds the explorer's tables; one dropped then leaves it.
+        foreach (string strSql in new[] { "CREATE TABLE Extra (Id int)", "DROP TABLE Orders" })
+        {
+            query.EditorText = strSql;
+            Handler(query, "menuQueryExecute_Click");
+        }
+        Assert.Equal(new[] { "Customers", "Extra" }, tables.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
 
         // Typing in the editor marks the text changed, so closing offers to save it.
         DialogDesignTests.Control<Control>(query, "textSql").Text += " ";
