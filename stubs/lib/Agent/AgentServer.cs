@@ -1,6 +1,6 @@
 // Stand-in for the maker's desktop/device agent, the server end of Dallerex.Remote.Pipe
 // (not available here). It answers the pipe's requests (the payload codec is the pipe's own,
-// 004_DallerexRemoteCE/src/Remote/PipeCodec.cs, compiled into this library too)
+// DallerexRemoteCE/src/Remote/PipeCodec.cs, compiled into this library too)
 // with the SQL Compact engine stand-in (StandIn.SqlCe) and a root folder for the files:
 // no root = the local file system as the paths are given; otherwise a client path such as
 // "\My Documents\a.sdf" lies under the root, which plays the device's file system.
