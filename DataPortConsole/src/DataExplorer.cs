@@ -531,10 +531,10 @@ namespace DataPortConsole
             }
 
             node.Nodes.Clear();
-            TreeNode node1 = new TreeNode("Clients", (int)Image.Folder, (int)Image.FolderOpen);
-            TreeNode node2 = new TreeNode("Tables", (int)Image.Folder, (int)Image.FolderOpen);
-            node.Nodes.Add(node1);
-            node.Nodes.Add(node2);
+            TreeNode nodeClients = new TreeNode("Clients", (int)Image.Folder, (int)Image.FolderOpen);
+            TreeNode nodeTables = new TreeNode("Tables", (int)Image.Folder, (int)Image.FolderOpen);
+            node.Nodes.Add(nodeClients);
+            node.Nodes.Add(nodeTables);
 
             try
             {
@@ -559,13 +559,13 @@ namespace DataPortConsole
 
             foreach (SyncClient client in syncSrc.Clients)
             {
-                TreeNode node3 = new TreeNode(client.Name,
+                TreeNode nodeClient = new TreeNode(client.Name,
                     (int)Image.PocketPC, (int)Image.PocketPC);
 
-                node3.Tag = new SyncClientProperties(client, node3);
+                nodeClient.Tag = new SyncClientProperties(client, nodeClient);
 
-                node3.ContextMenuStrip = this.menuSyncClient;
-                node1.Nodes.Add(node3);
+                nodeClient.ContextMenuStrip = this.menuSyncClient;
+                nodeClients.Nodes.Add(nodeClient);
             }
 
             OleDbDatabase accDb = syncSrc.Database;
@@ -576,13 +576,13 @@ namespace DataPortConsole
                 // MSysSyncTables table used to detect tracking.
                 if (dbTable.Name.StartsWith("MSys") == false)
                 {
-                    TreeNode node4 = new TreeNode(dbTable.Name);
+                    TreeNode nodeTable = new TreeNode(dbTable.Name);
                     // UserInt is added to the base image index, so the images that follow
                     // TableUnsel in the image list are chosen by the table's UserInt value.
                     // UserInt must stay within that small run, or another icon is shown.
-                    node4.ImageIndex = (int)Image.TableUnsel + dbTable.UserInt;
-                    node4.SelectedImageIndex = (int)Image.TableUnsel + dbTable.UserInt;
-                    node2.Nodes.Add(node4);
+                    nodeTable.ImageIndex = (int)Image.TableUnsel + dbTable.UserInt;
+                    nodeTable.SelectedImageIndex = (int)Image.TableUnsel + dbTable.UserInt;
+                    nodeTables.Nodes.Add(nodeTable);
 
                     foreach (OleDbColumn dbColumn in dbTable.Columns)
                     {
@@ -591,12 +591,12 @@ namespace DataPortConsole
                         if (dbColumn.Name != "s_gen" &&
                             dbColumn.Name != "s_guid")
                         {
-                            TreeNode node5 = new TreeNode(dbColumn.Name);
+                            TreeNode nodeColumn = new TreeNode(dbColumn.Name);
                             // The same offset scheme as for tables: ColumnUnsel plus the column's
                             // UserInt selects the column image.
-                            node5.ImageIndex = (int)Image.ColumnUnsel + dbColumn.UserInt;
-                            node5.SelectedImageIndex = (int)Image.ColumnUnsel + dbColumn.UserInt;
-                            node4.Nodes.Add(node5);
+                            nodeColumn.ImageIndex = (int)Image.ColumnUnsel + dbColumn.UserInt;
+                            nodeColumn.SelectedImageIndex = (int)Image.ColumnUnsel + dbColumn.UserInt;
+                            nodeTable.Nodes.Add(nodeColumn);
                         }
                     }
                 }
@@ -853,15 +853,15 @@ namespace DataPortConsole
                         tablespecNode.Nodes.Add(pkNode);
                     }
 
-                    foreach (SqlCeIndex index1 in dbTable.UniqueConstraints)
+                    foreach (SqlCeIndex unique in dbTable.UniqueConstraints)
                     {
-                        indexProp = new IndexProperties(index1, tableProperties.DatabaseProperties);
-                        TreeNode ucNode = new TreeNode(index1.Name,
+                        indexProp = new IndexProperties(unique, tableProperties.DatabaseProperties);
+                        TreeNode ucNode = new TreeNode(unique.Name,
                             (int)Image.Unique, (int)Image.UniqueOpen);
                         ucNode.Tag = indexProp;
                         ucNode.ContextMenuStrip = this.menuIndex;
                         ucNode.ToolTipText = "Unique Constraint";
-                        ExpandIndexColumns(ucNode, index1);
+                        ExpandIndexColumns(ucNode, unique);
                         tablespecNode.Nodes.Add(ucNode);
                     }
 

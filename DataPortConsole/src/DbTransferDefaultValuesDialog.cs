@@ -155,12 +155,12 @@ namespace DataPortConsole
         /// </summary>
         public void Add(string strTableName, DbColumn column)
         {
-            ListViewItem item1 = new ListViewItem(strTableName);
-            item1.SubItems.Add(column.Name);
-            item1.SubItems.Add(column.Type.SqlTypeName);
-            item1.SubItems.Add(column.Default);
-            item1.Tag = column;
-            this.listCol.Items.Add(item1);
+            ListViewItem item = new ListViewItem(strTableName);
+            item.SubItems.Add(column.Name);
+            item.SubItems.Add(column.Type.SqlTypeName);
+            item.SubItems.Add(column.Default);
+            item.Tag = column;
+            this.listCol.Items.Add(item);
         }
 
         /// <summary>

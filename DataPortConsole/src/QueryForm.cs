@@ -1447,10 +1447,6 @@ namespace DataPortConsole
 
         private void textSql_DragEnter(object sender, DragEventArgs e)
         {
-            bool fd0 = e.Data.GetDataPresent(typeof(DataPortConsole.Database.Properties.TableProperties));
-            bool fd1 = e.Data.GetDataPresent(typeof(DataPortConsole.Database.Properties.ColumnProperties));
-            bool fd2 = e.Data.GetDataPresent(DataFormats.Text);
-
             if (e.Data.GetDataPresent(typeof(DataPortConsole.Database.Properties.TableProperties)) ||
                 e.Data.GetDataPresent(typeof(DataPortConsole.Database.Properties.ColumnProperties)) ||
                 e.Data.GetDataPresent(DataFormats.Text))

@@ -1201,19 +1201,19 @@ namespace DataPortConsole {
         /// because the database supplies their values.
         /// </summary>
         private void gridTable_DataBindingComplete(object sender, DataGridViewBindingCompleteEventArgs e) {
-            SqlCeColumn column1 = null;
+            SqlCeColumn column = null;
 
             gridTable.Columns[0].Visible = false;
             m_dataTable.Columns[0].AllowDBNull = true;
             for (int i = 1; i < gridTable.Columns.Count; i++) {
-                column1 = m_table.Columns[i - 1] as SqlCeColumn;
-                if (column1.IsIdentity) {
+                column = m_table.Columns[i - 1] as SqlCeColumn;
+                if (column.IsIdentity) {
 
                     gridTable.Columns[i].ReadOnly = true;
                     m_dataTable.Columns[i].AllowDBNull = true;
                 }
 
-                gridTable.Columns[i].ToolTipText = column1.FullSqlType;
+                gridTable.Columns[i].ToolTipText = column.FullSqlType;
             }
         }
 

@@ -65,17 +65,17 @@ namespace DataPortConsole.Database.Transfer
         /// </summary>
         public bool OpenSource(Form parentForm)
         {
-            JetDatabaseDialog dialog1 = new JetDatabaseDialog(TransferType.Source);
-            bool flag1 = false;
-            if (dialog1.ShowDialog() == DialogResult.OK)
+            JetDatabaseDialog dlg = new JetDatabaseDialog(TransferType.Source);
+            bool bRetVal = false;
+            if (dlg.ShowDialog() == DialogResult.OK)
             {
-                this.m_dbAccess = new JetDatabase(dialog1.FileName);
+                this.m_dbAccess = new JetDatabase(dlg.FileName);
                 this.m_dbAccess.License = this.m_license;
-                this.m_dbAccess.ProviderVersion = dialog1.JetProviderVersion;
-                this.m_dbAccess.UserName = dialog1.UserName;
-                this.m_dbAccess.Password = dialog1.Password;
-                this.m_dbAccess.FilePassword = dialog1.FilePassword;
-                this.m_dbAccess.SystemDatabase = dialog1.WorkgroupFile;
+                this.m_dbAccess.ProviderVersion = dlg.JetProviderVersion;
+                this.m_dbAccess.UserName = dlg.UserName;
+                this.m_dbAccess.Password = dlg.Password;
+                this.m_dbAccess.FilePassword = dlg.FilePassword;
+                this.m_dbAccess.SystemDatabase = dlg.WorkgroupFile;
                 try
                 {
                     // The wait cursor covers the open, which may take a while. The finally block
@@ -84,25 +84,25 @@ namespace DataPortConsole.Database.Transfer
                     parentForm.Cursor = Cursors.WaitCursor;
                     this.m_dbAccess.Open();
                     this.m_export = new JetExport(this.m_dbAccess);
-                    flag1 = true;
+                    bRetVal = true;
                 }
-                catch (DbException exception1)
+                catch (DbException e)
                 {
-                    DbExceptionDialog dialog2 = new DbExceptionDialog(exception1);
+                    DbExceptionDialog errDlg = new DbExceptionDialog(e);
                     parentForm.Cursor = Cursors.Default;
-                    dialog2.ShowDialog();
+                    errDlg.ShowDialog();
                 }
-                catch (Exception exception2)
+                catch (Exception ex)
                 {
                     parentForm.Cursor = Cursors.Default;
-                    MessageBox.Show(exception2.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
                 finally
                 {
                     parentForm.Cursor = Cursors.Default;
                 }
             }
-            return flag1;
+            return bRetVal;
         }
 
         /// <summary>
