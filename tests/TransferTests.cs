@@ -17,7 +17,7 @@ using DataPortConsole.Database.Transfer;
 using Xunit;
 
 /// <summary>
-/// The transfers of the first commit (Database/Transfer) between SQL Compact, Access, SQL Server
+/// The transfers of Database/Transfer between SQL Compact, Access, SQL Server
 /// and XML, on real files in a temporary folder. Each target or source is set as the class's
 /// dialog step leaves it (the private fields its CreateTarget/OpenTarget/OpenSource fill after
 /// the dialog), and the tables and columns are selected as the transfer wizard's tree does.
