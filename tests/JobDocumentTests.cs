@@ -30,6 +30,7 @@ public class JobDocumentTests : IDisposable
     readonly string m_strFolder = Path.Combine(Path.GetTempPath(), "JobDocumentTests_" + Guid.NewGuid().ToString("N"));
     readonly string m_strConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
     readonly string m_strData = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+    readonly string m_strDesktop = Environment.GetEnvironmentVariable("XDG_DESKTOP_DIR");
     readonly Pipe m_pipe = new Pipe();
     readonly string m_strFile;
     ConsoleForm m_form;
@@ -39,6 +40,8 @@ public class JobDocumentTests : IDisposable
         Directory.CreateDirectory(m_strFolder);
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(m_strFolder, "config"));
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(m_strFolder, "data"));
+        // Mono's file dialogs start in the desktop folder, which must exist.
+        Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", m_strFolder);
         Assert.Equal(PipeStatus.Ok, m_pipe.TryOpenLocal());
         m_strFile = Path.Combine(m_strFolder, "shop.sdf");
         SqlCeDatabase db = new SqlCeDatabase(m_pipe, m_strFile);
@@ -62,6 +65,7 @@ public class JobDocumentTests : IDisposable
         m_pipe.Close();
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", m_strConfig);
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", m_strData);
+        Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", m_strDesktop);
         Directory.Delete(m_strFolder, true);
     }
 
@@ -185,6 +189,24 @@ public class JobDocumentTests : IDisposable
             Handler(query, "menuQueryExecute_Click");
         }
         Assert.Equal(new[] { "Customers", "Extra" }, tables.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+
+        // After Save As of the script, Export to XML offers no file name of its own, so the rows
+        // go to the file the user names and the script stays.
+        string strScript = Path.Combine(m_strFolder, "q.sql");
+        string strOffered = null;
+        query.EditorText = "SELECT Name FROM Customers";
+        Handler(query, "menuQueryExecute_Click");
+        using (JobTests.SaveAs(strScript, name => { }))
+        {
+            Handler(query, "menuFileSaveAs_Click");
+        }
+        using (JobTests.SaveAs(Path.Combine(m_strFolder, "q.xml"), name => strOffered = name))
+        {
+            Handler(query, "toolExportToXML_Click");
+        }
+        Assert.Equal("", strOffered);
+        Assert.Equal("SELECT Name FROM Customers", File.ReadAllText(strScript));
+        Assert.Contains("<Name>Bea</Name>", File.ReadAllText(Path.Combine(m_strFolder, "q.xml")));
 
         // Typing in the editor marks the text changed, so closing offers to save it.
         DialogDesignTests.Control<Control>(query, "textSql").Text += " ";
@@ -317,6 +339,19 @@ public class JobDocumentTests : IDisposable
         Handler(grid, "toolAutoCommit_Click");
         data.Rows[1]["Name"] = "Bo";
         Assert.Equal("Anna,Bo", Names());
+
+        // Reload reads the rows again; its button stays off until the load has ended, so a second
+        // click starts no load on the busy worker.
+        ToolStripButton reload = Field<ToolStripButton>(grid, "toolReload");
+        reload.PerformClick();
+        Assert.False(reload.Enabled);
+        for (int i = 0; i < 400 && !reload.Enabled; i++)
+        {
+            Application.DoEvents();
+            Thread.Sleep(25);
+        }
+        Assert.True(reload.Enabled);
+        Assert.Equal("Bo", Field<DataTable>(grid, "m_dataTable").Rows[1]["Name"]);
     }
 
     [Fact]

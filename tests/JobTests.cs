@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Data;
 using System.Diagnostics;
 using System.Globalization;
@@ -32,6 +33,7 @@ public class JobTests : IDisposable
     readonly string m_strFolder = Path.Combine(Path.GetTempPath(), "JobTests_" + Guid.NewGuid().ToString("N"));
     readonly string m_strConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
     readonly string m_strData = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+    readonly string m_strDesktop = Environment.GetEnvironmentVariable("XDG_DESKTOP_DIR");
     readonly Pipe m_pipe = new Pipe();
     ConsoleForm m_form;
     Process m_agent;
@@ -41,6 +43,8 @@ public class JobTests : IDisposable
         Directory.CreateDirectory(m_strFolder);
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(m_strFolder, "config"));
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(m_strFolder, "data"));
+        // Mono's file dialogs start in the desktop folder, which must exist.
+        Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", m_strFolder);
         Assert.Equal(PipeStatus.Ok, m_pipe.TryOpenLocal());
     }
 
@@ -58,6 +62,7 @@ public class JobTests : IDisposable
         m_pipe.Close();
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", m_strConfig);
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", m_strData);
+        Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", m_strDesktop);
         Directory.Delete(m_strFolder, true);
     }
 
@@ -221,6 +226,32 @@ public class JobTests : IDisposable
                 {
                     timer.Stop();
                     button.PerformClick();
+                    return;
+                }
+            }
+        };
+        timer.Start();
+        return timer;
+    }
+
+    /// <summary>
+    /// Answers Mono's save dialog: hands on the file name that it offers, then saves as strFile.
+    /// </summary>
+    internal static System.Windows.Forms.Timer SaveAs(string strFile, Action<string> offered)
+    {
+        System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+        timer.Interval = 100;
+        timer.Tick += delegate
+        {
+            foreach (Form form in Application.OpenForms)
+            {
+                ComboBox name = form.Controls.OfType<ComboBox>().FirstOrDefault(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
+                if (form.Modal && name != null)
+                {
+                    timer.Stop();
+                    offered(name.Text);
+                    name.Text = strFile;
+                    form.Controls.OfType<Button>().Single(b => b.Text == "Save").PerformClick();
                     return;
                 }
             }
@@ -515,6 +546,46 @@ public class JobTests : IDisposable
             .Invoke(m_form.DataExplorer, new object[] { copy.TreeView, new NodeLabelEditEventArgs(copy, "Accounts") });
         Menu(database.Nodes[0], "menuTableFolderGroup_Click");
         Assert.Equal(new[] { "A", "C", "O" }, database.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+    }
+
+    [Fact]
+    public void TransferWizardExportsToXmlAgainAfterAStoppedRun()
+    {
+        SqlCeDatabase shop = Database("shop.sdf", Schema + ";INSERT INTO Customers (Name) VALUES ('Ann')");
+        TreeNode db = Start(shop.FileName).Nodes[0].Nodes[0].Nodes[0];
+        string strXml = Path.Combine(m_strFolder, "shop.xml");
+        // The wizard's message boxes (aborted, completed) are closed as they come up.
+        System.Windows.Forms.Timer boxes = new System.Windows.Forms.Timer();
+        boxes.Tick += delegate { foreach (Form form in Application.OpenForms) if (form.GetType().Name == "MessageBoxForm" && form.Text != "") { form.Close(); return; } };
+        using (DialogDesignTests.Answer<DbTransferWizard>(dlg =>
+        {
+            Gui.Wizard.Wizard wizard = DialogDesignTests.Control<Gui.Wizard.Wizard>(dlg, "wizard");
+            BackgroundWorker worker = DialogDesignTests.Control<BackgroundWorker>(dlg, "transferThread");
+            DialogDesignTests.Control<ListBox>(dlg, "listTransfer").SelectedIndex = 3;
+            using (SaveAs(strXml, name => { }))
+            using (Click("OK"))
+            {
+                wizard.Next();
+            }
+            DialogDesignTests.Control<CheckBox>(dlg, "chkSelectAll").Checked = true;
+            wizard.Next();
+            wizard.Next();
+            boxes.Start();
+            // Stopped at once, the run ends aborted; Back and Next run the transfer once more.
+            wizard.Next();
+            DialogDesignTests.Control<Button>(dlg, "btnStop").PerformClick();
+            while (worker.IsBusy) Application.DoEvents();
+            File.Delete(strXml);
+            wizard.Back();
+            wizard.Next();
+            while (worker.IsBusy) Application.DoEvents();
+            boxes.Stop();
+            dlg.Close();
+        }))
+        {
+            Menu(db, "menuDbTransferExport_Click");
+        }
+        Assert.Contains("<Name>Ann</Name>", File.ReadAllText(strXml));
     }
 
     [Fact]

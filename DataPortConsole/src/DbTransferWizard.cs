@@ -1560,6 +1560,7 @@ namespace DataPortConsole
       m_engine.CountSourceRows = chkCountRows.Checked;
             
       m_engine.StopOnError = chkStopOnError.Checked;
+      m_bCancel = false;
       // Handlers are added every time this page is shown and are never removed. Showing the page
       // twice on the same engine would run each handler twice.
       m_engine.TransferProgress += new DataTransferEventHandler(engine_TransferProgress);

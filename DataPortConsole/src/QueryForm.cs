@@ -353,6 +353,10 @@ namespace DataPortConsole
 
         void ExportToXML()
         {
+            this.saveFileDlg.DefaultExt = "xml";
+            this.saveFileDlg.Filter = "XML Files|*.xml";
+            this.saveFileDlg.FileName = "";
+            this.saveFileDlg.Title = "Save Table Data as XML";
             if (this.saveFileDlg.ShowDialog() == DialogResult.OK)
             {
                 try
@@ -1678,7 +1682,7 @@ namespace DataPortConsole
 
         private void backgroundExec_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            string strResult = (string)e.Result;
+            string strResult = e.Error != null ? e.Error.Message : (string)e.Result;
 
             this.Cursor = Cursors.Default;
             this.m_mainForm.AnimateFiller(false);
@@ -1782,7 +1786,7 @@ namespace DataPortConsole
 
         private void backgroundValid_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            string strResult = (string)e.Result;
+            string strResult = e.Error != null ? e.Error.Message : (string)e.Result;
 
             this.Cursor = Cursors.Default;
             this.m_mainForm.AnimateFiller(false);

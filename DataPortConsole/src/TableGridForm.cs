@@ -1434,8 +1434,7 @@ namespace DataPortConsole {
         /// would write each loaded row back to the database.
         /// </summary>
         private void backgroundLoad_DoWork(object sender, DoWorkEventArgs e) {
-            // Set before Fill and cleared after it. If Fill throws, the flag is not cleared, and
-            // later edits in auto commit mode are then neither written nor marked dirty.
+            // Set before Fill and cleared after it; if Fill throws, RunWorkerCompleted clears it.
             m_bUpdateRow = true;
             m_nTickIni = Environment.TickCount;
 
@@ -1477,6 +1476,7 @@ namespace DataPortConsole {
             }
 
             m_bStop = false;
+            m_bUpdateRow = false;
             toolStopLoad.Enabled = false;
             toolReload.Enabled = true;
 
@@ -1600,6 +1600,7 @@ namespace DataPortConsole {
 
         private void toolReload_Click(object sender, EventArgs e) {
             m_bReloading = true;
+            toolReload.Enabled = false;
             this.LoadTableData();
         }
 
@@ -1681,8 +1682,7 @@ namespace DataPortConsole {
 
         /// <summary>
         /// The whole file is read into one buffer, and its length is cast to int for Read. The
-        /// bytes are stored through m_dataTable.Rows using the grid row index, so this matches the
-        /// intended row only while the grid shows all rows in table order.
+        /// bytes are stored in the data row that the selected grid row is bound to.
         /// </summary>
         private void menuGridImportFromFile_Click(object sender, EventArgs e) {
             if (importFileDlg.ShowDialog() == DialogResult.OK) {
@@ -1694,7 +1694,7 @@ namespace DataPortConsole {
                     if (input.Read(buffer, 0, (int)lCount) > 0) {
                         DataGridViewCell cell = gridTable.SelectedCells[0];
 
-                        m_dataTable.Rows[cell.RowIndex][cell.ColumnIndex] = buffer;
+                        ((DataRowView)gridTable.Rows[cell.RowIndex].DataBoundItem).Row[cell.ColumnIndex] = buffer;
                     }
                     input.Close();
                 }
@@ -1709,9 +1709,9 @@ namespace DataPortConsole {
                 DataGridViewCell cell = gridTable.SelectedCells[0];
                 try {
                     Stream output = exportFileDlg.OpenFile();
-                    // Uses the same grid-row-to-table-row mapping as import. A cell that holds no
-                    // byte array produces an empty file.
-                    byte[] buffer = m_dataTable.Rows[cell.RowIndex][cell.ColumnIndex] as byte[];
+                    // Reads the bound data row, as import writes it. A cell that holds no byte
+                    // array produces an empty file.
+                    byte[] buffer = ((DataRowView)gridTable.Rows[cell.RowIndex].DataBoundItem).Row[cell.ColumnIndex] as byte[];
                     if (buffer != null) {
                         output.Write(buffer, 0, buffer.Length);
                         

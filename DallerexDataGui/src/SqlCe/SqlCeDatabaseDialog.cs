@@ -150,7 +150,7 @@ namespace Dallerex.Data.Gui.SqlCe
                 {
                     SaveFileDialog dlg = new SaveFileDialog();
                     dlg.DefaultExt = "sdf";
-                    dlg.Filter = "SQL Compact Edition 3.0-3.1|*.sdf|SQL Compact Edition 3.5|*.sdf|SQL Compact Edition 4.0|*.sdf";
+                    dlg.Filter = "SQL Compact Edition 3.5|*.sdf|SQL Compact Edition 3.5 SP1|*.sdf|SQL Compact Edition 4.0|*.sdf";
                     dlg.Title = "Create a SQL Compact Edition file";
 
                     // Version combo indexes 2 to 4 map to the one-based save filters 1 to 3. For
