@@ -99,6 +99,11 @@ public class JobDocumentTests : IDisposable
     {
         target.GetType().GetMethod(strHandler, BindingFlags.NonPublic | BindingFlags.Instance)
             .Invoke(target, new object[] { null, EventArgs.Empty });
+        WaitWhileBusy();
+    }
+
+    void WaitWhileBusy()
+    {
         for (int i = 0; i < 400 && (m_form.IsBusy || i < 2); i++)
         {
             Application.DoEvents();
@@ -345,11 +350,7 @@ public class JobDocumentTests : IDisposable
         ToolStripButton reload = Field<ToolStripButton>(grid, "toolReload");
         reload.PerformClick();
         Assert.False(reload.Enabled);
-        for (int i = 0; i < 400 && !reload.Enabled; i++)
-        {
-            Application.DoEvents();
-            Thread.Sleep(25);
-        }
+        WaitWhileBusy();
         Assert.True(reload.Enabled);
         Assert.Equal("Bo", Field<DataTable>(grid, "m_dataTable").Rows[1]["Name"]);
     }

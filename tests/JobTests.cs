@@ -556,7 +556,7 @@ public class JobTests : IDisposable
         string strXml = Path.Combine(m_strFolder, "shop.xml");
         // The wizard's message boxes (aborted, completed) are closed as they come up.
         System.Windows.Forms.Timer boxes = new System.Windows.Forms.Timer();
-        boxes.Tick += delegate { foreach (Form form in Application.OpenForms) if (form.GetType().Name == "MessageBoxForm" && form.Text != "") { form.Close(); return; } };
+        boxes.Tick += delegate { foreach (Form form in Application.OpenForms) if (form.GetType().Name == "MessageBoxForm") { form.Close(); return; } };
         using (DialogDesignTests.Answer<DbTransferWizard>(dlg =>
         {
             Gui.Wizard.Wizard wizard = DialogDesignTests.Control<Gui.Wizard.Wizard>(dlg, "wizard");
